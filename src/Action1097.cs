@@ -1,0 +1,30 @@
+/// <summary>
+/// Uses a double reward item by id; the reply body is not read and the result stays null.
+/// </summary>
+public class Action1097 : GameAction
+{
+    ActionResult actionResult;
+
+    // 构造函数
+    public Action1097()
+        : base(ActionIDDefine.UseDoubleRewardItem)
+    {
+    }
+
+    // 发送包
+    protected override void SendParameter(NetWriter writer, ActionParam actionParam)
+    {
+        writer.writeInt32("ID", actionParam.Get<int>("ID"));
+    }
+
+    // 接收包
+    protected override void DecodePackage(NetReader reader)
+    {
+    }
+
+    // 获取协议回传的数据
+    public override ActionResult GetResponseData()
+    {
+        return actionResult;
+    }
+}

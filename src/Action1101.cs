@@ -1,0 +1,30 @@
+/// <summary>
+/// Sends a hero id; the reply body is not read and the result stays null.
+/// </summary>
+public class Action1101 : GameAction
+{
+    ActionResult actionResult;
+
+    // 构造函数
+    public Action1101()
+        : base(ActionIDDefine.UseFishEatCount)
+    {
+    }
+
+    // 发送包
+    protected override void SendParameter(NetWriter writer, ActionParam actionParam)
+    {
+        writer.writeInt32("HeroId", actionParam.Get<int>("HeroId"));
+    }
+
+    // 接收包
+    protected override void DecodePackage(NetReader reader)
+    {
+    }
+
+    // 获取协议回传的数据
+    public override ActionResult GetResponseData()
+    {
+        return actionResult;
+    }
+}

@@ -1,0 +1,31 @@
+/// <summary>
+/// Sends an item id and a count; the reply body is not read and the result stays null.
+/// </summary>
+public class Action2005 : GameAction
+{
+    ActionResult actionResult;
+
+    // 构造函数
+    public Action2005()
+        : base(ActionIDDefine.AddItem)
+    {
+    }
+
+    // 发送包
+    protected override void SendParameter(NetWriter writer, ActionParam actionParam)
+    {
+        writer.writeInt32("ID", actionParam.Get<int>("ID"));
+        writer.writeInt32("Count", actionParam.Get<int>("Count"));
+    }
+
+    // 接收包
+    protected override void DecodePackage(NetReader reader)
+    {
+    }
+
+    // 获取协议回传的数据
+    public override ActionResult GetResponseData()
+    {
+        return actionResult;
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// 冰冻
+/// </summary>
+public class AddFreezen : Buff
+{
+}

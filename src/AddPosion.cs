@@ -1,0 +1,7 @@
+using UnityEngine;
+/// <summary>
+/// 中毒
+/// </summary>
+public class AddPosion : Buff
+{
+}

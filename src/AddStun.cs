@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// 震荡
+/// </summary>
+public class AddStun : Buff
+{
+}

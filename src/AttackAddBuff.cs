@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing of its own; all behaviour comes from LiZhua.
+/// </summary>
+public class AttackAddBuff : LiZhua{
+
+	
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using DG.Tweening;
+/// <summary>
+/// 冰箱
+/// </summary>
+public class BingXiangSkill : DunQiangSkill
+{
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Behaves exactly like ChuangXinChangMaoSkill.
+/// </summary>
+public class DuYeJianSheSkill : ChuangXinChangMaoSkill {
+}

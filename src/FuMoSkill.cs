@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Behaves exactly like YeXingQuShi.
+/// </summary>
+public class FuMoSkill : YeXingQuShi {
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Behaves exactly like JiHanZhiYongSkill.
+/// </summary>
+public class FuMoYiBingSkill : JiHanZhiYongSkill
+{
+}

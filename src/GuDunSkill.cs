@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Behaves exactly like DunQiangSkill.
+/// </summary>
+public class GuDunSkill : DunQiangSkill {
+}

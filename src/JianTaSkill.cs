@@ -1,0 +1,10 @@
+using CsvParserBase;
+using UnityEngine;
+
+/// <summary>
+/// Behaves exactly like ZhenJi.
+/// </summary>
+public class JianTaSkill : ZhenJi
+{
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Behaves exactly like DunQiangSkill.
+/// </summary>
+public class JingZhunSkill : DunQiangSkill
+{
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// All behaviour is inherited from ZhongJi.
+/// </summary>
+public class XinLingZhenBaoSkill :ZhongJi
+{
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class YanQiangSkill : ActionSkill
+{
+    public override void DoSkillFrame()
+    {
+        doDamageAndBuff();
+        base.DoSkillFrame();
+    }
+    /// <summary>
+    /// Together with endDamage, this raises magic damage only while the hits are dealt; the two
+    /// must stay symmetric.
+    /// </summary>
+    public override void beforeDamage()
+    {
+        attacker.magicDamageRateBuff += float.Parse(attackActionData.effectValues[0]);
+    }
+    public override void endDamage()
+    {
+        attacker.magicDamageRateBuff -= float.Parse(attackActionData.effectValues[0]);
+    }
+
+    public override void ShowAttachSkillEffect(FightUnit target)
+    {
+        ShowTargetSkillStartEffect(target, target.myTransform);
+    }
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class ZhiKaoSkill : ActionSkill {
+	/// <summary>
+	/// The rate bonus added here is subtracted in endDamage. The two must stay paired, or the bonus
+	/// persists.
+	/// </summary>
+	public override void beforeDamage(){
+		attacker.magicDamageRateBuff += float.Parse (attackActionData.effectValues [0]);
+	}
+
+	public override void endDamage(){
+		attacker.magicDamageRateBuff -= float.Parse (attackActionData.effectValues [0]);
+	}
+
+	public override void DoEffectFrame() {
+		startGo = ShowTargetSkillStartEffect (attacker,attacker.attackEffectGameObject.transform);
+		base.DoEffectFrame ();
+	}
+
+	public override void DoSkillFrame() {
+		DamageAndBuffAction ();
+	}
+}

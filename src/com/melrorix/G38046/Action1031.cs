@@ -1,0 +1,30 @@
+using UnityEngine;
+using UnityEngine.UI;
+using P31.Net;
+using DG.Tweening;
+using ProtoBuf;
+using P31RestKit;
+
+namespace com.melrorix.G38046
+{
+    public class Action1031 : GameAction
+    {
+        ActionResult actionResult;
+        public Action1031()
+            : base(1031)
+        {
+        }
+        /// <summary>
+        /// No parameters are sent and the reply body is not read.
+        /// </summary>
+        protected override void SendParameter(NetWriter writer, ActionParam actionParam)
+        {
+        }
+
+        protected override void DecodePackage(NetReader reader) { }
+        public override ActionResult GetResponseData()
+        {
+            return actionResult;
+        }
+    }
+}

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using DG.Tweening;
 /// <summary>
 /// 冰霜领域
 /// </summary>

@@ -52,7 +52,15 @@ public  class Define
             God_Tutoral,
             Pvp_Tutoral,
             FishingTutoral,
-            Evole_2_UpTutoral
+            Evole_2_UpTutoral,
+            Start,
+            FirstTutoral,
+            None = Null
+        }
+        // Cost types of Shop_popomenu_manager (1 gold, 2 diamond); RMB is paid in the store, so no balance check.
+        public static class Currency_Type
+        {
+            public const int kRMB = 3;
         }
         public enum Stand_Alone_Tutorial
         { 
@@ -327,6 +335,41 @@ public  class Define
             Normal,
             Arena,
             Boss,
+        }
+
+        // Sides of the battlefield, numbered as FightGroup.GroupType: the player's group is on the left.
+        public enum GroupType
+        {
+            Left,
+            Right,
+        }
+
+        public static class UnitAttackType
+        {
+            public const AttackType Physics = AttackType.AttackType_PhysicalAttack;
+        }
+
+        // Keys of the god, totem and talent bonuses (bouns_type, effect_index), the numbers Hero's stat sums use.
+        public enum PvE_Buff_type
+        {
+            hero_hp = 1,
+            hero_hp_fix = 2,
+            hero_defense = 3,
+            hero_defense_fix = 4,
+            hero_magic_defense = 5,
+            hero_magic_defense_fix = 6,
+            hero_physical_damage = 7,
+            hero_physical_damage_fix = 8,
+            hit_chance_fix = 9,
+            critical_chance_fix = 10,
+            hero_magic_damage = 23,
+            hero_magic_damage_fix = 24,
+            critical_chance = 25,
+            hit_chance = 26,
+            attack_speed = 27,
+            all_damage = 30,
+            hero_remote_damage = 34,
+            hero_remote_damage_fix = 35,
         }
 
         public enum Creature_class

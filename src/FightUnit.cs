@@ -64,7 +64,12 @@ public class FightUnit : MonoBehaviour
 
     public int _MagicAttackPower;
 
-    public AttackType FightUnitAttackType { get; set; }
+    public static class AttackType
+    {
+        public const global::AttackType Physical = global::AttackType.AttackType_PhysicalAttack;
+    }
+
+    public global::AttackType FightUnitAttackType { get; set; }
 
     public int PhysicalAttackPower
     {

@@ -36,7 +36,7 @@ public class IAttack {
     /// <summary>
     /// Stores the data first, because initDatas may read it.
     /// </summary>
-    public virtual void init(FightUnit attacker, AttackActionData attackActionData,string soundEffectName, string text_key) {
+    public virtual void init(FightUnit attacker, AttackActionData attackActionData,string soundEffectName, string text_key = null) {
         this.attacker = attacker;
         this.attackActionData = attackActionData;
         this.soundEffect = soundEffectName;

@@ -18,7 +18,7 @@ public class LiZhua : Buff
     {
         for (int i = 0; i < effectValues.Length; i++)
         {
-            Buff buff = Singleton<ResourcesManager>.GetInstance().buffDatas[(int)effectValues[i]][buffData.level];
+            BuffData buff = Singleton<ResourcesManager>.GetInstance().buffDatas[(int)effectValues[i]][buffData.level];
             Singleton<BuffManager>.GetInstance().AddNewBuff(targetUnit.targetUnit, targetUnit, buff);
 
         }

@@ -1,4 +1,5 @@
 using Spine;
+using AnimationState = Spine.AnimationState;
 using DG.Tweening;
 using System.Collections;
 using UnityEngine;

@@ -1,4 +1,5 @@
 using Spine;
+using AnimationState = Spine.AnimationState;
 using UnityEngine;
 
 /// <summary>

@@ -521,7 +521,7 @@ public class UI_Root_manager : MonoBehaviour {
 		}
 	}
 
-	public void switch_to_submenu(Define.UI_submenu ui_index, bool need_refresh_btn, bool need_switch_bg){
+	public void switch_to_submenu(Define.UI_submenu ui_index, bool need_refresh_btn = false, bool need_switch_bg = false){
 		// set_formation runs even when the formation menu is already current, so reselecting it
 		// refreshes the formation. The equality check below returns only after it.
 		if(ui_index == Define.UI_submenu.Heroes_format_menu){
@@ -588,7 +588,7 @@ public class UI_Root_manager : MonoBehaviour {
 	/// While hero information is shown, its hero object is hidden so it can't render over the
 	/// pop-up. close_popmenu restores it when the stack empties.
 	/// </summary>
-	public T open_popmenu_and_get_manager<T>(Define.UI_popmenu pop_index, bool can_bg_close){
+	public T open_popmenu_and_get_manager<T>(Define.UI_popmenu pop_index, bool can_bg_close = true){
 		if(current_menu_index == Define.UI_submenu.Hero_Information_Menu){
 			current_menu_obj.GetComponent<Hero_information_manager>().set_hero_obj(false);
 		}

@@ -34,7 +34,7 @@ public class Warehouse_item_popmenu:MonoBehaviour
 		Define.UI_Root_mngr.close_popmenu ();
 	}
 
-	public void init (Define.Item_class item_class, int item_index, bool showSellBtn)
+	public void init (Define.Item_class item_class, int item_index, bool showSellBtn = true)
 	{
 		this.current_class = item_class;
 		current_index = item_index;

@@ -183,6 +183,12 @@ public class FightManager: Singleton<FightManager>
 
 	}
 
+	// The wave spawner's form: team is the FightGroup.GroupType the unit joins.
+	public void AddMonsterAndBoss(int monster_index, int monster_level, bool isFriendly, Vector3 createPosition, float hpFactor, float damageFactor, int team)
+	{
+		AddMonsterAndBoss(monster_index, monster_level, team == (int)FightGroup.GroupType.Enemy, createPosition, hpFactor, damageFactor);
+	}
+
 	public FightUnit AddArmy(string name, bool isEnemy, Vector3 pos,FightUnitAttribute fightUnitAttribute)
 	{
 		GameObject rootGameObject = new GameObject();

@@ -38,7 +38,7 @@ namespace com.melrorix.G38046
             actionResult["UserID"] = reader.readString();
             actionResult["GuideID"] = reader.getInt();
             actionResult["PassportId"] = reader.readString();
-            NetWriter.setUserID(ulong.Parse(actionResult["UserId"].ToString()));
+            NetWriter.setUserID(ulong.Parse(actionResult["UserID"].ToString()));
             // Later requests carry this session ID.
             NetWriter.setSessionID(actionResult.Get<string>("SessionID"));
             // Role info follows in the reply only when GuideID is 0; otherwise reading stops here.

@@ -1,0 +1,5 @@
+public enum BuffTargetType
+{
+	BuffTargetType_BindUnit = 0,
+	SELF = 1,
+}

@@ -1,0 +1,5 @@
+public enum DisperseType
+{
+	DisperseType_Clear = 0,
+	DisperseType_Un = 1,
+}

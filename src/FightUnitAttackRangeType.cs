@@ -1,0 +1,4 @@
+public static class FightUnitAttackRangeType
+{
+	public const AttackRangeType MELEE_ATTACK = AttackRangeType.Melee;
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Action ids sent by the totem menus.
+/// </summary>
+public static class NetCmd {
+	public const int AddOrChangeHeroTotem = ActionIDDefine.AddOrChangeHeroTotem;
+}

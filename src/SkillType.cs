@@ -1,0 +1,6 @@
+public enum SkillType
+{
+	NormalType = 0,
+	ActiveType = 1,
+	PassiveType = 2,
+}

@@ -1,0 +1,16 @@
+public enum StateType
+{
+	SearchTargetState,
+	MoveToTarget,
+	Attacking,
+	Hurt,
+	Dead,
+	Win,
+	NoActions,
+	Yunxuan,
+	JiFei,
+	Egg,
+	ChaoNaiZou,
+	WuYunZhaoHuan,
+	MuChao,
+}

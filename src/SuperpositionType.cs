@@ -1,0 +1,5 @@
+public enum SuperpositionType
+{
+	SuperpositionType_Overlay = 0,
+	SuperpositionType_Add = 1,
+}

@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using Game.Model;
+using GameServer.Script.Model.DataModel;
+using Model.DataModel;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -23,12 +26,19 @@ public class LoginTests : IDisposable
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
         Define.has_call_back = true;
 
+        if ((object)Singleton<ResourcesManager>.GetInstance() == null)
+        {
+            ResourcesManager resources = Host.CreateSceneObject("ResourcesManager", typeof(ResourcesManager)).GetComponent<ResourcesManager>();
+            resources.SetInstance(resources);
+            resources.Init();
+        }
         Host.CreateSceneObject("XXX");
         Host.CreateSceneObject("UI_Root");
         GameObject select = Host.CreateSceneObject("server_select_group", typeof(Server_select_manager));
         select.GetComponent<Server_select_manager>().selected_server_obj.AddComponent<Text>();
         select.SetActive(false);
         GameSetting.Instance.serverList.Clear();
+        GameSetting.Instance.Password = null;
         login = Host.CreateSceneObject("Login", typeof(Login_manager)).GetComponent<Login_manager>();
         login.server_select_group = select;
     }
@@ -114,5 +124,34 @@ public class LoginTests : IDisposable
         Host.Step(TimeOutManager.time_out + 1f);
         Assert.True(Define.has_call_back);
         Assert.NotNull(WarningManager.getInstance().current);
+    }
+
+    [Fact]
+    public void RoleDataFillsGodSlotsHeroesAndFormationFromOneBasedSlots()
+    {
+        Base_Data.base_data.init();
+        StepUntil(() => Base_Data.diamondshopData.Count > 0);
+        RoleData role = new RoleData();
+        role.godDatas = new List<GodData> { new GodData { GodId = 30, GodType = 3, Level = 2 } };
+        role.godEquipmentDatas = new List<GodEquipment> { new GodEquipment { Index = 2, GodId = 3 } };
+        HeroData hero = new HeroData { HeroId = 5, HeroType = 1, Level = 3 };
+        hero.HeroSkillDatas.Add(new HeroSkillData { SkillIndex = 1, Level = 2 });
+        hero.HeroTotemDatas.Add(new HeroTotemData { ToteIndex = 2, TotemType = 1 });
+        role.heroDatadDictionary = new Dictionary<int, HeroData> { { 5, hero } };
+        role.PVEArmyHeroDatas = new Dictionary<int, ArmyHeroData> { { 2, new ArmyHeroData { ArmyHeroId = 2, HeroId = 5 } }, { 1, new ArmyHeroData { ArmyHeroId = 1 } } };
+        role.PVPArmyHeroDatas = new Dictionary<int, ArmyHeroData>();
+        GameSetting.Instance.roleData = role;
+
+        Data_Model_Convert.Convert_RoleData_To_gods();
+        Data_Model_Convert.Convert_RoleData_To_heroes();
+
+        Assert.Equal(new[] { 0, 3, 0 }, Game_Data.current_gods.ToArray());
+        Assert.Equal(10f, Game_Data.god_buffs[1]);
+        Assert.Equal(new[] { 5 }, Game_Data.the_army_hero_index.ToArray());
+        Hero converted = Game_Data.heroes[5];
+        Assert.True(converted.is_for_battle);
+        Assert.Equal(new[] { 2, 0, 0 }, converted.skill_level.ToArray());
+        Assert.Equal(1, converted.totem_list[1].type);
+        Assert.Equal(10, converted.totem_buffs[1]);
     }
 }

@@ -209,6 +209,7 @@ public abstract class BaseAction : GameAction
            
             GameSetting.Instance.roleData.tutoralDatas.Add((Define.Tutoral_Type)tutoralData.index, tutoralData);
         }
+        Game_Data.tutor_data = GameSetting.Instance.roleData.tutoralDatas;
 
         // The hero dictionary is assigned last, so it is replaced only after every hero has been
         // read.

@@ -403,6 +403,8 @@ public class Battle_Win_manager : MonoBehaviour
 
     void TribeUpdateCallback(ActionResult actionResult)
     {
+        Define.has_call_back = true;
+        TimeOutManager.getInstance().stop_timer();
         exit_battle();
         Define.UI_Root_mngr.age_advance();
     }

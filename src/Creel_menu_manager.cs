@@ -73,11 +73,11 @@ public class Creel_menu_manager :MonoBehaviour
         for (int i = 1; i < Define.fishes_count; i++)
         {
 
-            // Sort positions start at 1, and only fish with stock above zero are listed.
+            // Sort positions start at 1, and only fish with stock above zero are listed, by id.
             int fish_index = Base_Data.get_fish_index_by_sort_index(i);
             if (Game_Data.warehouse_stock.fishes[fish_index] > 0)
             {
-                index_list.Add(i);
+                index_list.Add(fish_index);
             }
         }
 

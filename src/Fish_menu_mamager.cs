@@ -44,6 +44,7 @@ public class Fish_menu_mamager : MonoBehaviour
     public GameObject zhuanshifreeGameObj;
 
     private bool free_diamon_fishing;
+    private bool free_gold_fishing;
 
     private int fish_index;
 
@@ -73,10 +74,11 @@ public class Fish_menu_mamager : MonoBehaviour
 
     /// <summary>
     /// A free gold try is taken from the local counter here, before the server is called. Gold is
-    /// only checked here and is deducted later, in GoldFishingCallback.
+    /// only checked here and is deducted later, in GoldFishingCallback, for a paid try.
     /// </summary>
     public void start_btn_click()
     {
+        free_gold_fishing = Game_Data.FreeGoldFishingCount > 0;
         if (Game_Data.FreeGoldFishingCount>0)
         {
             Game_Data.FreeGoldFishingCount--;
@@ -255,9 +257,8 @@ public class Fish_menu_mamager : MonoBehaviour
         string showstr = neme + "x1";
 
 
-        // Gold is charged only when no free tries remain at callback time. The counter was already
-        // decremented in start_btn_click.
-        if (Game_Data.FreeGoldFishingCount <= 0)
+        // Gold is charged only for a try that start_btn_click did not take from the free tries.
+        if (!free_gold_fishing)
         {
             Game_Data.tribe.gold -= Game_Data.GoldFishingCost;
             Define.UI_Root_mngr.refresh_date();

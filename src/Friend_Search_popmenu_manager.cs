@@ -244,8 +244,7 @@ public class Friend_Search_popmenu_manager : MonoBehaviour
 		if(no_such_user){
 			Common.tip("好友不存在，请检查好友昵称");
 		}else{
-			// The result always goes into row 0, which must already exist. With no recommended
-			// friends, friend_list is empty and this index fails.
+			// The result always goes into row 0.
 			init_item(0, search_name, search_head_icon);
 		}
 		
@@ -289,6 +288,17 @@ public class Friend_Search_popmenu_manager : MonoBehaviour
 		// 单个用户显示，清除列表，初始化这个对象 并显示
 		for (int i = 0; i < friend_list.Count; i++) {
 			friend_list[i].gameObject.SetActive(false);
+		}
+		// With no recommended friends there is no row yet to show the result in.
+		if (friend_list.Count <= item_index) {
+			if (friend_element == null) {
+				friend_element = Resources.Load("Prefabs/UI/friend_element") as GameObject;
+			}
+			GameObject item = GameObject.Instantiate(friend_element);
+			item.transform.SetParent(Contaner);
+			friend_list.Add(item.GetComponent<friend_item>());
+			MyButton.Get(friend_list[item_index].btn_add).onClick += add_click;
+			Common.setButtonEventListener(friend_list[item_index].btn_add);
 		}
 		friend_item new_friend = friend_list[item_index];
 		new_friend.gameObject.SetActive(true);

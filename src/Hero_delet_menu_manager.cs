@@ -39,6 +39,7 @@ public class Hero_delet_menu_manager : MonoBehaviour
 	
 	void OnEnable()
 	{
+		init();
 	}
 
 	public void init(bool is_pvp = false)

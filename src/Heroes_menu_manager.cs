@@ -31,6 +31,7 @@ public class Heroes_menu_manager : MonoBehaviour
 	public void set_toMenuType(Define.UI_submenu type)
 	{
 		toMenuType = type;
+		set_title_and_btn();
 	}
 	
 	void OnEnable()

@@ -202,13 +202,13 @@ public class RiskMenu : UnityEngine.MonoBehaviour {
             // popup ends up with exactly this one.
             d.sure_click -= new Tip_popmenu.sureDelegate(tip_sure_click);
             d.sure_click = new Tip_popmenu.sureDelegate(tip_sure_click);
-            // The request is released only in this branch. The max-count branch below does not
-            // reset has_call_back or stop the timer.
             Define.has_call_back = true;
             TimeOutManager.getInstance().stop_timer();
         } else {
             string g = Language_manager.get_value(Define.string_type.Tip, "riad_maxcount");
             Common.tip(g + b);
+            Define.has_call_back = true;
+            TimeOutManager.getInstance().stop_timer();
         }
     }
     private void tip_sure_click() {

@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// A river god task: TaskItem is "fish_count|fish_count", TaskReward "type_value".
+/// A river god task: TaskItem is "material_count|material_count", TaskReward "fishQuality_count".
 /// </summary>
 public class RiverGodTask_Data : Csv_Data
 {

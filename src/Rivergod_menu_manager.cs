@@ -28,7 +28,7 @@ public class Rivergod_menu_manager : MonoBehaviour
 	private int day_reward_id;//每日任务的id
 	private int select_task_id;//选中的小任务的id
 	/// <summary>
-	/// Today at midnight plus 30 hours, i.e. 06:00 the day after tomorrow; fixed when the component
+	/// Today at midnight plus 30 hours, i.e. 06:00 tomorrow; fixed when the component
 	/// is created, not recomputed in init.
 	/// </summary>
 	private System.DateTime freashDateTime = System.DateTime.Today.AddHours(30f);//刷新时间

@@ -126,9 +126,9 @@ public class ShopZuanshi_menu_manager : MonoBehaviour
 		TimeOutManager.getInstance ().stop_timer ();
 		DiamondShop_Data d_info = Game_Data.shop_diamon [select_id];
 		// The first purchase of a pack adds first_reward; after that only the base count is given.
-		if (d_info.isFirst) {
+		if (!d_info.isFirst) {
 			Define.UI_Root_mngr.add_diamond (d_info.count + d_info.first_reward);//首次
-			Game_Data.shop_diamon [select_id].isFirst = false;
+			Game_Data.shop_diamon [select_id].isFirst = true;
 		}
 		else
 		{

@@ -77,15 +77,15 @@ public class Totem_menu_manager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Rebuilds index_list for the current sort mode and returns its length. Classes run from 1 to
-	/// below totem_class_count, so class 0 is never listed; levels run from 1 through
-	/// Max_totem_level inclusive.
+	/// Rebuilds index_list for the current sort mode and returns its length. Classes run from 1
+	/// through totem_class_count, as in the equip and merge menus, so class 0 is never listed;
+	/// levels run from 1 through Max_totem_level inclusive.
 	/// </summary>
 	private int get_totem_count() {
 		index_list.Clear();
 		switch (sort_mode) {
 		case Sort_mode.by_class:
-			for (int c=1; c<Define.totem_class_count; c++) {
+			for (int c=1; c<=Define.totem_class_count; c++) {
 				for (int l=1; l<=Define.Max_totem_level; l++) {
 					int index = Base_Data.get_totem_index_by_class_and_level(c, l);
 					try_to_add_totem_to_index_list(index);
@@ -94,7 +94,7 @@ public class Totem_menu_manager : MonoBehaviour {
 			break;
 		case Sort_mode.by_level:
 			for (int l=1; l<=Define.Max_totem_level; l++) {
-				for (int c=1; c<Define.totem_class_count; c++) {
+				for (int c=1; c<=Define.totem_class_count; c++) {
 					int index = Base_Data.get_totem_index_by_class_and_level(c, l);
 					try_to_add_totem_to_index_list(index);
 				}

@@ -34,16 +34,14 @@ public class Warehouse_item_popmenu:MonoBehaviour
 		Define.UI_Root_mngr.close_popmenu ();
 	}
 
-	public void init (Define.Item_class item_class, int item_index, bool showSellBtn = true)
+	public void init (Define.Item_class item_class, int item_index, bool showSellBtn = false)
 	{
 		this.current_class = item_class;
 		current_index = item_index;
 		// The slider is reset before the switch reads the stock for the chosen class.
 		this.slider.value = 0;
 		this.selCountText.text = "0";
-		if (!showSellBtn) {
-			selBtn.SetActive (false);
-		}
+		selBtn.SetActive (showSellBtn);
 		switch (item_class) {
 		case Define.Item_class.Use_Items:
 			string use_item_name = "name_" + Base_Data.item [item_index].name_key;
@@ -230,7 +228,6 @@ public class Warehouse_item_popmenu:MonoBehaviour
 		// Gold is added using the price worked out at init; the materials callback reads the price
 		// again from Base_Data.
 		Define.UI_Root_mngr.add_gold (sprice * sell_num);
-		Game_Data.warehouse_stock.fishes [current_index] = sel_total_count - sel_count;
 		Creel_menu_manager creel_mng = Define.UI_Root_mngr.get_current_menu_manager<Creel_menu_manager> ();
 		// The lock must be released before close_pop_menu, or the pop-up stays open.
 		Define.has_call_back = true;

@@ -3,9 +3,10 @@ using UnityEngine.UI;
 using DG.Tweening;
 
 /// <summary>
-/// One reward popped by the harvest screen. It shows the reward of its "type_id[_count]" entry
-/// (gold and exp carry their amount in place of an id) and, once placed by the manager, flies
-/// from the start position to its grid cell, then calls movend.
+/// One reward popped by the harvest screen. It shows and credits the reward of its "type_id[_count]"
+/// entry (gold and exp carry their amount in place of an id), as neither the harvest nor the seed
+/// shop credits it otherwise, and, once placed by the manager, flies from the start position to
+/// its grid cell, then calls movend.
 /// </summary>
 public class harverAnim_element : MonoBehaviour {
 	public Image iconImg;
@@ -26,20 +27,34 @@ public class harverAnim_element : MonoBehaviour {
 			case (int)Define.Harvest_Type.GOLD:
 				iconImg.sprite = Preload.getInstance().GoldSprite;
 				count = item_type;
+				Game_Data.tribe.gold += count;
+				Define.UI_Root_mngr.refresh_date();
 				break;
 			case (int)Define.Harvest_Type.EXP:
 				iconImg.sprite = Preload.getInstance().ExpSprite;
 				count = item_type;
+				Game_Data.tribe.exp += count;
+				Define.UI_Root_mngr.refresh_date();
 				break;
 			case (int)Define.Harvest_Type.RESOURCES:
-				// Ids from 501 up are plants (seeds), as in the warehouse.
-				if (item_type >= 501)
+				// Ids from 501 up are plants (seeds), kept with the items as in the warehouse.
+				if (item_type >= 501) {
 					iconImg.sprite = Preload.getInstance().getIconSpriteByIndext(Define.IconType.ICON_ITEM, Base_Data.plant[item_type].icon_index);
-				else
+					int stock;
+					Game_Data.warehouse_stock.items.TryGetValue(item_type, out stock);
+					Game_Data.warehouse_stock.items[item_type] = stock + count;
+					Game_Data.warehouse_stock.item_is_new[item_type] = true;
+					Red_Dot.has_new_item = true;
+				} else {
 					iconImg.sprite = Preload.getInstance().getIconSpriteByIndext(Define.IconType.ICON_MATERIAL, Base_Data.material[item_type].icon_index);
+					Game_Data.warehouse_stock.materials[item_type] += count;
+				}
 				break;
 			case (int)Define.Harvest_Type.TOTEM:
 				iconImg.sprite = Preload.getInstance().getIconSpriteByIndext(Define.IconType.ICON_TOTEM, Base_Data.totem[item_type].icon_index);
+				Game_Data.warehouse_stock.totems[item_type] += count;
+				Game_Data.warehouse_stock.totem_is_new[item_type] = true;
+				Red_Dot.has_new_totem = true;
 				break;
 		}
 		countText.text = "x" + count;

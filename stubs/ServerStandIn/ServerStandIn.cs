@@ -30,6 +30,9 @@ public class ServerStandIn : IDisposable
 
     public int Port { get; private set; }
 
+    /// <summary>When set, each answered action id is written here.</summary>
+    public TextWriter Log { get; set; }
+
     /// <summary>The value for GAME_SERVER_URL.</summary>
     public string Url
     {
@@ -162,6 +165,10 @@ public class ServerStandIn : IDisposable
         if (reply == null)
         {
             reply = Reply.Error(NoReplyStatus, "no reply written for action " + actionId, accept.Contains("json"));
+        }
+        if (Log != null)
+        {
+            Log.WriteLine("[server] action " + actionId + (reply.Status == 0 ? " answered" : " answered with status " + reply.Status));
         }
         byte[] data = reply.Json != null ? Encoding.UTF8.GetBytes(reply.Json) : reply.Encode(msgId, actionId);
         context.Response.ContentType = reply.Json != null ? "application/json" : "application/octet-stream";

@@ -125,6 +125,39 @@ namespace UnityEngine
                 Collect(child, includeInactive, found);
         }
 
+        public void SendMessage(string methodName)
+        {
+            SendMessage(methodName, null);
+        }
+
+        // Calls the named method, public or not, on every script of the object: the one-parameter
+        // overload that takes value, else the parameterless one; logs an error when none has it.
+        public void SendMessage(string methodName, object value)
+        {
+            const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
+                | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly;
+            bool received = false;
+            foreach (Component c in m_Components.ToArray())
+            {
+                if (!(c is MonoBehaviour)) continue;
+                System.Reflection.MethodInfo found = null;
+                bool takesValue = false;
+                for (Type t = c.GetType(); t != typeof(MonoBehaviour) && !takesValue; t = t.BaseType)
+                    foreach (System.Reflection.MethodInfo m in t.GetMethods(flags))
+                    {
+                        if (m.Name != methodName) continue;
+                        System.Reflection.ParameterInfo[] ps = m.GetParameters();
+                        if (ps.Length == 1 && value != null && ps[0].ParameterType.IsInstanceOfType(value)) { found = m; takesValue = true; break; }
+                        if (ps.Length == 0 && found == null) found = m;
+                    }
+                if (found == null) continue;
+                received = true;
+                object[] args = takesValue ? new[] { value } : null;
+                Engine.Guard(() => found.Invoke(c, args));
+            }
+            if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+
         public static GameObject Find(string name)
         {
             string[] parts = name.Trim('/').Split('/');

@@ -391,7 +391,12 @@ namespace UnityEngine
             foreach (GameObject go in Objects())
                 if (go.transform.m_Parent == null && !go.m_DontDestroy) DestroyNow(go);
             Application.s_LoadedLevelName = name;
-            Guard(Host.s_Scenes[name]);
+            // As in a loaded scene, every object and Inspector value is in place before any wakes.
+            s_Building++;
+            try { Guard(Host.s_Scenes[name]); }
+            finally { s_Building--; }
+            foreach (GameObject go in Objects())
+                if (go.transform.m_Parent == null) Activate(go);
             op.m_Done = true;
         }
 

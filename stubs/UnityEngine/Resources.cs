@@ -1,6 +1,8 @@
 // Stand-in for Unity's UnityEngine.Resources and its assets: TextAsset from files under
 // Host.ResourcesRoot, prefabs from plain text files `<path>.prefab` (first line: components of the root;
-// further lines `child_name: Component, Component`), blank placeholders for art and for art-only prefabs.
+// further lines `child_name: Component, Component`; a child `field[i]` is element i of a list field;
+// `field = value` sets an Inspector value, `.` or a child path for a reference), blank placeholders for
+// art and for art-only prefabs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -112,20 +114,54 @@ namespace UnityEngine
         {
             GameObject root = new GameObject(name, true);
             bool first = true;
+            List<string> values = new List<string>();
             foreach (string raw in lines)
             {
                 string line = raw.Trim();
                 if (line.StartsWith("#")) continue;
                 if (first) { first = false; AddAll(root, line); continue; }
                 int colon = line.IndexOf(':');
+                int eq = line.IndexOf('=');
+                if (eq > 0 && (colon < 0 || eq < colon)) { values.Add(line); continue; }
                 if (colon <= 0) continue;
-                GameObject go = root;
-                foreach (string part in line.Substring(0, colon).Trim().Split('/'))
-                    go = Wiring.Child(go, part.Trim());
-                AddAll(go, line.Substring(colon + 1));
+                AddAll(Walk(root, line.Substring(0, colon)), line.Substring(colon + 1));
             }
+            foreach (string line in values) SetValue(root, line);
             Wiring.Wire(root, true);
             return root;
+        }
+
+        static GameObject Walk(GameObject go, string path)
+        {
+            foreach (string part in path.Trim().Split('/'))
+                go = Wiring.Child(go, part.Trim());
+            return go;
+        }
+
+        // `[child/]field = value`: an Inspector value (number, flag, text or enum) of a script of the object.
+        static void SetValue(GameObject root, string line)
+        {
+            int eq = line.IndexOf('=');
+            string left = line.Substring(0, eq).Trim();
+            int slash = left.LastIndexOf('/');
+            GameObject go = slash < 0 ? root : Walk(root, left.Substring(0, slash));
+            foreach (Component c in go.m_Components)
+            {
+                System.Reflection.FieldInfo f = Serialized.Of(c.GetType()).FirstOrDefault(x => x.Name == left.Substring(slash + 1));
+                if (f == null) continue;
+                string text = line.Substring(eq + 1).Trim();
+                if (f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType))
+                {
+                    // A reference: `.` is the prefab's root, any other value a path of children from it.
+                    GameObject target = text == "." ? root : Walk(root, text);
+                    f.SetValue(c, f.FieldType == typeof(GameObject) ? (object)target : target.GetComponent(f.FieldType));
+                    return;
+                }
+                f.SetValue(c, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, text)
+                    : Convert.ChangeType(text, f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                return;
+            }
+            Debug.LogWarning("Prefab value has no field: " + line);
         }
 
         static void AddAll(GameObject go, string list)

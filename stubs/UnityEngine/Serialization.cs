@@ -146,8 +146,8 @@ namespace UnityEngine
         }
 
         // Gives every null Inspector reference of the tree's components a value, as a saved scene or
-        // prefab would: a child named after the field carrying the field's type (a script type already in
-        // the scene, or in the prefab, is referenced instead), a blank placeholder for art, empty arrays
+        // prefab would: a child named after the field carrying the field's type (with no such child, a script
+        // type already in the scene, or in the prefab, is referenced instead), a blank placeholder for art, empty arrays
         // and lists, "" for strings.
         internal static void Wire(GameObject root, bool asset)
         {
@@ -162,8 +162,9 @@ namespace UnityEngine
                 foreach (FieldInfo f in Serialized.Of(owner.GetType()))
                 {
                     if (f.DeclaringType.Assembly == typeof(Object).Assembly && !f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
-                    if (f.IsDefined(typeof(HideInInspector), false) || f.GetValue(owner) != null) continue;
+                    if (f.IsDefined(typeof(HideInInspector), false)) continue;
                     Type ft = f.FieldType;
+                    if (FillList(owner, f, work, item.Value) || f.GetValue(owner) != null) continue;
                     if (ft == typeof(string)) f.SetValue(owner, "");
                     else if (ft.IsArray) f.SetValue(owner, Array.CreateInstance(ft.GetElementType(), 0));
                     else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(owner, Activator.CreateInstance(ft));
@@ -171,7 +172,9 @@ namespace UnityEngine
                     else if (ft == typeof(GameObject)) f.SetValue(owner, Child(owner.gameObject, f.Name));
                     else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && !item.Value.Contains(ft))
                     {
-                        Component target = Existing(ft, asset ? root : null, owner);
+                        Transform named = owner.transform.Find(f.Name);
+                        Component target = named != null ? named.GetComponent(ft) : null;
+                        if (target == null) target = Existing(ft, asset ? root : null, owner);
                         if (target == null)
                         {
                             GameObject child = Child(owner.gameObject, f.Name);
@@ -184,6 +187,42 @@ namespace UnityEngine
                     }
                 }
             }
+        }
+
+        // A list or array field holds the owner's children named `field[0]`, `field[1]`, ... in order:
+        // the child itself, its component of the element type, or a blank placeholder for art.
+        static bool FillList(Component owner, FieldInfo f, Queue<KeyValuePair<Component, HashSet<Type>>> work, HashSet<Type> chain)
+        {
+            Type ft = f.FieldType;
+            Type et = ft.IsArray ? ft.GetElementType()
+                : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
+            IList current = f.GetValue(owner) as IList;
+            if (et == null || (current != null && current.Count > 0)) return false;
+            List<object> items = new List<object>();
+            Transform child;
+            while ((child = owner.transform.Find(f.Name + "[" + items.Count + "]")) != null)
+            {
+                GameObject go = child.gameObject;
+                if (et == typeof(GameObject)) items.Add(go);
+                else if (Resources.IsArt(et)) items.Add(Resources.Placeholder(et, go.name));
+                else if (typeof(Component).IsAssignableFrom(et))
+                {
+                    Component c = go.GetComponent(et);
+                    if (c == null)
+                    {
+                        c = go.AddComponent(et);
+                        work.Enqueue(new KeyValuePair<Component, HashSet<Type>>(c, chain));
+                    }
+                    items.Add(c);
+                }
+                else return false;
+            }
+            if (items.Count == 0) return false;
+            IList list = ft.IsArray ? (IList)Array.CreateInstance(et, items.Count) : (IList)Activator.CreateInstance(ft);
+            for (int i = 0; i < items.Count; i++)
+                if (ft.IsArray) list[i] = items[i]; else list.Add(items[i]);
+            f.SetValue(owner, list);
+            return true;
         }
 
         static Component Existing(Type type, GameObject prefabRoot, Component owner)

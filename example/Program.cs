@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Threading;
+using UnityEngine;
+
+/// <summary>
+/// The Unity player's part: starts the server stand-in, loads the first scene, drives frames in
+/// real time and lets a person act on the screen. Each line typed on stdin, `object method
+/// [argument]`, is sent to that object with SendMessage once the object is on screen and no
+/// request is pending. The run ends on Application.Quit, or at end of input once the typed lines
+/// are delivered and the frames have settled.
+/// </summary>
+public static class Program
+{
+    const float FrameSeconds = 1f / 30f;
+    const float SettleSeconds = 8f;
+    const float GiveUpSeconds = 60f;
+
+    public static int Main(string[] args)
+    {
+        using (ServerStandIn server = new ServerStandIn())
+        {
+            server.LoadReplies(ServerStandIn.DefaultRepliesFolder);
+            server.Log = Console.Out;
+            server.Start();
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+            Console.WriteLine("[host] server stand-in at " + server.Url);
+
+            Queue<string> typed = new Queue<string>();
+            bool endOfInput = false;
+            Thread reader = new Thread(() =>
+            {
+                string line;
+                while ((line = Console.In.ReadLine()) != null)
+                {
+                    string l = line.Trim();
+                    if (l.Length > 0 && !l.StartsWith("#")) Host.Post(() => typed.Enqueue(l));
+                }
+                Host.Post(() => endOfInput = true);
+            });
+            reader.IsBackground = true;
+            reader.Start();
+
+            Scenes.Register();
+            Application.LoadLevel(Scenes.FirstScene);
+            ScreenLog screen = new ScreenLog();
+            string scene = null;
+            float lastChange = 0f;
+            Stopwatch clock = Stopwatch.StartNew();
+            while (!Host.QuitRequested)
+            {
+                Host.Step(FrameSeconds);
+                if (!Define.has_call_back) lastChange = Time.time;
+                if (Application.loadedLevelName != scene)
+                {
+                    scene = Application.loadedLevelName;
+                    lastChange = Time.time;
+                }
+                screen.Look();
+                if (typed.Count > 0 && Time.time - lastChange >= 1f && Scenes.Act(typed.Peek()))
+                {
+                    typed.Dequeue();
+                    lastChange = Time.time;
+                }
+                if (endOfInput && typed.Count == 0 && Time.time - lastChange >= SettleSeconds) break;
+                if (endOfInput && typed.Count > 0 && Time.time - lastChange >= GiveUpSeconds)
+                {
+                    Console.WriteLine("[host] not delivered: " + string.Join(" | ", typed));
+                    break;
+                }
+                int ahead = (int)(Time.realtimeSinceStartup * 1000f - clock.ElapsedMilliseconds);
+                if (ahead > 0) Thread.Sleep(ahead);
+            }
+            Console.WriteLine("[host] " + (Host.QuitRequested ? "Application.Quit" : "end of input") + " after " + Time.time.ToString("0.0") + " s of game time, scene '" + Application.loadedLevelName + "'");
+        }
+        // As the player's process ends: threads the game started (Red_Dot_manager's) end with it.
+        Environment.Exit(0);
+        return 0;
+    }
+}
+
+/// <summary>Prints what shows on the screen: the loading bar, tips and the groups that open.</summary>
+class ScreenLog
+{
+    int loadingQuarter;
+    Define.UI_submenu menu = Define.UI_submenu.KNULL;
+    readonly HashSet<object> seen = new HashSet<object>();
+    readonly HashSet<GameObject> shown = new HashSet<GameObject>();
+
+    public void Look()
+    {
+        GameObject root = GameObject.Find("UI_Root");
+        if (root == null) return;
+        Root_Page page = root.GetComponent<Root_Page>();
+        if (page != null && (int)(page.loading_bar_img.fillAmount * 4f) > loadingQuarter)
+        {
+            loadingQuarter = (int)(page.loading_bar_img.fillAmount * 4f);
+            Console.WriteLine("[screen] loading bar " + loadingQuarter * 25 + "%");
+        }
+        if (Define.UI_Root_mngr != null && UI_Root_manager.get_current_ui() != menu)
+        {
+            menu = UI_Root_manager.get_current_ui();
+            UI_Root_manager ui = Define.UI_Root_mngr;
+            Console.WriteLine("[screen] " + menu + " of " + Game_Data.tribe.name + " (gold " + ui.GoldCountText.text + ", diamonds " + ui.DiamondsCountText.text + ", exp " + ui.ExpCountText.text + ", faith " + ui.BeliefCountText.text + ")");
+        }
+        TutoralManager tutorial = TutoralManager.getInstance();
+        if (tutorial != null && tutorial.Panal.activeInHierarchy && tutorial.infoText.text.Length > 0 && seen.Add(tutorial.infoText.text))
+            Console.WriteLine("[screen] tutorial: " + tutorial.infoText.text);
+        foreach (Text_tip tip in root.GetComponentsInChildren<Text_tip>())
+            if (seen.Add(tip)) Console.WriteLine("[screen] tip: " + tip.info.text);
+        foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
+        {
+            if (!t.name.Contains("group")) continue;
+            Server_select_manager servers = t.GetComponent<Server_select_manager>();
+            if (t.gameObject.activeInHierarchy && shown.Add(t.gameObject))
+                Console.WriteLine("[screen] " + t.name + " shown" + (servers != null ? ": " + servers.currentText.text : ""));
+            else if (!t.gameObject.activeInHierarchy && shown.Remove(t.gameObject)) Console.WriteLine("[screen] " + t.name + " hidden");
+        }
+    }
+}

@@ -1,0 +1,449 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class HeroesTests : IDisposable
+{
+    private readonly ServerStandIn server = new ServerStandIn();
+    private readonly string dataPath = Path.Combine(Path.GetTempPath(), "heroes-tests-" + Guid.NewGuid().ToString("N"));
+    private UI_Root_manager ui;
+
+    public HeroesTests()
+    {
+        Directory.CreateDirectory(dataPath);
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
+        Host.Reset();
+        PlayerPrefs.DeleteAll();
+        server.Start();
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+        Define.has_call_back = true;
+        GameSetting.GameHttpUrl = "http://203.0.113.10:9001/default.ashx";
+
+        // The first scene's singletons, kept across the load of the main scene.
+        GameObject xxx = Host.CreateSceneObject("XXX");
+        UnityEngine.Object.DontDestroyOnLoad(xxx);
+        Base_Data.base_data.init();
+        if ((object)Singleton<ResourcesManager>.GetInstance() == null)
+        {
+            ResourcesManager resources = xxx.AddComponent<ResourcesManager>();
+            resources.SetInstance(resources);
+            resources.Init();
+        }
+        Host.CreateSceneObject("Audio_manager", typeof(Audio_manager));
+        Host.CreateSceneObject("UI_Root", typeof(Root_Page));
+        Preload preload = Host.CreateSceneObject("Preload", typeof(Preload)).GetComponent<Preload>();
+        preload.hero_icon_size = preload.item_size = preload.fish_size = preload.skill_size = preload.hero_small_size
+            = preload.boss_icon_size = preload.seed_icon_size = preload.hero_gallery_icon_size = new Vector2(128, 128);
+        preload.material_size = new Vector2(56, 56);
+        preload.totem_size = new Vector2(120, 120);
+        preload.mood_icon_size = preload.god_gallery_icon_size = preload.boss_gallery_icon_size = new Vector2(256, 256);
+        preload.talent_sp = new Sprite[] { preload.hero_icon, preload.hero_icon, preload.hero_icon, preload.hero_icon };
+        for (int i = 0; i < 300; i++) Host.Step(0.02f);
+        // Root_Page asks for the game info once the icons are cut; the main scene is built instead.
+        Define.has_call_back = true;
+        TimeOutManager.getInstance().stop_timer();
+        server.SetReply(1064, "int 0\nstring");
+
+        Host.RegisterScene("main", () =>
+        {
+            Transform root = Host.CreateSceneObject("UI_Root", typeof(Canvas)).transform;
+            Host.CreateSceneObject("TutoralManager", typeof(TutoralManager)).transform.SetParent(root);
+            ui = Host.CreateSceneObject("UI_Root_manager", typeof(UI_Root_manager)).GetComponent<UI_Root_manager>();
+            ui.transform.SetParent(root);
+            foreach (GameObject list in new[] { ui.hero_element_list, ui.item_element_list })
+            {
+                list.AddComponent<RectTransform>();
+                list.AddComponent<GridLayoutGroup>();
+                list.AddComponent<Scroll_list_element_container>();
+            }
+        });
+        Application.LoadLevel("main");
+        Host.Step(0.02f);
+
+        Game_Data.heroes.Clear();
+        Game_Data.the_army_hero_index = new List<int>();
+        Game_Data.the_arena_hero_index = new List<int>();
+        Game_Data.tribe = new Tribe { gold = 1000, exp = 1000, faith = 1000 };
+        Game_Data.warehouse_stock = new Stock();
+        Game_Data.CurrentUnlockLevel[0] = 30;
+        Game_Data.daliytask.Clear();
+        foreach (int task in Enum.GetValues(typeof(Define.DaliyTaskType))) Game_Data.daliytask[task] = new DaliyTask { id = task };
+        // Every tutorial is finished, as for a player past them.
+        Game_Data.tutor_data = new Dictionary<Define.Tutoral_Type, TutoralSData>();
+        foreach (Define.Tutoral_Type type in Enum.GetValues(typeof(Define.Tutoral_Type))) Game_Data.tutor_data[type] = new TutoralSData { step = 100 };
+    }
+
+    public void Dispose()
+    {
+        // The menu index and pop-up stack are static: clean_all clears them before it reaches the
+        // battle objects, which this scene leaves unset.
+        try { ui.clean_all(); } catch (NullReferenceException) { }
+        Game_Data.CurrentUnlockLevel[0] = 1;
+        Define.hero_gallery = Define.god_gallery = 0;
+        Define.enable_gods = new List<int>();
+        server.Dispose();
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+        Host.Reset();
+        Directory.Delete(dataPath, true);
+    }
+
+    private static void StepUntil(Func<bool> done)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!done() && watch.Elapsed < TimeSpan.FromSeconds(10))
+        {
+            Host.Step(0.05f);
+            System.Threading.Thread.Sleep(5);
+        }
+        Assert.True(done());
+    }
+
+    private static void Click(GameObject go)
+    {
+        MyButton.Get(go).OnPointerClick(null);
+    }
+
+    private static void Frames(int n = 10)
+    {
+        for (int i = 0; i < n; i++) Host.Step(0.02f);
+    }
+
+    private static Hero AddHero(int id, int type, int level, bool inArmy)
+    {
+        Game_Data.add_new_hero(id, type, level);
+        Hero hero = Game_Data.heroes[id];
+        hero.is_for_battle = hero.is_for_battle_in_plan = inArmy;
+        if (inArmy) Game_Data.the_army_hero_index.Add(id);
+        return hero;
+    }
+
+    // The army menu's buttons: 0 gallery, 1 formation, 2 heroes, 3 gods, 4 totem merge.
+    private void Army(int button)
+    {
+        Army_menu_manager army = Host.CreateSceneObject("army", typeof(Army_menu_manager)).GetComponent<Army_menu_manager>();
+        army.btn_Onclick(new GameObject("army_btn" + button));
+        Frames();
+    }
+
+    private void Send(int actionId, string reply, Action send)
+    {
+        server.SetReply(actionId, reply);
+        send();
+        Assert.False(Define.has_call_back);
+        StepUntil(() => Define.has_call_back);
+    }
+
+    private T Menu<T>(Define.UI_submenu menu)
+    {
+        T manager = ui.switch_to_submenu_and_get_menu_manager<T>(menu);
+        Frames();
+        return manager;
+    }
+
+    private Tip_popmenu Tip()
+    {
+        return ui.open_popmenu_and_get_manager<Tip_popmenu>(Define.UI_popmenu.Tip_popmenu);
+    }
+
+    [Fact]
+    public void HeroInformationUpgradesTheHeroPickedInTheHeroesMenu()
+    {
+        Hero hero = AddHero(7, 2, 1, true);
+        Army(2);
+        Text title = ui.get_current_menu_manager<Heroes_menu_manager>().title_auto_txt.GetComponent<Text>();
+        Assert.Equal(Language_manager.get_value(Define.string_type.Ui, "hero_qianghua_title"), title.text);
+        Click(Define.hero_element_container.element_list[0]);
+        Hero_information_manager info = ui.get_current_menu_manager<Hero_information_manager>();
+        Assert.Equal("lv.1", info.level_txt.text);
+
+        Send(1010, "int 4", info.upgrade_hero);
+
+        Assert.Equal(2, hero.level);
+        Assert.Equal("lv.2", info.level_txt.text);
+        Assert.Equal(4, Game_Data.tribe.skillpoint);
+        Assert.Equal(1000 - 200, Game_Data.tribe.gold);
+        Assert.Equal(1000 - 20, Game_Data.tribe.exp);
+    }
+
+    [Fact]
+    public void UpgradeListLevelsAHeroOfTheArmyAndAddsToThePower()
+    {
+        Hero hero = AddHero(3, 2, 1, true);
+        Hero_upgrade_manager menu = Menu<Hero_upgrade_manager>(Define.UI_submenu.Hero_Upgrade_Menu);
+        heroUpgrade_item row = menu.GetComponentInChildren<heroUpgrade_item>();
+        int power = Common.get_attack_count(hero);
+        Assert.Equal(power.ToString(), menu.AttackCountText.text);
+
+        Send(1010, "int 1", () => EventTriggerListener.Get(row.upgrade_btn).OnPointerClick(null));
+
+        Assert.Equal(2, hero.level);
+        Assert.Equal("Lv.2", row.levelText.text);
+        Assert.Equal(Common.convert_int_to_string(Common.get_attack_count(hero)), menu.AttackCountText.text);
+    }
+
+    [Fact]
+    public void FarmerEvolvesIntoTheWarriorClassWithAction1011()
+    {
+        Hero hero = AddHero(1, 1, 5, true);
+        Army(2);
+        Click(Define.hero_element_container.element_list[0]);
+        ui.get_current_menu_manager<Hero_information_manager>().evolve_hero();
+        ui.get_current_menu_manager<FarmerEvolve_menu_manager>().item_OnClick(0);
+        Hero_evolve_manager evolve = ui.get_current_menu_manager<Hero_evolve_manager>();
+        server.SetReply(1108, "");
+
+        Send(1011, "", evolve.evolve_btn_click);
+
+        Assert.Equal(2, hero.type);
+        Assert.Equal(1, hero.level);
+        Assert.Equal(1000 - Base_Data.creature[2].evolve_cost.gold, Game_Data.tribe.gold);
+        Assert.NotEqual(0L, Define.hero_gallery & (1L << 1));
+    }
+
+    [Fact]
+    public void DismissingMarkedHeroesRemovesThemAndPaysTheirReward()
+    {
+        AddHero(1, 2, 1, true);
+        AddHero(2, 2, 3, false);
+        Menu<Hero_delet_menu_manager>(Define.UI_submenu.heroes_delet_menu);
+        Hero_delet_menu_manager menu = ui.get_current_menu_manager<Hero_delet_menu_manager>();
+        Click(Define.hero_element_container.element_list[0]);
+        Click(Define.hero_element_container.element_list[1]);
+        menu.apply_format_and_back_to_heroes_menu();
+
+        Send(1063, "", Tip().ok_click);
+        Frames(60);
+
+        Assert.Equal(new[] { 1 }, Game_Data.heroes.Keys);
+        // A rank 2 hero of level 3 is paid from row 50 + 10 + 3.
+        Assert.Equal(1000 + Base_Data.dismisseHeroData[63].gold, Game_Data.tribe.gold);
+    }
+
+    [Fact]
+    public void FormationAddsAPickedHeroToTheArmyWithAction1008()
+    {
+        AddHero(1, 2, 1, true);
+        AddHero(2, 3, 1, false);
+        Army(1);
+        Heros_Format_Menu menu = ui.get_current_menu_manager<Heros_Format_Menu>();
+        Click(Define.hero_element_container.element_list[1]);
+        Assert.Equal("2/6", menu.count_text.text);
+
+        Send(1008, "", menu.apply_format_and_back_to_heroes_menu);
+
+        Assert.Equal(new[] { 1, 2 }, Game_Data.the_army_hero_index);
+        Assert.True(Game_Data.heroes[2].is_for_battle);
+    }
+
+    [Fact]
+    public void SkillUpgradeLearnsTheFirstSkillForOnePoint()
+    {
+        Hero hero = AddHero(1, 2, 1, true);
+        Game_Data.tribe.skillpoint = 3;
+        Army(2);
+        Click(Define.hero_element_container.element_list[0]);
+        ui.get_current_menu_manager<Hero_information_manager>().skill_btn_click(0);
+        Skill_Upgread_menu_manager menu = ui.get_current_menu_manager<Skill_Upgread_menu_manager>();
+        skill_upgread_item row = menu.mItemList[0].GetComponent<skill_upgread_item>();
+
+        Send(1062, "", () => Click(row.buttonObj));
+
+        Assert.Equal(1, hero.skill_level[0]);
+        Assert.Equal(2, Game_Data.tribe.skillpoint);
+        Assert.Equal("Lv.1", row.cdText.text);
+    }
+
+    [Fact]
+    public void TalentChangeAddsTheServersTalentForOneItem()
+    {
+        Hero hero = AddHero(1, 2, 1, true);
+        Game_Data.warehouse_stock.items[6] = 2;
+        Army(2);
+        Click(Define.hero_element_container.element_list[0]);
+        ui.get_current_menu_manager<Hero_information_manager>().talent_onclick();
+        Talent_popmenu_manager talent = ui.open_popmenu_and_get_manager<Talent_popmenu_manager>(Define.UI_popmenu.Talent_Popmenu);
+        talent.talent_change(0);
+
+        Send(1098, "int 2", Tip().ok_click);
+
+        Assert.Equal(new[] { 2 }, hero.talents);
+        Assert.Equal(1, Game_Data.warehouse_stock.items[6]);
+        Assert.True(talent.talent_btn_img[0].gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void PickingAHeroForAFishFoodItemAddsFiveMeals()
+    {
+        Hero hero = AddHero(1, 2, 1, true);
+        Game_Data.warehouse_stock.items[4] = 1;
+        Select_heroe_menu_manager select = ui.open_popmenu_and_get_manager<Select_heroe_menu_manager>(Define.UI_popmenu.Select_hero_Popmenu);
+        select.init();
+        Frames();
+
+        Send(1101, "", () => Click(Define.hero_element_container.element_list[0]));
+
+        Assert.Equal(5, hero.eate_fish_count);
+        Assert.Equal(0, Game_Data.warehouse_stock.items[4]);
+        Assert.False(ui.has_popmenu_active());
+    }
+
+    [Fact]
+    public void FishFromTheCreelIsFedToThePickedHero()
+    {
+        Hero hero = AddHero(1, 2, 1, true);
+        hero.eate_fish_count = 1;
+        Game_Data.warehouse_stock.fishes[2] = 2;
+        Menu<Creel_menu_manager>(Define.UI_submenu.Creel_menu).Fish_Use_OnClick();
+        Frames();
+        Click(Define.hero_element_container.element_list[0]);
+        Hero_UseFish_popmenu feed = ui.open_popmenu_and_get_manager<Hero_UseFish_popmenu>(Define.UI_popmenu.Hero_UseFish_popmenu);
+
+        Send(1056, "", feed.sure_btn_click);
+
+        Assert.Equal(0, hero.eate_fish_count);
+        Assert.Equal(1, Game_Data.warehouse_stock.fishes[2]);
+        Assert.Equal(Base_Data.fish[2].attribute_bouns[Define.Attribute_type.Hit_Point], hero.attribute_bouns[Define.Attribute_type.Hit_Point]);
+    }
+
+    [Fact]
+    public void FeedingAFishAddsItsBonusToTheHero()
+    {
+        Hero hero = AddHero(1, 2, 1, true);
+        hero.eate_fish_count = 2;
+        Game_Data.warehouse_stock.fishes[2] = 3;
+        Army(2);
+        Click(Define.hero_element_container.element_list[0]);
+        ui.get_current_menu_manager<Hero_information_manager>().use_fish_OnClick();
+        EatFish_menu_manager menu = ui.get_current_menu_manager<EatFish_menu_manager>();
+
+        Send(1056, "", menu.Fish_Use_OnClick);
+
+        Assert.Equal(1, hero.eate_fish_count);
+        Assert.Equal(2, Game_Data.warehouse_stock.fishes[2]);
+        Assert.Equal(Base_Data.fish[2].attribute_bouns[Define.Attribute_type.Hit_Point], hero.attribute_bouns[Define.Attribute_type.Hit_Point]);
+    }
+
+    [Fact]
+    public void GalleryOpensTheUnlockedHerosPage()
+    {
+        Define.hero_gallery = 1L << 1;
+        Army(0);
+        Gallery_element cell = ui.GetComponentsInChildren<Gallery_element>(true)[1];
+        Click(cell.gameObject);
+
+        Gallery_Creature_popmenu_manager page = ui.GetComponentInChildren<Gallery_Creature_popmenu_manager>();
+        Assert.Equal(Language_manager.get_value(Define.string_type.Creature, Base_Data.creature[2].name_key), page.title_txt.text);
+
+        Define.god_gallery = 1L << 2;
+        page.back_onclick();
+        ui.GetComponentInChildren<Gallery_menu_manager>().switch_to_god();
+        Click(ui.GetComponentsInChildren<Gallery_element>(true)[2].gameObject);
+        Assert.Equal(Language_manager.get_value(Define.string_type.Ui, "god_name_3"), ui.GetComponentInChildren<Gallery_God_popmenu_manager>().title_txt.text);
+    }
+
+    private god_item GodsMenuWithGods(params int[] equipped)
+    {
+        Game_Data.gods.Clear();
+        for (int i = 1; i <= 3; i++) Game_Data.gods[i] = new God(0, 0) { type = i, level = 1 };
+        Game_Data.current_gods = new List<int>(equipped);
+        Define.enable_gods = new List<int> { 1, 2, 3 };
+        Game_Data.reset_god_list();
+        Army(3);
+        return ui.get_current_menu_manager<Gods_menu_manager>().UseGodList[0].GetComponent<god_item>();
+    }
+
+    [Fact]
+    public void GodLevelsUpForFaithWithActions10151And1015()
+    {
+        god_item slot = GodsMenuWithGods(1, 0, 0);
+        server.SetReply(1015, "");
+
+        Send(10151, "", () => slot.btn_pressed(slot.ZhuruButton.gameObject));
+
+        Assert.Equal(2, Game_Data.gods[1].level);
+        Assert.Equal(1000 - Base_Data.god_upgerade[2].faith, Game_Data.tribe.faith);
+        Assert.Equal("Lv.2", slot.level.text);
+    }
+
+    [Fact]
+    public void ChangingAGodReplacesTheSlotWithAction1016()
+    {
+        god_item slot = GodsMenuWithGods(1, 0, 0);
+        god_pop_item other = ui.GetComponentInChildren<god_pop_item>();
+        Click(other.button);
+        Click(other.SelectButton.gameObject);
+        slot.GodButton.onClick.Invoke();
+        Change_god_popmenu change = ui.open_popmenu_and_get_manager<Change_god_popmenu>(Define.UI_popmenu.Change_God_Popmenu);
+
+        Send(1016, "", change.change);
+
+        Assert.Equal(new[] { other.getId(), 0, 0 }, Game_Data.current_gods);
+        Assert.Equal(other.getId(), slot.getId());
+        Assert.False(ui.has_popmenu_active());
+    }
+
+    [Fact]
+    public void TotemIsEquippedOnTheHerosSlotForGold()
+    {
+        Hero hero = AddHero(1, 2, 1, true);
+        Game_Data.warehouse_stock.totems[1] = 2;
+        Army(2);
+        Click(Define.hero_element_container.element_list[0]);
+        ui.get_current_menu_manager<Hero_information_manager>().totem_btn_click(0);
+        Frames(60);
+        totem_equip_menu_manager menu = ui.get_current_menu_manager<totem_equip_menu_manager>();
+        totem_item totem = Array.Find(menu.GetComponentsInChildren<totem_item>(), t => t.id == 1);
+        Click(totem.gameObject);
+        menu.equp_click();
+
+        Send(1012, "", Tip().ok_click);
+
+        Assert.Equal(1, hero.totem_list[0].type);
+        Assert.Equal(1, Game_Data.warehouse_stock.totems[1]);
+        Assert.Equal(1000 - 100, Game_Data.tribe.gold);
+    }
+
+    [Fact]
+    public void ThreeTotemsMergeIntoTheServersTotemWithAction1020()
+    {
+        Game_Data.warehouse_stock.totems[1] = 3;
+        Army(4);
+        totem_hecheng_menu_manager menu = ui.get_current_menu_manager<totem_hecheng_menu_manager>();
+        for (int i = 0; i < 3; i++) menu.putin_onclick();
+        menu.hecheng();
+        totem_hecheng_popmenu_manager confirm = ui.open_popmenu_and_get_manager<totem_hecheng_popmenu_manager>(Define.UI_popmenu.totem_hecheng_popmenu);
+
+        Send(1020, "int 13\nstring", confirm.sure);
+
+        Assert.Equal(0, Game_Data.warehouse_stock.totems[1]);
+        Assert.Equal(1, Game_Data.warehouse_stock.totems[13]);
+    }
+
+    [Fact]
+    public void ForgeTurnsThreeTotemsOfTheLastClassIntoOneOfTheNextLevel()
+    {
+        Game_Data.warehouse_stock.totems[12] = 3;
+        Totem_menu_manager menu = Menu<Totem_menu_manager>(Define.UI_submenu.Totem_Menu);
+        for (int i = 0; i < 3; i++) Click(Define.item_element_container.element_list[0]);
+        menu.accept_and_begin_to_forge();
+
+        Assert.Equal(0, Game_Data.warehouse_stock.totems[12]);
+        Assert.Equal(1, Game_Data.warehouse_stock.totems[24]);
+    }
+
+    [Fact]
+    public void FaithMenuOpensOnItsFirstTabAndGoesBackToTheVillage()
+    {
+        Xinyang_menu_manager menu = Menu<Xinyang_menu_manager>(Define.UI_submenu.Xinyang_menu);
+        Assert.True(menu.top_togo_light_list[0].activeSelf);
+        Assert.False(menu.top_togo_light_list[1].activeSelf);
+
+        menu.back();
+
+        Assert.Equal(Define.UI_submenu.Op_Menu, UI_Root_manager.get_current_ui());
+    }
+}

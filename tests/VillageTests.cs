@@ -1,0 +1,337 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class VillageTests : IDisposable
+{
+    private readonly ServerStandIn server = new ServerStandIn();
+    private readonly string dataPath = Path.Combine(Path.GetTempPath(), "village-tests-" + Guid.NewGuid().ToString("N"));
+    private UI_Root_manager ui;
+
+    static StringWriter LOG; static TextWriter OLD;
+    public VillageTests()
+    {
+        OLD = Console.Out; LOG = new StringWriter(); Console.SetOut(LOG);
+        Directory.CreateDirectory(dataPath);
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
+        Host.Reset();
+        server.LoadReplies(ServerStandIn.DefaultRepliesFolder);
+        server.Log = Console.Out;
+        server.Start();
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+        Define.has_call_back = true;
+
+        // The start: first scene (tables, texts, audio, singletons), new_game (icon sheets, game
+        // info), login (left out), then the main scene.
+        Host.RegisterScene("new_game", () =>
+        {
+            Host.CreateSceneObject("UI_Root", typeof(Root_Page));
+            Preload preload = Host.CreateSceneObject("Preload", typeof(Preload)).GetComponent<Preload>();
+            preload.hero_icon_size = preload.item_size = preload.fish_size = preload.skill_size = preload.hero_small_size
+                = preload.boss_icon_size = preload.seed_icon_size = preload.hero_gallery_icon_size = new Vector2(128, 128);
+            preload.material_size = new Vector2(56, 56);
+            preload.totem_size = new Vector2(120, 120);
+            preload.mood_icon_size = preload.god_gallery_icon_size = preload.boss_gallery_icon_size = new Vector2(256, 256);
+        });
+        Host.RegisterScene("login", () => { });
+        Host.RegisterScene("main", () =>
+        {
+            GameObject root = Host.CreateSceneObject("UI_Root", typeof(Canvas));
+            Host.CreateSceneObject("TutoralManager", typeof(TutoralManager)).transform.SetParent(root.transform, false);
+            ui = Host.CreateSceneObject("UI_Root_manager", typeof(UI_Root_manager)).GetComponent<UI_Root_manager>();
+            ui.transform.SetParent(root.transform, false);
+            ui.hero_element_list.AddComponent<Scroll_list_element_container>();
+            ui.item_element_list.AddComponent<Scroll_list_element_container>();
+            for (int i = 0; i < 6; i++)
+                ui.home_mngr.char_mngr.carrot_list.Add(new GameObject("carrot_" + i).AddComponent<SpriteRenderer>());
+            for (int i = 0; i < 5; i++)
+            {
+                ui.shortcut_mngr.shortcut_ctl.Add(Host.CreateSceneObject("shortcut_" + i, typeof(Short_Cut_controller)).GetComponent<Short_Cut_controller>());
+                ui.shortcut_mngr.gary_sprite_list.Add(Resources.Load<Sprite>("gray_" + i));
+            }
+        });
+        Host.CreateSceneObject("Audio_manager", typeof(Audio_manager), typeof(AudioListener));
+        Host.CreateSceneObject("XXX", typeof(Init_Data)).GetComponent<Init_Data>().fcm.AddComponent<Text>();
+        StepUntil(() => Application.loadedLevelName == "login");
+
+        // What login leaves: the game server's address, the tribe with no army (so no battle runs
+        // beside the village); the village's random event is over.
+        GameSetting.GameHttpUrl = "http://203.0.113.10:9001/Service.aspx";
+        Game_Data.the_army_hero_index.Clear();
+        Home_Character_manager.is_formation_open = false;
+        server.SetReply(1074, "int 1\ndouble 0\nint 1");
+        Game_Data.tribe = new Tribe { level = 1 };
+        Game_Data.fields.Clear();
+        for (int i = 0; i < 6; i++) Game_Data.fields.Add(new Field());
+        Application.LoadLevel("main");
+        Step(5);
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(OLD);
+        ui.clean_all(); // the menu and pop-up stacks are static: leave as backto_login does
+        server.Dispose();
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+        Host.Reset();
+        Directory.Delete(dataPath, true);
+    }
+
+    static string Tail() { string t = LOG.ToString(); System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex("Exception: .*\n(   at .*\n){1,6}"); string o = ""; foreach (System.Text.RegularExpressions.Match m in r.Matches(t)) if (!m.Value.Contains("Battle_Combat") && !m.Value.Contains("Manual_")) o += m.Value; foreach (string l in t.Split('\n')) if (!l.StartsWith("   at ") && !l.StartsWith("Exception")) o += l + "\n"; return o; }
+    private static void Step(int frames)
+    {
+        for (int i = 0; i < frames; i++) Host.Step(0.05f);
+    }
+
+    private static void StepUntil(Func<bool> done)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!done() && watch.Elapsed < TimeSpan.FromSeconds(10))
+        {
+            Host.Step(0.1f);
+            System.Threading.Thread.Sleep(1);
+        }
+        if (!done()) File.WriteAllText("/tmp/village/fail-" + Guid.NewGuid().ToString("N") + ".txt", "sign=" + Red_Dot.has_sign_in + " formation=" + Home_Character_manager.is_formation_open + "\n" + string.Join("\n", Array.FindAll(LOG.ToString().Split('\n'), l => !l.StartsWith("   at") && !l.StartsWith("Exception"))));
+        Assert.True(done(), "DIAG cb=" + Define.has_call_back + " fish=" + Define.FinshingState + " ui=" + UI_Root_manager.get_current_ui() + " level=" + Application.loadedLevelName + " manual=" + Define.is_manual_mode + " pvp=" + Define.is_pvp_fighting + " tut=" + TutoralManager.getInstance() + "\nLOG:" + Tail());
+    }
+
+    private static void Click(GameObject go)
+    {
+        MyButton.Get(go).OnPointerClick(null);
+    }
+
+    private Village_Button Building(Define.UI_submenu menu)
+    {
+        Village_Button button = Host.CreateSceneObject("building", typeof(Village_Button)).GetComponent<Village_Button>();
+        button.new_submenu_index = menu;
+        button.parent_submenu_index = Define.UI_submenu.Op_Menu;
+        return button;
+    }
+
+    [Fact]
+    public void SigningInOnTheCalendarGrantsTheNextDaysReward()
+    {
+        server.SetReply(1033, "int 2\ndouble 90000");
+        server.SetReply(1032, "");
+        Red_Dot.has_sign_in = false;
+        Game_Data.warehouse_stock = new Stock();
+
+        Click(Building(Define.UI_submenu.Qiandao_menu).gameObject);
+        StepUntil(() => UI_Root_manager.get_current_ui() == Define.UI_submenu.Qiandao_menu);
+        Qiandao_menu_manager menu = ui.get_current_menu_manager<Qiandao_menu_manager>();
+        Assert.Equal(2, Game_Data.TotalSignDay);
+        Assert.True(menu.item_list[1].GetComponent<qiandao_item>().duihao.activeSelf);
+        Assert.False(menu.item_list[2].GetComponent<qiandao_item>().duihao.activeSelf);
+
+        Click(menu.seven_bg.gameObject);
+        StepUntil(() => Red_Dot.has_sign_in);
+        Assert.Equal(5, Game_Data.warehouse_stock.materials[1]);
+        Assert.True(menu.item_list[2].GetComponent<qiandao_item>().duihao.activeSelf);
+        Assert.True(Define.has_call_back);
+    }
+
+    [Fact]
+    public void ClickingAWalkerInTheFaithMoodCollectsFaith()
+    {
+        server.SetReply(1087, "int 40");
+        Game_Data.tribe.remain_faith = 1;
+        Step(1);
+        Village_Walker walker = ui.home_mngr.char_mngr.GetComponentInChildren<Village_Walker>();
+        walker.copy_truth_value(100, true, -1, 0);
+
+        Click(walker.gameObject);
+        StepUntil(() => Game_Data.tribe.remain_faith == 40 && Game_Data.tribe.faith == 1);
+        Assert.True(Define.has_call_back);
+    }
+
+    [Fact]
+    public void ClaimingAMailsAttachmentAddsItAndDeletesTheMail()
+    {
+        server.SetReply(1051, "int 1\nbegin\nint 7\nstring Gift\nstring 0_500|4_3_2\nlong 1462060800\nstring Elder\nbyte 0\nend");
+        server.SetReply(1053, "");
+        server.SetReply(1052, "");
+        Game_Data.warehouse_stock = new Stock();
+
+        Click(Building(Define.UI_submenu.Xinxiang_menu).gameObject);
+        StepUntil(() => UI_Root_manager.get_current_ui() == Define.UI_submenu.Xinxiang_menu);
+        Step(1);
+        xinxiang_item row = ui.get_current_menu_manager<Xinxiang_menu_manager>().Contaner.GetComponentInChildren<xinxiang_item>();
+        Assert.Equal("Elder", row.title.text);
+
+        Click(row.gameObject);
+        Xinjian_menu_manager mail = ui.get_current_menu_manager<Xinjian_menu_manager>();
+        Assert.Equal("Gift", mail.info.text);
+        Assert.Equal(2, mail.reward_conter.childCount);
+        mail.reward_click();
+        StepUntil(() => UI_Root_manager.get_current_ui() == Define.UI_submenu.Xinxiang_menu);
+        Assert.Equal(500, Game_Data.tribe.gold);
+        Assert.Equal(2, Game_Data.warehouse_stock.materials[3]);
+        Assert.Empty(Game_Data.mail_date);
+        Assert.True(Define.has_call_back);
+    }
+
+    [Fact]
+    public void EnoughProsperityRaisesTheTribeLevelOnTheMainMenu()
+    {
+        server.SetReply(1031, "");
+        Game_Data.tribe.boom = 700;
+
+        ui.switch_to_submenu(Define.UI_submenu.Notice_menu);
+        ui.get_current_menu_manager<Notice_menu_manager>().back();
+        StepUntil(() => Game_Data.tribe.level == 3 && Define.has_call_back);
+        Op_menu_manager op = ui.get_current_menu_manager<Op_menu_manager>();
+        Assert.Equal("Lv.3", op.tribLv.text);
+        Assert.Equal("700/1200", op.tribinfo.text);
+    }
+
+    [Fact]
+    public void ClearingTheNeededStageAfterABattleAdvancesTheTribeAge()
+    {
+        server.SetReply(1030, "");
+        Game_Data.MaxMapLevel = new[] { 1, 0, 0 };
+        Game_Data.MaxMinLevel = new[] { 1, 0, 0 };
+        Battle_Win_manager win = Host.CreateSceneObject("Boss_Win_Layer", typeof(Battle_Win_manager)).GetComponent<Battle_Win_manager>();
+
+        win.back_onclick();
+        StepUntil(() => Define.panel_age == Define.Tribe_age.Ancient_Age);
+        Assert.Equal(Define.Tribe_age.Ancient_Age, Game_Data.tribe.age);
+        Assert.Equal(1, PlayerPrefs.GetInt("Panel_Age"));
+        Assert.True(Define.has_call_back);
+    }
+
+    [Fact]
+    public void ClaimingAFinishedDailyTaskGivesItsRewards()
+    {
+        server.SetReply(1080, "");
+        Game_Data.daliytask.Clear();
+        Game_Data.daliytask.Add(1, new DaliyTask { id = 1, count = 3 });
+        Game_Data.daliytask.Add(2, new DaliyTask { id = 2, count = 0 });
+        Game_Data.warehouse_stock = new Stock();
+
+        ui.switch_to_submenu(Define.UI_submenu.Task_menu);
+        Step(2);
+        task_item row = ui.get_current_menu_manager<Task_menu_manager>().Contaner.GetComponentInChildren<task_item>();
+        Assert.Equal(1, row.task_id);
+        Assert.True(row.mask.activeSelf);
+
+        Click(row.mask);
+        StepUntil(() => Game_Data.daliytask[1].rewarded && Define.has_call_back);
+        Step(30);
+        Assert.Equal(200, Game_Data.tribe.gold);
+        Assert.Equal(5, Game_Data.warehouse_stock.materials[1]);
+    }
+
+    [Fact]
+    public void PayingTaxTradesTheChosenMaterialsForFaith()
+    {
+        server.SetReply(1065, "");
+        Game_Data.warehouse_stock = new Stock();
+        Game_Data.warehouse_stock.materials[3] = 4;
+        Game_Data.daliytask.Clear();
+        Game_Data.daliytask.Add(4, new DaliyTask { id = 4 });
+
+        ui.switch_to_submenu(Define.UI_submenu.PayTax_menu);
+        Step(1);
+        PayTax_menu_manager menu = ui.get_current_menu_manager<PayTax_menu_manager>();
+        Click(menu.grid_rect.GetComponentInChildren<paytax_item>().gameObject);
+        paytax_item_popmenu_manager count = ui.open_popmenu_and_get_manager<paytax_item_popmenu_manager>(Define.UI_popmenu.paytax_item_popmenu);
+        count.reduce_btn();
+        count.sure_click();
+        Assert.Equal("3", menu.current_pay_Text.text);
+
+        menu.pay_tax();
+        ui.open_popmenu_and_get_manager<Tip_popmenu>(Define.UI_popmenu.Tip_popmenu).ok_click();
+        StepUntil(() => Game_Data.tribe.faith == 3 && Define.has_call_back);
+        Assert.Equal(1, Game_Data.warehouse_stock.materials[3]);
+        Assert.Equal(1, Game_Data.daliytask[4].count);
+        Assert.Equal("0", menu.current_pay_Text.text);
+    }
+
+    [Fact]
+    public void ChoosingAPortraitChangesTheHeadIcon()
+    {
+        server.SetReply(1017, "");
+        Game_Data.HeadIconId = 0;
+        ui.get_current_menu_manager<Op_menu_manager>().headicon_click(null);
+        HeadIcon_menu_manager menu = ui.get_current_menu_manager<HeadIcon_menu_manager>();
+
+        Click(menu.grid_rect.GetComponentsInChildren<headicon_item>()[2].iconImg.gameObject);
+        ui.open_popmenu_and_get_manager<Tip_popmenu>(Define.UI_popmenu.Tip_popmenu).ok_click();
+        StepUntil(() => Game_Data.HeadIconId == Base_Data.creature[3].icon_index && Define.has_call_back);
+        menu.back();
+        Assert.Same(Preload.getInstance().getIconSpriteByIndext(Define.IconType.ICON_SAMLL_HERO, Game_Data.HeadIconId),
+            ui.get_current_menu_manager<Op_menu_manager>().headIcon.sprite);
+    }
+
+    [Fact]
+    public void RenamingAHeroSendsTheNewName()
+    {
+        server.SetReply(1013, "");
+        Hero hero = new Hero { name = "Ugg" };
+        ChangeName_popmenu_manager pop = ui.open_popmenu_and_get_manager<ChangeName_popmenu_manager>(Define.UI_popmenu.change_name);
+        pop.init(hero);
+
+        pop.input.text = "Grok";
+        pop.input_change();
+        pop.sure_click();
+        StepUntil(() => hero.name == "Grok" && Define.has_call_back);
+        Assert.False(ui.has_popmenu_active());
+    }
+
+    [Fact]
+    public void ReadingANoticeOpensItsDetail()
+    {
+        Game_Data.game_notice.Clear();
+        Game_Data.game_notice.Add(3, new Game_Notice { index = 3, title = "Update", date = "2016-05-01", content = "New gods" });
+        ui.get_current_menu_manager<Op_menu_manager>().switch_to_notice_menu();
+        Notice_menu_manager menu = ui.get_current_menu_manager<Notice_menu_manager>();
+
+        notice_element row = menu.trans.GetComponentInChildren<notice_element>();
+        Assert.Equal("Update", row.title.text);
+        Click(row.gameObject);
+        Assert.True(menu.detail_obj.activeSelf);
+        Assert.Equal("New gods", menu.d_content.text);
+    }
+
+    [Fact]
+    public void SettingsSwitchHandsAndRefuseALockedAge()
+    {
+        ui.get_current_menu_manager<Op_menu_manager>().switch_to_setting_menu();
+        Setting_Pop_Menu_manager setting = ui.open_popmenu_and_get_manager<Setting_Pop_Menu_manager>(Define.UI_popmenu.Setting_Popmenu);
+        bool right = Define.right_hand_habit;
+
+        setting.hand_habit_change();
+        Assert.Equal(!right, Define.right_hand_habit);
+        Assert.Equal(right ? "left_hand" : "right_hand", PlayerPrefs.GetString("Using_Habit"));
+        setting.hand_habit_change();
+
+        setting.medieval_age_bg_press();
+        Assert.Equal(Define.Tribe_age.Stone_Age, Define.panel_age);
+        Assert.Equal(Language_manager.get_value(Define.string_type.Ui, "warming_age_locked"), GameObject.Find("UI_Root").GetComponentInChildren<Text_tip>().info.text);
+    }
+
+    [Fact]
+    public void BindingAPhoneAsksForACodeThenBinds()
+    {
+        server.SetReply(10014, "{\"StateCode\":0,\"StateDescription\":\"\",\"Data\":{\"IsBind\":0}}");
+        server.SetReply(10011, "{\"StateCode\":0,\"StateDescription\":\"\",\"Data\":{}}");
+        server.SetReply(10013, "{\"StateCode\":0,\"StateDescription\":\"\",\"Data\":{}}");
+        Setting_Pop_Menu_manager setting = ui.open_popmenu_and_get_manager<Setting_Pop_Menu_manager>(Define.UI_popmenu.Setting_Popmenu);
+        setting.bind_phoneNum_click();
+        StepUntil(() => ui.has_popmenu_active() && UI_Root_manager.get_current_popmenu() == Define.UI_popmenu.bangdingshouji_popmenu);
+        BindPhoneNub_popmenu pop = ui.open_popmenu_and_get_manager<BindPhoneNub_popmenu>(Define.UI_popmenu.bangdingshouji_popmenu);
+
+        pop.userphone_input.text = "13812345678";
+        pop.user_input_change();
+        pop.get_checkcode();
+        Assert.True(pop.mask.activeSelf);
+        StepUntil(() => Define.has_call_back);
+        pop.checkcode_input.text = "123456";
+        pop.checkcode_input_change();
+        pop.sure_click();
+        StepUntil(() => UI_Root_manager.get_current_popmenu() == Define.UI_popmenu.Setting_Popmenu && Define.has_call_back);
+    }
+}

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// A village event's conversation: shows the event's speech lines (Define.string_type.Event keys)
-/// one per tap, and closes itself after the last.
+/// one per tap, closes itself after the last and hands the event back to the village.
 /// </summary>
 public class Conversation_manager : MonoBehaviour {
 	public Text speech_text;
@@ -35,6 +35,7 @@ public class Conversation_manager : MonoBehaviour {
 	private void show_speech() {
 		if (speech_index >= speech_keys.Count) {
 			Destroy(gameObject);
+			Define.UI_Root_mngr.home_mngr.char_mngr.event_conversation_complete();
 			return;
 		}
 		speech_text.text = Language_manager.get_value(Define.string_type.Event, speech_keys[speech_index]);

@@ -185,8 +185,8 @@ public class Xinjian_menu_manager : MonoBehaviour {
         
         Define.UI_Root_mngr.refresh_date();
         state = true;
-		apply_del_mail();
 		TimeOutManager.getInstance().stop_timer();
+		apply_del_mail();
     }
 
     public void del_mail()

@@ -33,7 +33,7 @@ public class FightTests : IDisposable
         Audio_manager.Ins().set_clip_dictionary();
         Single<BuffManager>(xxx);
         Single<ResourcesManager>(xxx);
-        Single<FightManager>(xxx).Init();
+        Single<FightManager>(xxx);
         Base_Data.base_data.init();
         for (int i = 0; i < 100 && Base_Data.skill.Count == 0; i++) Host.Step(0.02f);
         Language_manager.language_data.init();
@@ -79,8 +79,8 @@ public class FightTests : IDisposable
         Define.current_boss = new List<FightUnit>();
         Define.monster_drops = new Queue<string>();
 
-        // What the battle in the background asks while a test looks elsewhere: no boss search
-        // time left over, and waves that drop nothing.
+        // What the battle asks while a test looks elsewhere: no boss search time left over, waves
+        // that drop nothing, a boss win that pays nothing, and the boss gallery stored.
         server.SetReply(1054, "double 0");
         server.SetReply(1055, "string 0|0\nbyte 0");
         server.SetReply(1069, "string ");
@@ -212,19 +212,19 @@ public class FightTests : IDisposable
         return Game_Data.warehouse_stock.items.TryGetValue(501, out count) ? count : 0;
     }
 
-    private static void StepUntil(Func<bool> done, float seconds = 0.05f, int realSeconds = 20)
+    private static void StepUntil(Func<bool> done, int realSeconds = 20)
     {
         Stopwatch watch = Stopwatch.StartNew();
         while (!done() && watch.Elapsed < TimeSpan.FromSeconds(realSeconds))
         {
-            Host.Step(seconds);
+            Host.Step(0.05f);
             System.Threading.Thread.Sleep(1);
         }
         Assert.True(done());
     }
 
     // Opens the adventure as Op_menu's button does and, once the boss search is over, calls the boss.
-    private RiskMenu CallTheBoss()
+    private void CallTheBoss()
     {
         server.SetReply(1054, "double 400");
         server.SetReply(1068, "");
@@ -234,7 +234,6 @@ public class FightTests : IDisposable
         risk.BossBattal_OnClick();
         StepUntil(() => Define.current_boss.Count > 0);
         Assert.True(Define.is_manual_mode);
-        return risk;
     }
 
     [Fact]
@@ -246,7 +245,7 @@ public class FightTests : IDisposable
         ui.get_current_menu_manager<Op_menu_manager>().switch_to_battle_menu();
         Assert.NotNull(ui.get_current_menu_manager<RiskMenu>());
 
-        StepUntil(() => Game_Data.tribe.gold == gold + 120, 0.05f, 30);
+        StepUntil(() => Game_Data.tribe.gold == gold + 120, 30);
         Assert.Equal(seeds + 2, Seeds());
     }
 
@@ -254,9 +253,9 @@ public class FightTests : IDisposable
     public void The_map_list_opens_the_next_area_once_its_forerunner_is_cleared_and_the_battle_moves_there()
     {
         Game_Data.MaxMinLevel[0] = 5;
-        Transform background = ui.battle_mngr.bg_mngr.transform;
+        List<FightUnit> enemies = Singleton<FightManager>.GetInstance().enemyGroup.fightUnits;
         ui.get_current_menu_manager<Op_menu_manager>().switch_to_battle_menu();
-        StepUntil(() => Define.has_call_back && background.childCount == 2);
+        StepUntil(() => Define.has_call_back && enemies.Count > 0);
         ui.get_current_menu_manager<RiskMenu>().SelectMap_OnClick();
         Transform areas = ui.get_current_menu_manager<map_select_menu_manager>().elastic_container_obj.transform;
         Assert.Equal(2, areas.childCount);
@@ -268,10 +267,11 @@ public class FightTests : IDisposable
         Assert.Equal(1, Game_Data.current_map_area.stage_index);
         Assert.NotNull(ui.get_current_menu_manager<RiskMenu>());
 
-        List<FightUnit> enemies = Singleton<FightManager>.GetInstance().enemyGroup.fightUnits;
+        Assert.Empty(enemies);
         StepUntil(() => enemies.Count > 0);
         Assert.All(enemies, e => Assert.Contains(e.fightUnitAttribute.id, new[] { 502, 503 }));
         // The area's background: terrain 2's two layers.
+        Transform background = ui.battle_mngr.bg_mngr.transform;
         Assert.Equal(2, background.childCount);
         Assert.Equal(1, background.GetChild(0).childCount);
         Assert.Equal("forest_2_1(Clone)", background.GetChild(0).GetChild(0).name);
@@ -288,7 +288,7 @@ public class FightTests : IDisposable
         int material = Game_Data.warehouse_stock.materials[5];
         CallTheBoss();
 
-        StepUntil(() => Game_Data.current_map_area.stage_index == 2, 0.05f, 30);
+        StepUntil(() => Game_Data.current_map_area.stage_index == 2, 30);
         Assert.Equal(gold + 300, Game_Data.tribe.gold);
         Assert.Equal(material + 1, Game_Data.warehouse_stock.materials[5]);
         Assert.Equal(new[] { 1, 0, 0 }, Game_Data.MaxMinLevel);
@@ -341,17 +341,23 @@ public class FightTests : IDisposable
     }
 
     [Fact]
-    public void With_the_days_raids_used_up_a_tip_says_so_and_nothing_is_left_waiting()
+    public void With_the_days_raids_used_up_a_tip_says_so_and_no_timeout_follows()
     {
         server.SetReply(1067, "int 3");
+        WarningManager.getInstance().ok_click();
         ui.get_current_menu_manager<Op_menu_manager>().switch_to_battle_menu();
         StepUntil(() => Define.has_call_back);
 
         ui.get_current_menu_manager<RiskMenu>().Raids_OnClick();
         StepUntil(() => GameObject.Find("UI_Root").GetComponentInChildren<Text_tip>() != null);
         Assert.Equal("No raids left today3", GameObject.Find("UI_Root").GetComponentInChildren<Text_tip>().info.text);
-        Assert.True(Define.has_call_back);
         Assert.False(ui.has_popmenu_active());
+        for (float t = 0f; t < TimeOutManager.time_out + 1f; t += 0.05f)
+        {
+            Host.Step(0.05f);
+            System.Threading.Thread.Sleep(1);
+        }
+        Assert.Null(WarningManager.getInstance().current);
     }
 
     [Fact]
@@ -371,7 +377,7 @@ public class FightTests : IDisposable
         pvp_item rival = ui.get_current_menu_manager<PVP_menu_manager>().item_list[0];
         Assert.Equal("Rival", rival.NameText.text);
         MyButton.Get(rival.Button_Challenge).OnPointerClick(null);
-        StepUntil(() => Game_Data.tribe.WinPoints == 830, 0.05f, 30);
+        StepUntil(() => Game_Data.tribe.WinPoints == 830, 30);
 
         Assert.Equal(1, Game_Data.pvp_target_Data[7].WinDetailInfo);
         Assert.True(rival.winObj.activeSelf);

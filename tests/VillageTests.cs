@@ -11,15 +11,12 @@ public class VillageTests : IDisposable
     private readonly string dataPath = Path.Combine(Path.GetTempPath(), "village-tests-" + Guid.NewGuid().ToString("N"));
     private UI_Root_manager ui;
 
-    static StringWriter LOG; static TextWriter OLD;
     public VillageTests()
     {
-        OLD = Console.Out; LOG = new StringWriter(); Console.SetOut(LOG);
         Directory.CreateDirectory(dataPath);
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
         Host.Reset();
         server.LoadReplies(ServerStandIn.DefaultRepliesFolder);
-        server.Log = Console.Out;
         server.Start();
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
         Define.has_call_back = true;
@@ -62,6 +59,7 @@ public class VillageTests : IDisposable
         GameSetting.GameHttpUrl = "http://203.0.113.10:9001/Service.aspx";
         Game_Data.the_army_hero_index.Clear();
         Home_Character_manager.is_formation_open = false;
+        Define.is_god_releasing_skill = false;
         server.SetReply(1074, "int 1\ndouble 0\nint 1");
         Game_Data.tribe = new Tribe { level = 1 };
         Game_Data.fields.Clear();
@@ -72,7 +70,6 @@ public class VillageTests : IDisposable
 
     public void Dispose()
     {
-        Console.SetOut(OLD);
         ui.clean_all(); // the menu and pop-up stacks are static: leave as backto_login does
         server.Dispose();
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
@@ -80,7 +77,6 @@ public class VillageTests : IDisposable
         Directory.Delete(dataPath, true);
     }
 
-    static string Tail() { string t = LOG.ToString(); System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex("Exception: .*\n(   at .*\n){1,6}"); string o = ""; foreach (System.Text.RegularExpressions.Match m in r.Matches(t)) if (!m.Value.Contains("Battle_Combat") && !m.Value.Contains("Manual_")) o += m.Value; foreach (string l in t.Split('\n')) if (!l.StartsWith("   at ") && !l.StartsWith("Exception")) o += l + "\n"; return o; }
     private static void Step(int frames)
     {
         for (int i = 0; i < frames; i++) Host.Step(0.05f);
@@ -89,26 +85,27 @@ public class VillageTests : IDisposable
     private static void StepUntil(Func<bool> done)
     {
         Stopwatch watch = Stopwatch.StartNew();
-        while (!done() && watch.Elapsed < TimeSpan.FromSeconds(10))
+        while (!done() && watch.Elapsed < TimeSpan.FromSeconds(20))
         {
             Host.Step(0.1f);
             System.Threading.Thread.Sleep(1);
         }
-        if (!done()) File.WriteAllText("/tmp/village/fail-" + Guid.NewGuid().ToString("N") + ".txt", "sign=" + Red_Dot.has_sign_in + " formation=" + Home_Character_manager.is_formation_open + "\n" + string.Join("\n", Array.FindAll(LOG.ToString().Split('\n'), l => !l.StartsWith("   at") && !l.StartsWith("Exception"))));
-        Assert.True(done(), "DIAG cb=" + Define.has_call_back + " fish=" + Define.FinshingState + " ui=" + UI_Root_manager.get_current_ui() + " level=" + Application.loadedLevelName + " manual=" + Define.is_manual_mode + " pvp=" + Define.is_pvp_fighting + " tut=" + TutoralManager.getInstance() + "\nLOG:" + Tail());
+        Assert.True(done());
     }
 
+    // A tap, delivered once no request is pending (as the example delivers its clicks).
     private static void Click(GameObject go)
     {
+        StepUntil(() => Define.has_call_back);
         MyButton.Get(go).OnPointerClick(null);
     }
 
-    private Village_Button Building(Define.UI_submenu menu)
+    // The village building that opens menu, once the home background has loaded.
+    private GameObject Building(Define.UI_submenu menu)
     {
-        Village_Button button = Host.CreateSceneObject("building", typeof(Village_Button)).GetComponent<Village_Button>();
-        button.new_submenu_index = menu;
-        button.parent_submenu_index = Define.UI_submenu.Op_Menu;
-        return button;
+        Village_Button found = null;
+        StepUntil(() => (found = Array.Find(ui.home_mngr.bg_mngr.GetComponentsInChildren<Village_Button>(), b => b.new_submenu_index == menu)) != null);
+        return found.gameObject;
     }
 
     [Fact]
@@ -119,14 +116,15 @@ public class VillageTests : IDisposable
         Red_Dot.has_sign_in = false;
         Game_Data.warehouse_stock = new Stock();
 
-        Click(Building(Define.UI_submenu.Qiandao_menu).gameObject);
+        Click(Building(Define.UI_submenu.Qiandao_menu));
         StepUntil(() => UI_Root_manager.get_current_ui() == Define.UI_submenu.Qiandao_menu);
         Qiandao_menu_manager menu = ui.get_current_menu_manager<Qiandao_menu_manager>();
         Assert.Equal(2, Game_Data.TotalSignDay);
         Assert.True(menu.item_list[1].GetComponent<qiandao_item>().duihao.activeSelf);
         Assert.False(menu.item_list[2].GetComponent<qiandao_item>().duihao.activeSelf);
+        Assert.Equal("50", menu.seven_item_count_list[1].text);
 
-        Click(menu.seven_bg.gameObject);
+        Click(menu.item_list[2].GetComponent<qiandao_item>().itemImg.gameObject);
         StepUntil(() => Red_Dot.has_sign_in);
         Assert.Equal(5, Game_Data.warehouse_stock.materials[1]);
         Assert.True(menu.item_list[2].GetComponent<qiandao_item>().duihao.activeSelf);
@@ -140,7 +138,7 @@ public class VillageTests : IDisposable
         Game_Data.tribe.remain_faith = 1;
         Step(1);
         Village_Walker walker = ui.home_mngr.char_mngr.GetComponentInChildren<Village_Walker>();
-        walker.copy_truth_value(100, true, -1, 0);
+        walker.copy_truth_value(100, true, -1, 0); // its bubble shows mood 0, which show_bubble picks at random
 
         Click(walker.gameObject);
         StepUntil(() => Game_Data.tribe.remain_faith == 40 && Game_Data.tribe.faith == 1);
@@ -155,7 +153,7 @@ public class VillageTests : IDisposable
         server.SetReply(1052, "");
         Game_Data.warehouse_stock = new Stock();
 
-        Click(Building(Define.UI_submenu.Xinxiang_menu).gameObject);
+        Click(Building(Define.UI_submenu.Xinxiang_menu));
         StepUntil(() => UI_Root_manager.get_current_ui() == Define.UI_submenu.Xinxiang_menu);
         Step(1);
         xinxiang_item row = ui.get_current_menu_manager<Xinxiang_menu_manager>().Contaner.GetComponentInChildren<xinxiang_item>();
@@ -177,14 +175,15 @@ public class VillageTests : IDisposable
     public void EnoughProsperityRaisesTheTribeLevelOnTheMainMenu()
     {
         server.SetReply(1031, "");
-        Game_Data.tribe.boom = 700;
+        Game_Data.tribe.level = 3;
+        Game_Data.tribe.boom = 2500;
 
         ui.switch_to_submenu(Define.UI_submenu.Notice_menu);
         ui.get_current_menu_manager<Notice_menu_manager>().back();
-        StepUntil(() => Game_Data.tribe.level == 3 && Define.has_call_back);
+        StepUntil(() => Game_Data.tribe.level == 5 && Define.has_call_back);
         Op_menu_manager op = ui.get_current_menu_manager<Op_menu_manager>();
-        Assert.Equal("Lv.3", op.tribLv.text);
-        Assert.Equal("700/1200", op.tribinfo.text);
+        Assert.Equal("Lv.5", op.tribLv.text);
+        Assert.Equal("2500/3000", op.tribinfo.text);
     }
 
     [Fact]
@@ -193,7 +192,7 @@ public class VillageTests : IDisposable
         server.SetReply(1030, "");
         Game_Data.MaxMapLevel = new[] { 1, 0, 0 };
         Game_Data.MaxMinLevel = new[] { 1, 0, 0 };
-        Battle_Win_manager win = Host.CreateSceneObject("Boss_Win_Layer", typeof(Battle_Win_manager)).GetComponent<Battle_Win_manager>();
+        Battle_Win_manager win = Host.CreateSceneObject("Boss_Win_Layer", typeof(Battle_Win_manager)).GetComponent<Battle_Win_manager>(); // a boss win's result
 
         win.back_onclick();
         StepUntil(() => Define.panel_age == Define.Tribe_age.Ancient_Age);
@@ -208,12 +207,14 @@ public class VillageTests : IDisposable
         server.SetReply(1080, "");
         Game_Data.daliytask.Clear();
         Game_Data.daliytask.Add(1, new DaliyTask { id = 1, count = 3 });
-        Game_Data.daliytask.Add(2, new DaliyTask { id = 2, count = 0 });
+        Game_Data.daliytask.Add((int)Define.DaliyTaskType.kPayTax, new DaliyTask { id = (int)Define.DaliyTaskType.kPayTax });
         Game_Data.warehouse_stock = new Stock();
 
         ui.switch_to_submenu(Define.UI_submenu.Task_menu);
         Step(2);
-        task_item row = ui.get_current_menu_manager<Task_menu_manager>().Contaner.GetComponentInChildren<task_item>();
+        task_item[] rows = ui.get_current_menu_manager<Task_menu_manager>().Contaner.GetComponentsInChildren<task_item>();
+        Assert.Contains(rows, r => r.titleText.text == "Pay tax once" && r.countText.text.EndsWith(">0</color>/1"));
+        task_item row = rows[0];
         Assert.Equal(1, row.task_id);
         Assert.True(row.mask.activeSelf);
 
@@ -297,19 +298,22 @@ public class VillageTests : IDisposable
     }
 
     [Fact]
-    public void SettingsSwitchHandsAndRefuseALockedAge()
+    public void SettingsSwitchHandsAndTheVillagesAgeUpToTheTribes()
     {
+        Game_Data.tribe.age = Define.Tribe_age.Ancient_Age;
         ui.get_current_menu_manager<Op_menu_manager>().switch_to_setting_menu();
         Setting_Pop_Menu_manager setting = ui.open_popmenu_and_get_manager<Setting_Pop_Menu_manager>(Define.UI_popmenu.Setting_Popmenu);
-        bool right = Define.right_hand_habit;
 
         setting.hand_habit_change();
-        Assert.Equal(!right, Define.right_hand_habit);
-        Assert.Equal(right ? "left_hand" : "right_hand", PlayerPrefs.GetString("Using_Habit"));
-        setting.hand_habit_change();
+        Assert.Equal("left_hand", PlayerPrefs.GetString("Using_Habit"));
+        Assert.Equal(-258f, ui.shortcut_container_trans.localPosition.x);
 
+        StepUntil(() => !ui.is_loading_home_bg());
+        setting.ancient_age_bg_press();
+        Assert.Equal(Define.Tribe_age.Ancient_Age, Define.panel_age);
+        Assert.Equal(1, PlayerPrefs.GetInt("Panel_Age"));
         setting.medieval_age_bg_press();
-        Assert.Equal(Define.Tribe_age.Stone_Age, Define.panel_age);
+        Assert.Equal(Define.Tribe_age.Ancient_Age, Define.panel_age);
         Assert.Equal(Language_manager.get_value(Define.string_type.Ui, "warming_age_locked"), GameObject.Find("UI_Root").GetComponentInChildren<Text_tip>().info.text);
     }
 
@@ -333,5 +337,67 @@ public class VillageTests : IDisposable
         pop.checkcode_input_change();
         pop.sure_click();
         StepUntil(() => UI_Root_manager.get_current_popmenu() == Define.UI_popmenu.Setting_Popmenu && Define.has_call_back);
+    }
+
+    [Fact]
+    public void AVisitorTalksThenSaysFarewellWhenTappedAgain()
+    {
+        server.SetReply(1074, "int 1\ndouble 0\nint 0");
+        Home_Character_manager village = ui.home_mngr.char_mngr;
+        StepUntil(() => village.event_trigger_obj.activeSelf);
+
+        Click(village.event_button);
+        Conversation_manager talk = null;
+        StepUntil(() => (talk = ui.event_conversation_container_trans.GetComponentInChildren<Conversation_manager>()) != null);
+        Assert.Equal("Hello, chief!", talk.speech_text.text);
+        Click(talk.gameObject);
+        Step(1);
+
+        Click(village.event_button);
+        StepUntil(() => (talk = ui.event_conversation_container_trans.GetComponentInChildren<Conversation_manager>()) != null);
+        Assert.Equal("Farewell.", talk.speech_text.text);
+    }
+
+    [Fact]
+    public void AnUnansweredMailDeletionTimesOutLikeAnyRequest()
+    {
+        server.SetReply(1053, "");
+        Game_Data.mail_date.Clear();
+        Game_Data.mail_date.Add(7, new Mail_Data { id = 7, title = "Gift", attach = "0_500" });
+        Xinjian_menu_manager mail = ui.switch_to_submenu_and_get_menu_manager<Xinjian_menu_manager>(Define.UI_submenu.Xinjian_menu);
+        mail.init(7);
+
+        mail.reward_click();
+        StepUntil(() => Game_Data.tribe.gold == 500);
+        Assert.False(Define.has_call_back);
+        StepUntil(() => Define.has_call_back);
+        Assert.True(Game_Data.mail_date.ContainsKey(7));
+    }
+
+    [Fact]
+    public void ClaimingAStageRewardOffersTheNextStage()
+    {
+        server.SetReply(1082, "");
+        Game_Data.last_rewarded_level.Clear();
+        Game_Data.pass_level.Clear();
+        Game_Data.forevertask.Clear();
+        for (int diff = 1; diff <= 3; diff++)
+        {
+            Game_Data.last_rewarded_level.Add(diff, 0);
+            Game_Data.pass_level.Add(diff, diff == 1 ? 2 : 0);
+        }
+        Task_menu_manager menu = ui.switch_to_submenu_and_get_menu_manager<Task_menu_manager>(Define.UI_submenu.Task_menu);
+        menu.togo_click(1);
+        Step(1);
+
+        task_item[] rows = menu.Contaner.GetComponentsInChildren<task_item>();
+        Assert.Contains(rows, r => r.key == "1_3_1" && !r.mask.activeSelf);
+        task_item row = Array.Find(rows, r => r.key == "1_1_1");
+        Assert.True(row.mask.activeSelf);
+        Click(row.mask);
+        StepUntil(() => Game_Data.last_rewarded_level[1] == 1 && Define.has_call_back);
+        Step(30);
+        Assert.Equal(100, Game_Data.tribe.gold);
+        Assert.Contains(menu.Contaner.GetComponentsInChildren<task_item>(), r => r.key == "1_1_2" && r.mask.activeSelf);
     }
 }

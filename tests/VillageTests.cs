@@ -100,7 +100,7 @@ public class VillageTests : IDisposable
         MyButton.Get(go).OnPointerClick(null);
     }
 
-    // The village building that opens menu, once the home background has loaded.
+    // The village building that opens the menu, once the home background has loaded.
     private GameObject Building(Define.UI_submenu menu)
     {
         Village_Button found = null;

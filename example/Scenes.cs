@@ -12,14 +12,18 @@ public static class Scenes
     /// <summary>The scene the player opens first.</summary>
     public const string FirstScene = "first";
 
-    /// <summary>Registers a builder for the first scene and for every scene the code loads.</summary>
-    public static void Register()
+    /// <summary>
+    /// Registers a builder for the first scene and for every scene the code loads. Tests pass
+    /// redDots false: Red_Dot_manager's checking thread can't be stopped on .NET (Thread.Abort is
+    /// unsupported) and would outlive them.
+    /// </summary>
+    public static void Register(bool redDots = true)
     {
         Scene(FirstScene, First);
         Scene("new_game", NewGame);
         Scene("login", Login);
         Scene("op", Op);
-        Scene("main", Village);
+        Scene("main", () => Village(redDots));
     }
 
     static void Scene(string name, Action builder)
@@ -74,6 +78,9 @@ public static class Scenes
         preload.hero_gallery_icon_size = Cell(128);
         preload.god_gallery_icon_size = Cell(256);
         preload.boss_gallery_icon_size = Cell(256);
+        // One talent mark per talent count (0 to 3), one icon per arena rank (Define.rank_type).
+        preload.talent_sp = Blanks(4);
+        preload.pvp_rank_icon_list.AddRange(Blanks(6));
     }
 
     static Vector2 Cell(float size)
@@ -114,13 +121,19 @@ public static class Scenes
         Host.CreateSceneObject("CG", typeof(CG));
     }
 
-    static void Village()
+    static void Village(bool redDots)
     {
         GameObject root = Host.CreateSceneObject("UI_Root", typeof(Canvas));
         Tutorial(root);
-        UI_Root_manager ui = Under(root, Host.CreateSceneObject("UI_Root_manager", typeof(UI_Root_manager), typeof(Red_Dot_manager))).GetComponent<UI_Root_manager>();
-        ui.hero_element_list.AddComponent<Scroll_list_element_container>();
-        ui.item_element_list.AddComponent<Scroll_list_element_container>();
+        UI_Root_manager ui = Under(root, Host.CreateSceneObject("UI_Root_manager", typeof(UI_Root_manager))).GetComponent<UI_Root_manager>();
+        if (redDots) ui.gameObject.AddComponent<Red_Dot_manager>();
+        // The hero and item lists that Scroll_List_controller lays out in the formation, totem and
+        // other menus: a GridLayoutGroup (which makes the list a RectTransform) and the container.
+        foreach (GameObject list in new[] { ui.hero_element_list, ui.item_element_list })
+        {
+            list.AddComponent<GridLayoutGroup>();
+            list.AddComponent<Scroll_list_element_container>();
+        }
         ui.Pvp_Win_layer = Replace(ui.Pvp_Win_layer, Part<Pvp_Win_manager>(ui, "Pvp_Win_layer").gameObject);
         ui.Pvp_Lose_layer = Replace(ui.Pvp_Lose_layer, Part<Pvp_Lose_manager>(ui, "Pvp_Lose_layer").gameObject);
         ui.tuanmie_layer = Replace(ui.tuanmie_layer, Part<Battle_Lose_manager>(ui, "tuanmie_layer").gameObject);

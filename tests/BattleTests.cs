@@ -1,24 +1,17 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class BattleTests : IDisposable
+public class BattleTests : GameFixture
 {
-    private readonly string dataPath = Path.Combine(Path.GetTempPath(), "battle-tests-" + Guid.NewGuid().ToString("N"));
-    private FightManager fight;
+    private readonly FightManager fight;
 
     public BattleTests()
     {
-        Directory.CreateDirectory(dataPath);
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
-        Host.Reset();
-
         // The tables and the three battle singletons, as Init_Data sets them up.
         GameObject root = Host.CreateSceneObject("XXX");
         Base_Data.base_data.init();
-        for (int i = 0; i < 100 && Base_Data.skill.Count == 0; i++) Host.Step(0.02f);
+        StepUntil(() => Base_Data.skill.Count > 0);
         Single<BuffManager>(root);
         Single<ResourcesManager>(root);
         fight = Single<FightManager>(root);
@@ -30,24 +23,13 @@ public class BattleTests : IDisposable
         Define.UI_Root_mngr = ui.AddComponent<UI_Root_manager>();
         Define.UI_Root_mngr.battle_mngr = ui.AddComponent<Battle_manager>();
         Define.UI_Root_mngr.battle_mngr.combat_mngr = new GameObject("combat").AddComponent<Battle_Combat_manager>();
-        Define.is_manual_mode = false;
-        Define.is_pvp_fighting = false;
-    }
-
-    public void Dispose()
-    {
-        Host.Reset();
-        Directory.Delete(dataPath, true);
     }
 
     private static T Single<T>(GameObject root) where T : Singleton<T>
     {
-        if ((object)Singleton<T>.GetInstance() == null)
-        {
-            T t = root.AddComponent<T>();
-            t.SetInstance(t);
-            t.Init();
-        }
+        T t = root.AddComponent<T>();
+        t.SetInstance(t);
+        t.Init();
         return Singleton<T>.GetInstance();
     }
 
@@ -92,7 +74,9 @@ public class BattleTests : IDisposable
         Assert.True(fight.enemyGroup.CheckIsAllDead());
         Assert.True(fight.mineGroup.IsLive());
         Assert.Empty(fight.enemyGroup.fightUnits);
-        Assert.Equal(wolves, fight.enemyGroup.deadFightUnits);
+        // Each wolf died once, in whichever order the fight's random spread gave.
+        Assert.Equal(2, fight.enemyGroup.deadFightUnits.Count);
+        Assert.All(wolves, wolf => Assert.Contains(wolf, fight.enemyGroup.deadFightUnits));
         foreach (FightUnit wolf in wolves)
         {
             Assert.Equal(0, wolf.currentHp);

@@ -1,43 +1,16 @@
-using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
-public class DataTests : IDisposable
+public class DataTests : GameFixture
 {
-    private readonly string dataPath = Path.Combine(Path.GetTempPath(), "data-tests-" + Guid.NewGuid().ToString("N"));
-
-    public DataTests()
-    {
-        Directory.CreateDirectory(dataPath);
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
-        Host.Reset();
-    }
-
-    public void Dispose()
-    {
-        Host.Reset();
-        Directory.Delete(dataPath, true);
-    }
-
     [Fact]
     public void Start_up_loads_every_table_and_the_texts()
     {
-        Host.RegisterScene("new_game", () => { });
-        Host.CreateSceneObject("Audio_manager", typeof(Audio_manager));
-        GameObject root = Host.CreateSceneObject("XXX", typeof(Init_Data));
-        root.GetComponent<Init_Data>().fcm.AddComponent<Text>();
+        Scenes.Register(false);
+        Application.LoadLevel(Scenes.FirstScene);
+        StepUntil(() => Application.loadedLevelName == "new_game");
 
-        Stopwatch watch = Stopwatch.StartNew();
-        while (Application.loadedLevelName != "new_game" && watch.Elapsed < TimeSpan.FromSeconds(20))
-        {
-            Host.Step(0.1f);
-        }
-
-        Assert.Equal("new_game", Application.loadedLevelName);
         // The last table loaded, and rows of the tables that refer to each other agree.
         Assert.Equal(3, Base_Data.diamondshopData.Count);
         Assert.Equal("Caveman", Base_Data.creature[1].name_key);

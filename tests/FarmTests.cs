@@ -1,49 +1,13 @@
 using System;
-using System.Diagnostics;
-using System.IO;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
-public class FarmTests : IDisposable
+public class FarmTests : GameFixture
 {
-    private readonly ServerStandIn server = new ServerStandIn();
-    private readonly string dataPath = Path.Combine(Path.GetTempPath(), "farm-tests-" + Guid.NewGuid().ToString("N"));
-    private UI_Root_manager ui;
-
     public FarmTests()
     {
-        Directory.CreateDirectory(dataPath);
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
-        Host.Reset();
-        PlayerPrefs.DeleteAll();
-        server.Start();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-
-        // What the first and new_game scenes leave behind: tables, sound, icons, prefab pool.
-        GameObject xxx = Host.CreateSceneObject("XXX");
-        UnityEngine.Object.DontDestroyOnLoad(xxx);
-        Base_Data.base_data.init();
-        Language_manager.language_data.init();
-        if ((object)Singleton<ResourcesManager>.GetInstance() == null)
-        {
-            ResourcesManager resources = xxx.AddComponent<ResourcesManager>();
-            resources.SetInstance(resources);
-            resources.Init();
-        }
-        Host.CreateSceneObject("Audio_manager", typeof(Audio_manager), typeof(AudioListener));
-        Audio_manager.Ins().set_clip_dictionary();
-        Host.CreateSceneObject("UI_Root", typeof(Root_Page));
-        Preload preload = Host.CreateSceneObject("Preload", typeof(Preload)).GetComponent<Preload>();
-        preload.hero_icon_size = preload.item_size = preload.fish_size = preload.skill_size = preload.hero_small_size
-            = preload.boss_icon_size = preload.seed_icon_size = preload.hero_gallery_icon_size = new Vector2(128, 128);
-        preload.material_size = new Vector2(56, 56);
-        preload.totem_size = new Vector2(120, 120);
-        preload.mood_icon_size = preload.god_gallery_icon_size = preload.boss_gallery_icon_size = new Vector2(256, 256);
-        for (int i = 0; i < 300; i++) Host.Step(0.02f);
-        Define.has_call_back = true;
+        StartGame();
         GameSetting.GameHttpUrl = "http://203.0.113.10:9002/default.ashx";
-
         // A player past the tutorials, with every farm menu unlocked and six fields, two open.
         foreach (Define.Tutoral_Type type in Enum.GetValues(typeof(Define.Tutoral_Type)))
             Game_Data.tutor_data[type] = new TutoralSData { step = 99 };
@@ -51,88 +15,10 @@ public class FarmTests : IDisposable
             Game_Data.daliytask[(int)type] = new DaliyTask { id = (int)type };
         Game_Data.CurrentUnlockLevel[0] = 26;
         Game_Data.tribe = new Tribe { gold = 1000, diamond = 100 };
-        Game_Data.warehouse_stock = new Stock();
-        Game_Data.heroes.Clear();
-        Game_Data.the_army_hero_index.Clear();
-        Red_Dot.has_new_item = false;
-        Game_Data.fields.Clear();
         for (int i = 0; i < 6; i++)
             Game_Data.fields.Add(new Field { state = i < 2 ? Define.Field_state.kSeed : Define.Field_state.kLocked });
-    }
-
-    public void Dispose()
-    {
-        if (ui != null) CleanMenus(ui);
-        server.Dispose();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-        Host.Reset();
-        Game_Data.tutor_data.Clear();
-        Game_Data.daliytask.Clear();
-        Game_Data.FreeGoldFishingCount = 0;
-        Game_Data.GoldFishingCost = 0;
-        Red_Dot.has_new_item = false;
-        Game_Data.CurrentUnlockLevel[0] = 1;
-        Game_Data.tribe = new Tribe();
-        Game_Data.warehouse_stock = new Stock();
-        Game_Data.fields.Clear();
-        Game_Data.the_army_hero_index.Clear();
-        Game_Data.heroes.Clear();
-        Game_Data.river_data.Clear();
-        Define.has_call_back = true;
-        GameSetting.GameHttpUrl = string.Empty;
-        Directory.Delete(dataPath, true);
-    }
-
-    // Loads the main scene as the login does, with the six field pits of the village and the five
-    // shortcut buttons of its menu bar.
-    private void OpenVillage()
-    {
-        Host.RegisterScene("main", () =>
-        {
-            GameObject root = Host.CreateSceneObject("UI_Root", typeof(Canvas));
-            Host.CreateSceneObject("TutoralManager", typeof(TutoralManager)).transform.SetParent(root.transform, false);
-            ui = Host.CreateSceneObject("UI_Root_manager", typeof(UI_Root_manager)).GetComponent<UI_Root_manager>();
-            ui.transform.SetParent(root.transform, false);
-            CleanMenus(ui);
-            foreach (GameObject list in new[] { ui.hero_element_list, ui.item_element_list })
-            {
-                list.AddComponent<RectTransform>();
-                list.AddComponent<GridLayoutGroup>();
-                list.AddComponent<Scroll_list_element_container>();
-            }
-            for (int i = 0; i < 6; i++)
-                ui.home_mngr.char_mngr.carrot_list.Add(Host.CreateSceneObject("carrot_" + i, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>());
-            for (int i = 0; i < 5; i++)
-            {
-                ui.shortcut_mngr.shortcut_ctl.Add(Host.CreateSceneObject("shortcut_" + i, typeof(Short_Cut_controller)).GetComponent<Short_Cut_controller>());
-                ui.shortcut_mngr.gary_sprite_list.Add(null);
-            }
-        });
-        Application.LoadLevel("main");
-        Step(5);
-    }
-
-    // The menu statics as backto_login leaves them; the battle view clean_all then clears is not built here.
-    private static void CleanMenus(UI_Root_manager manager)
-    {
-        try { manager.clean_all(); } catch (NullReferenceException) { }
-    }
-
-    private static void Step(int frames)
-    {
-        for (int i = 0; i < frames; i++) Host.Step(0.05f);
-    }
-
-    // Steps frames until done holds and no request is in flight.
-    private static void StepUntil(Func<bool> done)
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (!(done() && Define.has_call_back) && watch.Elapsed < TimeSpan.FromSeconds(10))
-        {
-            Host.Step(0.05f);
-            System.Threading.Thread.Sleep(5);
-        }
-        Assert.True(done() && Define.has_call_back);
+        // The fields stay these: the manor's land list (1029) gets no reply.
+        server.SetReply(1029, null);
     }
 
     private T Menu<T>()
@@ -164,7 +50,7 @@ public class FarmTests : IDisposable
         Assert.Equal(6, Menu<Field_menu_manager>().elastic_container_obj.transform.childCount);
         Field(1).onClickCallBack();
         Popup<Seed_bag_popmenu_manager>(Define.UI_popmenu.seed_bag_popmenu).select();
-        StepUntil(() => Game_Data.fields[1].state == Define.Field_state.kSpeedUp);
+        StepUntilAnswered(() => Game_Data.fields[1].state == Define.Field_state.kSpeedUp);
 
         Assert.Equal(501, Game_Data.fields[1].seed_id);
         Assert.Equal(1, Game_Data.warehouse_stock.items[501]);
@@ -180,10 +66,10 @@ public class FarmTests : IDisposable
         OpenVillage();
 
         ui.switch_to_submenu(Define.UI_submenu.Field_Menu, false, true);
-        StepUntil(() => Game_Data.fields[0].state == Define.Field_state.kHarvest);
+        StepUntilAnswered(() => Game_Data.fields[0].state == Define.Field_state.kHarvest);
         Field(0).onClickCallBack();
         HarvestAnim_manager screen = Menu<Field_menu_manager>().harvest_manager;
-        StepUntil(() => screen.gameObject.activeSelf);
+        StepUntilAnswered(() => screen.gameObject.activeSelf);
         Assert.Equal(Define.Field_state.kSeed, Game_Data.fields[0].state);
         screen.fanshu_onclik();
         Step(40);
@@ -207,12 +93,12 @@ public class FarmTests : IDisposable
 
         ui.shortcut_mngr.switch_to_submenu("Manor_Menu");
         Menu<Manor_menu_manager>().yutang_visit_OnClick();
-        StepUntil(() => UI_Root_manager.get_current_ui() == Define.UI_submenu.Rivergod_menu);
+        StepUntilAnswered(() => UI_Root_manager.get_current_ui() == Define.UI_submenu.Rivergod_menu);
         Rivergod_menu_manager river = Menu<Rivergod_menu_manager>();
         Assert.False(river.item_list[0].mask.activeSelf);
         Assert.True(river.item_list[1].mask.activeSelf);
         river.item_btn_click(0);
-        StepUntil(() => Game_Data.warehouse_stock.fishes[2] == 2);
+        StepUntilAnswered(() => Game_Data.warehouse_stock.fishes[2] == 2);
         Step(2);
 
         Assert.Equal(15, Game_Data.warehouse_stock.materials[1]);
@@ -234,7 +120,7 @@ public class FarmTests : IDisposable
         server.SetReply(1064, "int 1565\nstring 300|50|2_1-4");
         OpenVillage();
 
-        StepUntil(() => ui.has_popmenu_active());
+        StepUntilAnswered(() => ui.has_popmenu_active());
         Lixian_pop_menu_manager summary = Popup<Lixian_pop_menu_manager>(Define.UI_popmenu.lixian_popmenu);
         Assert.Equal("1d2h5m", summary.timeText.text);
         Assert.Equal("x4", summary.itemText.text);
@@ -251,22 +137,22 @@ public class FarmTests : IDisposable
         OpenVillage();
         ui.shortcut_mngr.switch_to_submenu("Manor_Menu");
         Menu<Manor_menu_manager>().yutang_enter_OnClick();
-        StepUntil(() => UI_Root_manager.get_current_ui() == Define.UI_submenu.Fish_menu);
+        StepUntilAnswered(() => UI_Root_manager.get_current_ui() == Define.UI_submenu.Fish_menu);
         Fish_menu_mamager fishing = Menu<Fish_menu_mamager>();
         Assert.Equal("1", fishing.freeText.text);
 
         // The last free try: the catch (what the fishing game reports) costs nothing.
         fishing.start_btn_click();
         fishing.get_fish_succ();
-        StepUntil(() => Game_Data.warehouse_stock.fishes[3] == 1);
+        StepUntilAnswered(() => Game_Data.warehouse_stock.fishes[3] == 1);
         Assert.Equal(1000, Game_Data.tribe.gold);
         server.SetReply(1046, "int 0\ndouble 3600\nint 400");
         Popup<Tip_popmenu>(Define.UI_popmenu.Tip_popmenu).ok_click();
-        StepUntil(() => fishing.goldTextPanal.activeSelf);
+        StepUntilAnswered(() => fishing.goldTextPanal.activeSelf);
 
         fishing.start_btn_click();
         fishing.get_fish_succ();
-        StepUntil(() => Game_Data.warehouse_stock.fishes[3] == 2);
+        StepUntilAnswered(() => Game_Data.warehouse_stock.fishes[3] == 2);
         Assert.Equal(600, Game_Data.tribe.gold);
     }
 
@@ -286,7 +172,7 @@ public class FarmTests : IDisposable
         Warehouse_item_popmenu sale = Popup<Warehouse_item_popmenu>(Define.UI_popmenu.Warehouse_Item_Popmenu);
         sale.add_btn();
         sale.open_sell_item_menu();
-        StepUntil(() => !ui.has_popmenu_active());
+        StepUntilAnswered(() => !ui.has_popmenu_active());
         Step(25);
 
         Assert.Equal(3, Game_Data.warehouse_stock.fishes[1]);
@@ -306,7 +192,7 @@ public class FarmTests : IDisposable
         Assert.Equal("Small Treasure Stonex2", bag.item_nameText.text);
 
         bag.use_btn_click();
-        StepUntil(() => Game_Data.warehouse_stock.items[7] == 1);
+        StepUntilAnswered(() => Game_Data.warehouse_stock.items[7] == 1);
         Step(25);
         Assert.Equal(1250, Game_Data.tribe.gold);
     }

@@ -1,115 +1,22 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class HeroesTests : IDisposable
+public class HeroesTests : GameFixture
 {
-    private readonly ServerStandIn server = new ServerStandIn();
-    private readonly string dataPath = Path.Combine(Path.GetTempPath(), "heroes-tests-" + Guid.NewGuid().ToString("N"));
-    private UI_Root_manager ui;
-
     public HeroesTests()
     {
-        Directory.CreateDirectory(dataPath);
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
-        Host.Reset();
-        PlayerPrefs.DeleteAll();
-        server.Start();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-        Define.has_call_back = true;
+        StartGame();
         GameSetting.GameHttpUrl = "http://203.0.113.10:9001/default.ashx";
+        OpenVillage();
 
-        // The first scene's singletons, kept across the load of the main scene.
-        GameObject xxx = Host.CreateSceneObject("XXX");
-        UnityEngine.Object.DontDestroyOnLoad(xxx);
-        Base_Data.base_data.init();
-        if ((object)Singleton<ResourcesManager>.GetInstance() == null)
-        {
-            ResourcesManager resources = xxx.AddComponent<ResourcesManager>();
-            resources.SetInstance(resources);
-            resources.Init();
-        }
-        Host.CreateSceneObject("Audio_manager", typeof(Audio_manager));
-        Host.CreateSceneObject("UI_Root", typeof(Root_Page));
-        Preload preload = Host.CreateSceneObject("Preload", typeof(Preload)).GetComponent<Preload>();
-        preload.hero_icon_size = preload.item_size = preload.fish_size = preload.skill_size = preload.hero_small_size
-            = preload.boss_icon_size = preload.seed_icon_size = preload.hero_gallery_icon_size = new Vector2(128, 128);
-        preload.material_size = new Vector2(56, 56);
-        preload.totem_size = new Vector2(120, 120);
-        preload.mood_icon_size = preload.god_gallery_icon_size = preload.boss_gallery_icon_size = new Vector2(256, 256);
-        preload.talent_sp = new Sprite[] { preload.hero_icon, preload.hero_icon, preload.hero_icon, preload.hero_icon };
-        for (int i = 0; i < 300; i++) Host.Step(0.02f);
-        // Root_Page asks for the game info once the icons are cut; the main scene is built instead.
-        Define.has_call_back = true;
-        TimeOutManager.getInstance().stop_timer();
-        server.SetReply(1064, "int 0\nstring");
-
-        Host.RegisterScene("main", () =>
-        {
-            Transform root = Host.CreateSceneObject("UI_Root", typeof(Canvas)).transform;
-            Host.CreateSceneObject("TutoralManager", typeof(TutoralManager)).transform.SetParent(root);
-            ui = Host.CreateSceneObject("UI_Root_manager", typeof(UI_Root_manager)).GetComponent<UI_Root_manager>();
-            ui.transform.SetParent(root);
-            foreach (GameObject list in new[] { ui.hero_element_list, ui.item_element_list })
-            {
-                list.AddComponent<RectTransform>();
-                list.AddComponent<GridLayoutGroup>();
-                list.AddComponent<Scroll_list_element_container>();
-            }
-        });
-        Application.LoadLevel("main");
-        Host.Step(0.02f);
-
-        Game_Data.heroes.Clear();
-        Game_Data.the_army_hero_index = new List<int>();
-        Game_Data.the_arena_hero_index = new List<int>();
         Game_Data.tribe = new Tribe { gold = 1000, exp = 1000, faith = 1000 };
-        Game_Data.warehouse_stock = new Stock();
         Game_Data.CurrentUnlockLevel[0] = 30;
-        Game_Data.daliytask.Clear();
         foreach (int task in Enum.GetValues(typeof(Define.DaliyTaskType))) Game_Data.daliytask[task] = new DaliyTask { id = task };
         // Every tutorial is finished, as for a player past them.
-        Game_Data.tutor_data = new Dictionary<Define.Tutoral_Type, TutoralSData>();
         foreach (Define.Tutoral_Type type in Enum.GetValues(typeof(Define.Tutoral_Type))) Game_Data.tutor_data[type] = new TutoralSData { step = 100 };
-    }
-
-    public void Dispose()
-    {
-        // The menu index and pop-up stack are static: clean_all clears them before it reaches the
-        // battle objects, which this scene leaves unset.
-        try { ui.clean_all(); } catch (NullReferenceException) { }
-        Game_Data.CurrentUnlockLevel[0] = 1;
-        Define.hero_gallery = Define.god_gallery = 0;
-        Define.enable_gods = new List<int>();
-        server.Dispose();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-        Host.Reset();
-        Directory.Delete(dataPath, true);
-    }
-
-    private static void StepUntil(Func<bool> done)
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (!done() && watch.Elapsed < TimeSpan.FromSeconds(10))
-        {
-            Host.Step(0.05f);
-            System.Threading.Thread.Sleep(5);
-        }
-        Assert.True(done());
-    }
-
-    private static void Click(GameObject go)
-    {
-        MyButton.Get(go).OnPointerClick(null);
-    }
-
-    private static void Frames(int n = 10)
-    {
-        for (int i = 0; i < n; i++) Host.Step(0.02f);
     }
 
     private static Hero AddHero(int id, int type, int level, bool inArmy)
@@ -126,7 +33,7 @@ public class HeroesTests : IDisposable
     {
         Army_menu_manager army = Host.CreateSceneObject("army", typeof(Army_menu_manager)).GetComponent<Army_menu_manager>();
         army.btn_Onclick(new GameObject("army_btn" + button));
-        Frames();
+        Step(10);
     }
 
     private void Send(int actionId, string reply, Action send)
@@ -140,7 +47,7 @@ public class HeroesTests : IDisposable
     private T Menu<T>(Define.UI_submenu menu)
     {
         T manager = ui.switch_to_submenu_and_get_menu_manager<T>(menu);
-        Frames();
+        Step(10);
         return manager;
     }
 
@@ -216,7 +123,7 @@ public class HeroesTests : IDisposable
         menu.apply_format_and_back_to_heroes_menu();
 
         Send(1063, "", Tip().ok_click);
-        Frames(60);
+        Step(60);
 
         Assert.Equal(new[] { 1 }, Game_Data.heroes.Keys);
         // A rank 2 hero of level 3 is paid from row 50 + 10 + 3.
@@ -282,7 +189,7 @@ public class HeroesTests : IDisposable
         Game_Data.warehouse_stock.items[4] = 1;
         Select_heroe_menu_manager select = ui.open_popmenu_and_get_manager<Select_heroe_menu_manager>(Define.UI_popmenu.Select_hero_Popmenu);
         select.init();
-        Frames();
+        Step(10);
 
         Send(1101, "", () => Click(Define.hero_element_container.element_list[0]));
 
@@ -298,7 +205,7 @@ public class HeroesTests : IDisposable
         hero.eate_fish_count = 1;
         Game_Data.warehouse_stock.fishes[2] = 2;
         Menu<Creel_menu_manager>(Define.UI_submenu.Creel_menu).Fish_Use_OnClick();
-        Frames();
+        Step(10);
         Click(Define.hero_element_container.element_list[0]);
         Hero_UseFish_popmenu feed = ui.open_popmenu_and_get_manager<Hero_UseFish_popmenu>(Define.UI_popmenu.Hero_UseFish_popmenu);
 
@@ -394,7 +301,7 @@ public class HeroesTests : IDisposable
         Army(2);
         Click(Define.hero_element_container.element_list[0]);
         ui.get_current_menu_manager<Hero_information_manager>().totem_btn_click(0);
-        Frames(60);
+        Step(60);
         totem_equip_menu_manager menu = ui.get_current_menu_manager<totem_equip_menu_manager>();
         totem_item totem = Array.Find(menu.GetComponentsInChildren<totem_item>(), t => t.id == 1);
         Click(totem.gameObject);

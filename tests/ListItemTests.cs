@@ -2,22 +2,8 @@ using System;
 using UnityEngine;
 using Xunit;
 
-public class ListItemTests : IDisposable
+public class ListItemTests : GameFixture
 {
-    public ListItemTests()
-    {
-        Host.Reset();
-        // Game_Data's static constructor needs the first scene's object "XXX".
-        Host.CreateSceneObject("XXX");
-        Game_Data.mail_date.Clear();
-    }
-
-    public void Dispose()
-    {
-        Host.Reset();
-        Game_Data.mail_date.Clear();
-    }
-
     [Fact]
     public void Mailbox_shows_each_mail_in_an_item_made_from_its_prefab()
     {

@@ -1,73 +1,22 @@
-using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
 using Game.Model;
 using GameServer.Script.Model.DataModel;
 using Model.DataModel;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
-public class LoginTests : IDisposable
+public class LoginTests : GameFixture
 {
-    private readonly ServerStandIn server = new ServerStandIn();
-    private readonly string dataPath = Path.Combine(Path.GetTempPath(), "login-tests-" + Guid.NewGuid().ToString("N"));
-    private readonly Login_manager login;
-
-    public LoginTests()
+    // The login screen as the program reaches it, with the user and password typed in.
+    private static Login_manager Login(string user, string password)
     {
-        Directory.CreateDirectory(dataPath);
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
-        Host.Reset();
-        PlayerPrefs.DeleteAll();
-        server.LoadReplies(ServerStandIn.DefaultRepliesFolder);
-        server.Start();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-        Define.has_call_back = true;
-
-        if ((object)Singleton<ResourcesManager>.GetInstance() == null)
-        {
-            ResourcesManager resources = Host.CreateSceneObject("ResourcesManager", typeof(ResourcesManager)).GetComponent<ResourcesManager>();
-            resources.SetInstance(resources);
-            resources.Init();
-        }
-        Host.CreateSceneObject("XXX");
-        Host.CreateSceneObject("UI_Root");
-        GameObject select = Host.CreateSceneObject("server_select_group", typeof(Server_select_manager));
-        select.GetComponent<Server_select_manager>().selected_server_obj.AddComponent<Text>();
-        select.SetActive(false);
-        GameSetting.Instance.serverList.Clear();
-        GameSetting.Instance.Password = null;
-        login = Host.CreateSceneObject("Login", typeof(Login_manager)).GetComponent<Login_manager>();
-        login.server_select_group = select;
-    }
-
-    public void Dispose()
-    {
-        server.Dispose();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-        Host.Reset();
-        Directory.Delete(dataPath, true);
-    }
-
-    private static void StepUntil(Func<bool> done)
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (!done() && watch.Elapsed < TimeSpan.FromSeconds(10))
-        {
-            Host.Step(0.05f);
-            System.Threading.Thread.Sleep(5);
-        }
-        Assert.True(done());
-    }
-
-    private void Type(string user, string password)
-    {
+        StartGame();
+        Login_manager login = GameObject.Find("Login_manager").GetComponent<Login_manager>();
         login.username_input.text = user;
         login.username_input_change();
         login.password_input.text = password;
         login.password_input_change();
+        return login;
     }
 
     [Fact]
@@ -82,9 +31,9 @@ public class LoginTests : IDisposable
             "int 1", "int 2", "int 1", "int 1",
             "int 1", "int 2", "int 3", "int 0", "int 0", "int 0", "int 0", "int 0", "int 0",
             "int 0", "int 0", "int 0", "int 0", "int 0", "int 0"));
-        StepUntil(() => GameSetting.Instance.Password == "guest-pass");
+        Login_manager login = Login("player01", "secret1");
+        Assert.Equal("guest-pass", GameSetting.Instance.Password);
 
-        Type("player01", "secret1");
         login.input_fish_click();
         StepUntil(() => GameSetting.Instance.serverList.Count == 2);
 
@@ -102,7 +51,7 @@ public class LoginTests : IDisposable
     [Fact]
     public void AShortPasswordIsRefusedWithItsTip()
     {
-        Type("player01", "123");
+        Login_manager login = Login("player01", "123");
         login.input_fish_click();
         Host.Step(0.05f);
 
@@ -114,7 +63,6 @@ public class LoginTests : IDisposable
     [Fact]
     public void AnUnansweredRequestTimesOutWithAWarning()
     {
-        Host.Reset();
         WarningManager.getInstance().ok_click();
         Define.has_call_back = false;
         TimeOutManager.getInstance().start_timer();

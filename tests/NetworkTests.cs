@@ -1,44 +1,14 @@
-using System;
-using System.Diagnostics;
-using System.IO;
-using UnityEngine;
 using Xunit;
 
-public class NetworkTests : IDisposable
+public class NetworkTests : GameFixture
 {
-    private readonly ServerStandIn server = new ServerStandIn();
-    private readonly string dataPath = Path.Combine(Path.GetTempPath(), "network-tests-" + Guid.NewGuid().ToString("N"));
-
-    public NetworkTests()
-    {
-        Directory.CreateDirectory(dataPath);
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
-        Host.Reset();
-        server.LoadReplies(ServerStandIn.DefaultRepliesFolder);
-        server.Start();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-    }
-
-    public void Dispose()
-    {
-        server.Dispose();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-        Host.Reset();
-        Directory.Delete(dataPath, true);
-    }
-
     private static ActionResult Send(int actionId, string url, ResponseContentType type)
     {
         ActionResult result = null;
         NetWriter.SetUrl(url, type, true);
         Net.Instance.Send(actionId, r => result = r, null, true);
         Assert.Null(result);
-        Stopwatch watch = Stopwatch.StartNew();
-        while (result == null && watch.Elapsed < TimeSpan.FromSeconds(5))
-        {
-            System.Threading.Thread.Sleep(5);
-            Host.Step(0.02f);
-        }
+        StepUntil(() => result != null);
         return result;
     }
 
@@ -75,11 +45,7 @@ public class NetworkTests : IDisposable
 
         // A later good reply has arrived, so the earlier one has been handled too.
         Assert.NotNull(Send(1002, GameSetting.CenterHttpUrl, ResponseContentType.Json));
-        for (int i = 0; i < 10; i++)
-        {
-            System.Threading.Thread.Sleep(5);
-            Host.Step(0.02f);
-        }
+        Step(10);
         Assert.False(called);
     }
 }

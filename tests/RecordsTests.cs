@@ -1,46 +1,16 @@
-using System;
-using System.Diagnostics;
-using System.IO;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-public class RecordsTests : IDisposable
+public class RecordsTests : GameFixture
 {
-    private readonly ServerStandIn server = new ServerStandIn();
-    private readonly string dataPath = Path.Combine(Path.GetTempPath(), "records-tests-" + Guid.NewGuid().ToString("N"));
-
-    public RecordsTests()
-    {
-        Directory.CreateDirectory(dataPath);
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
-        Host.Reset();
-        Host.CreateSceneObject("XXX");
-        server.Start();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-    }
-
-    public void Dispose()
-    {
-        server.Dispose();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-        Host.Reset();
-        Directory.Delete(dataPath, true);
-    }
-
     private void Send(int actionId, string reply)
     {
         server.SetReply(actionId, reply);
         bool answered = false;
         NetWriter.SetUrl("http://203.0.113.10:9001/Service.aspx");
         Net.Instance.Send(actionId, r => answered = true);
-        Stopwatch watch = Stopwatch.StartNew();
-        while (!answered && watch.Elapsed < TimeSpan.FromSeconds(10))
-        {
-            System.Threading.Thread.Sleep(5);
-            Host.Step(0.02f);
-        }
-        Assert.True(answered);
+        StepUntil(() => answered);
     }
 
     [Fact]

@@ -1,126 +1,21 @@
-using System;
-using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
-public class SocialTests : IDisposable
+public class SocialTests : GameFixture
 {
-    private readonly ServerStandIn server = new ServerStandIn();
-    private readonly string dataPath = Path.Combine(Path.GetTempPath(), "social-tests-" + Guid.NewGuid().ToString("N"));
-    private UI_Root_manager ui;
-    private Tribe tribe;
-    private Stock stock;
-    private Dictionary<Define.Tutoral_Type, TutoralSData> tutorials;
-    private int unlocked;
-
     public SocialTests()
     {
-        Directory.CreateDirectory(dataPath);
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
-        Host.Reset();
-        PlayerPrefs.DeleteAll();
-        server.LoadReplies(ServerStandIn.DefaultRepliesFolder);
-        server.Start();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-        Define.has_call_back = true;
-
-        // new_game: tables, texts, icons and music load, then the game info reply leads on to login.
-        GameObject xxx = Host.CreateSceneObject("XXX");
-        UnityEngine.Object.DontDestroyOnLoad(xxx);
-        Base_Data.base_data.init();
-        Language_manager.language_data.init();
-        if ((object)Singleton<ResourcesManager>.GetInstance() == null)
-        {
-            ResourcesManager resources = xxx.AddComponent<ResourcesManager>();
-            resources.SetInstance(resources);
-            resources.Init();
-        }
-        Host.CreateSceneObject("Audio_manager", typeof(Audio_manager));
-        Host.CreateSceneObject("UI_Root", typeof(Root_Page));
-        Preload preload = Host.CreateSceneObject("Preload", typeof(Preload)).GetComponent<Preload>();
-        preload.hero_icon_size = preload.item_size = preload.fish_size = preload.skill_size = preload.hero_small_size
-            = preload.boss_icon_size = preload.seed_icon_size = preload.hero_gallery_icon_size = new Vector2(128, 128);
-        preload.material_size = new Vector2(56, 56);
-        preload.totem_size = new Vector2(120, 120);
-        preload.mood_icon_size = preload.god_gallery_icon_size = preload.boss_gallery_icon_size = new Vector2(256, 256);
-        Host.RegisterScene("login", () => { });
-        StepUntil(() => Application.loadedLevelName == "login" && Base_Data.diamondshopData.Count > 0);
-
+        StartGame();
         // A signed-in player past the tutorials, with the shop unlocked.
-        tribe = Game_Data.tribe;
-        stock = Game_Data.warehouse_stock;
-        tutorials = Game_Data.tutor_data;
-        unlocked = Game_Data.CurrentUnlockLevel[0];
-        Game_Data.tutor_data = new Dictionary<Define.Tutoral_Type, TutoralSData>();
-        foreach (Define.Tutoral_Type type in Enum.GetValues(typeof(Define.Tutoral_Type)))
+        foreach (Define.Tutoral_Type type in System.Enum.GetValues(typeof(Define.Tutoral_Type)))
             Game_Data.tutor_data[type] = new TutoralSData { step = 9 };
         Game_Data.tribe = new Tribe { name = "Me", level = 1 };
-        Game_Data.warehouse_stock = new Stock();
         Game_Data.CurrentUnlockLevel[0] = 10;
-        Game_Data.fields.Clear();
         for (int i = 0; i < 6; i++) Game_Data.fields.Add(new Field());
         GameSetting.GameHttpUrl = "http://203.0.113.10:9002/default.ashx";
-        Host.RegisterScene("main", () =>
-        {
-            GameObject root = Host.CreateSceneObject("UI_Root", typeof(Canvas));
-            Host.CreateSceneObject("TutoralManager", typeof(TutoralManager)).transform.SetParent(root.transform, false);
-            ui = Host.CreateSceneObject("UI_Root_manager", typeof(UI_Root_manager), typeof(Red_Dot_manager)).GetComponent<UI_Root_manager>();
-            ui.transform.SetParent(root.transform, false);
-            ResetMenus();
-            ui.hero_element_list.AddComponent<Scroll_list_element_container>();
-            ui.item_element_list.AddComponent<Scroll_list_element_container>();
-            // The village and battle views play no part here.
-            foreach (MonoBehaviour view in new MonoBehaviour[] { ui.home_mngr, ui.battle_mngr, ui.manual_mngr, ui.pvp_info_mngr })
-                view.gameObject.SetActive(false);
-        });
-        Application.LoadLevel("main");
+        OpenVillage();
         StepUntil(() => UI_Root_manager.get_current_ui() == Define.UI_submenu.Op_Menu);
-    }
-
-    public void Dispose()
-    {
-        server.Dispose();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-        ResetMenus();
-        Host.Reset();
-        Game_Data.tribe = tribe;
-        Game_Data.warehouse_stock = stock;
-        Game_Data.tutor_data = tutorials;
-        Game_Data.CurrentUnlockLevel[0] = unlocked;
-        Directory.Delete(dataPath, true);
-    }
-
-    // The menu and pop-up stacks are static; clean_all empties them as going back to login does. Its
-    // battle part needs the battle view, which these tests leave out.
-    private void ResetMenus()
-    {
-        try { ui.clean_all(); }
-        catch (NullReferenceException) { }
-    }
-
-    private static void StepUntil(Func<bool> done)
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (!done() && watch.Elapsed < TimeSpan.FromSeconds(10))
-        {
-            Host.Step(0.05f);
-            System.Threading.Thread.Sleep(5);
-        }
-        Assert.True(done());
-    }
-
-    private static void Wait(float seconds)
-    {
-        for (float t = 0; t < seconds; t += 0.05f) Host.Step(0.05f);
-    }
-
-    private static void Click(GameObject button)
-    {
-        MyButton.Get(button).OnPointerClick(null);
     }
 
     // Each request's callback sets has_call_back back to true; a request the code never sent leaves it true too.
@@ -234,7 +129,7 @@ public class SocialTests : IDisposable
         Answered();
         Click(packs[1].ButtonObj);
         Answered();
-        Wait(1.5f);
+        Step(30);
 
         Assert.Equal(60 + 120 + 12 + 120, Game_Data.tribe.diamond);
     }
@@ -245,7 +140,7 @@ public class SocialTests : IDisposable
         Shop_menu_manager shop = OpenShop();
         Click(shop.diamond_purchase.btns[2]);
         Popup<Shop_popomenu_manager>().sure();
-        Wait(1.5f);
+        Step(30);
 
         Assert.Equal("暂不开放", LastTip());
         Assert.Equal(0, Game_Data.tribe.diamond);
@@ -279,7 +174,7 @@ public class SocialTests : IDisposable
         server.SetReply(1023, "int 2\nbegin\nstring Ann\nstring 3\ndouble 7300\nend\nbegin\nstring Bob\nstring 5\ndouble 30\nend");
         OpMenu().switch_to_friend_menu();
         Answered();
-        Wait(0.2f);
+        Step(4);
         return Menu<Friend_menu_manager>();
     }
 
@@ -359,7 +254,7 @@ public class SocialTests : IDisposable
         Click(field.field_item_list[0].itemImg.gameObject);
         Answered();
         Click(field.field_item_list[0].itemImg.gameObject);
-        Wait(1.5f);
+        Step(30);
 
         Assert.Equal(60, Game_Data.tribe.gold);
         Assert.Equal(20, Game_Data.tribe.exp);

@@ -2,18 +2,8 @@ using DG.Tweening;
 using UnityEngine;
 using Xunit;
 
-public class ThirdPartyTests : System.IDisposable
+public class ThirdPartyTests : GameFixture
 {
-    public ThirdPartyTests()
-    {
-        Host.Reset();
-    }
-
-    public void Dispose()
-    {
-        Host.Reset();
-    }
-
     private static void Run(float seconds)
     {
         for (float t = 0f; t < seconds - 0.001f; t += 0.05f)

@@ -1,28 +1,8 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The Unity stand-in keeps one engine state per process, as the player does: tests take turns.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
-public class UnityStandInTests : IDisposable
+public class UnityStandInTests : GameFixture
 {
-    private readonly string dataPath = Path.Combine(Path.GetTempPath(), "unity-tests-" + Guid.NewGuid().ToString("N"));
-
-    public UnityStandInTests()
-    {
-        Host.DataPath = dataPath;
-        Host.Reset();
-    }
-
-    public void Dispose()
-    {
-        Host.Reset();
-        Host.DataPath = null;
-        if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
-    }
-
     [Fact]
     public void DestroyByTime_counts_its_time_from_Start()
     {

@@ -1,103 +1,19 @@
 using System;
-using System.Diagnostics;
-using System.IO;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
-public class VillageTests : IDisposable
+public class VillageTests : GameFixture
 {
-    private readonly ServerStandIn server = new ServerStandIn();
-    private readonly string dataPath = Path.Combine(Path.GetTempPath(), "village-tests-" + Guid.NewGuid().ToString("N"));
-    private UI_Root_manager ui;
-
     public VillageTests()
     {
-        Directory.CreateDirectory(dataPath);
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
-        Host.Reset();
-        server.LoadReplies(ServerStandIn.DefaultRepliesFolder);
-        server.Start();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-        Define.has_call_back = true;
-
-        // The start: first scene (tables, texts, audio, singletons), new_game (icon sheets, game
-        // info), login (left out), then the main scene.
-        Host.RegisterScene("new_game", () =>
-        {
-            Host.CreateSceneObject("UI_Root", typeof(Root_Page));
-            Preload preload = Host.CreateSceneObject("Preload", typeof(Preload)).GetComponent<Preload>();
-            preload.hero_icon_size = preload.item_size = preload.fish_size = preload.skill_size = preload.hero_small_size
-                = preload.boss_icon_size = preload.seed_icon_size = preload.hero_gallery_icon_size = new Vector2(128, 128);
-            preload.material_size = new Vector2(56, 56);
-            preload.totem_size = new Vector2(120, 120);
-            preload.mood_icon_size = preload.god_gallery_icon_size = preload.boss_gallery_icon_size = new Vector2(256, 256);
-        });
-        Host.RegisterScene("login", () => { });
-        Host.RegisterScene("main", () =>
-        {
-            GameObject root = Host.CreateSceneObject("UI_Root", typeof(Canvas));
-            Host.CreateSceneObject("TutoralManager", typeof(TutoralManager)).transform.SetParent(root.transform, false);
-            ui = Host.CreateSceneObject("UI_Root_manager", typeof(UI_Root_manager)).GetComponent<UI_Root_manager>();
-            ui.transform.SetParent(root.transform, false);
-            ui.hero_element_list.AddComponent<Scroll_list_element_container>();
-            ui.item_element_list.AddComponent<Scroll_list_element_container>();
-            for (int i = 0; i < 6; i++)
-                ui.home_mngr.char_mngr.carrot_list.Add(new GameObject("carrot_" + i).AddComponent<SpriteRenderer>());
-            for (int i = 0; i < 5; i++)
-            {
-                ui.shortcut_mngr.shortcut_ctl.Add(Host.CreateSceneObject("shortcut_" + i, typeof(Short_Cut_controller)).GetComponent<Short_Cut_controller>());
-                ui.shortcut_mngr.gary_sprite_list.Add(Resources.Load<Sprite>("gray_" + i));
-            }
-        });
-        Host.CreateSceneObject("Audio_manager", typeof(Audio_manager), typeof(AudioListener));
-        Host.CreateSceneObject("XXX", typeof(Init_Data)).GetComponent<Init_Data>().fcm.AddComponent<Text>();
-        StepUntil(() => Application.loadedLevelName == "login");
-
+        StartGame();
         // What login leaves: the game server's address, the tribe with no army (so no battle runs
-        // beside the village); the village's random event is over.
+        // beside the village); the village's random event is over (the shipped 1074 reply).
         GameSetting.GameHttpUrl = "http://203.0.113.10:9001/Service.aspx";
-        Game_Data.the_army_hero_index.Clear();
         Home_Character_manager.is_formation_open = false;
-        Define.is_god_releasing_skill = false;
-        server.SetReply(1074, "int 1\ndouble 0\nint 1");
         Game_Data.tribe = new Tribe { level = 1 };
-        Game_Data.fields.Clear();
         for (int i = 0; i < 6; i++) Game_Data.fields.Add(new Field());
-        Application.LoadLevel("main");
-        Step(5);
-    }
-
-    public void Dispose()
-    {
-        ui.clean_all(); // the menu and pop-up stacks are static: leave as backto_login does
-        server.Dispose();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-        Host.Reset();
-        Directory.Delete(dataPath, true);
-    }
-
-    private static void Step(int frames)
-    {
-        for (int i = 0; i < frames; i++) Host.Step(0.05f);
-    }
-
-    private static void StepUntil(Func<bool> done)
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (!done() && watch.Elapsed < TimeSpan.FromSeconds(20))
-        {
-            Host.Step(0.1f);
-            System.Threading.Thread.Sleep(1);
-        }
-        Assert.True(done());
-    }
-
-    // A tap, delivered once no request is pending (as the example delivers its clicks).
-    private static void Click(GameObject go)
-    {
-        StepUntil(() => Define.has_call_back);
-        MyButton.Get(go).OnPointerClick(null);
+        OpenVillage();
     }
 
     // The village building that opens the menu, once the home background has loaded.
@@ -180,7 +96,7 @@ public class VillageTests : IDisposable
 
         ui.switch_to_submenu(Define.UI_submenu.Notice_menu);
         ui.get_current_menu_manager<Notice_menu_manager>().back();
-        StepUntil(() => Game_Data.tribe.level == 5 && Define.has_call_back);
+        StepUntilAnswered(() => Game_Data.tribe.level == 5);
         Op_menu_manager op = ui.get_current_menu_manager<Op_menu_manager>();
         Assert.Equal("Lv.5", op.tribLv.text);
         Assert.Equal("2500/3000", op.tribinfo.text);
@@ -219,7 +135,7 @@ public class VillageTests : IDisposable
         Assert.True(row.mask.activeSelf);
 
         Click(row.mask);
-        StepUntil(() => Game_Data.daliytask[1].rewarded && Define.has_call_back);
+        StepUntilAnswered(() => Game_Data.daliytask[1].rewarded);
         Step(30);
         Assert.Equal(200, Game_Data.tribe.gold);
         Assert.Equal(5, Game_Data.warehouse_stock.materials[1]);
@@ -245,7 +161,7 @@ public class VillageTests : IDisposable
 
         menu.pay_tax();
         ui.open_popmenu_and_get_manager<Tip_popmenu>(Define.UI_popmenu.Tip_popmenu).ok_click();
-        StepUntil(() => Game_Data.tribe.faith == 3 && Define.has_call_back);
+        StepUntilAnswered(() => Game_Data.tribe.faith == 3);
         Assert.Equal(1, Game_Data.warehouse_stock.materials[3]);
         Assert.Equal(1, Game_Data.daliytask[4].count);
         Assert.Equal("0", menu.current_pay_Text.text);
@@ -261,7 +177,7 @@ public class VillageTests : IDisposable
 
         Click(menu.grid_rect.GetComponentsInChildren<headicon_item>()[2].iconImg.gameObject);
         ui.open_popmenu_and_get_manager<Tip_popmenu>(Define.UI_popmenu.Tip_popmenu).ok_click();
-        StepUntil(() => Game_Data.HeadIconId == Base_Data.creature[3].icon_index && Define.has_call_back);
+        StepUntilAnswered(() => Game_Data.HeadIconId == Base_Data.creature[3].icon_index);
         menu.back();
         Assert.Same(Preload.getInstance().getIconSpriteByIndext(Define.IconType.ICON_SAMLL_HERO, Game_Data.HeadIconId),
             ui.get_current_menu_manager<Op_menu_manager>().headIcon.sprite);
@@ -278,7 +194,7 @@ public class VillageTests : IDisposable
         pop.input.text = "Grok";
         pop.input_change();
         pop.sure_click();
-        StepUntil(() => hero.name == "Grok" && Define.has_call_back);
+        StepUntilAnswered(() => hero.name == "Grok");
         Assert.False(ui.has_popmenu_active());
     }
 
@@ -336,7 +252,7 @@ public class VillageTests : IDisposable
         pop.checkcode_input.text = "123456";
         pop.checkcode_input_change();
         pop.sure_click();
-        StepUntil(() => UI_Root_manager.get_current_popmenu() == Define.UI_popmenu.Setting_Popmenu && Define.has_call_back);
+        StepUntilAnswered(() => UI_Root_manager.get_current_popmenu() == Define.UI_popmenu.Setting_Popmenu);
     }
 
     [Fact]
@@ -395,7 +311,7 @@ public class VillageTests : IDisposable
         task_item row = Array.Find(rows, r => r.key == "1_1_1");
         Assert.True(row.mask.activeSelf);
         Click(row.mask);
-        StepUntil(() => Game_Data.last_rewarded_level[1] == 1 && Define.has_call_back);
+        StepUntilAnswered(() => Game_Data.last_rewarded_level[1] == 1);
         Step(30);
         Assert.Equal(100, Game_Data.tribe.gold);
         Assert.Contains(menu.Contaner.GetComponentsInChildren<task_item>(), r => r.key == "1_1_2" && r.mask.activeSelf);

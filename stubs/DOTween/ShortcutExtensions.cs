@@ -24,6 +24,25 @@ namespace DG.Tweening
             return new Color(c.r, c.g, c.b, alpha);
         }
 
+        // A tween of the colour that get reads and set writes: to endValue, or (Fade) only its alpha.
+        internal static Tweener ColorTo(object target, Func<Color> get, Action<Color> set, Color endValue, float duration)
+        {
+            return new Tweener(target, duration, () =>
+            {
+                Color from = get();
+                return f => set(Lerp(from, endValue, f));
+            });
+        }
+
+        internal static Tweener FadeTo(object target, Func<Color> get, Action<Color> set, float endValue, float duration)
+        {
+            return new Tweener(target, duration, () =>
+            {
+                float from = get().a;
+                return f => set(WithAlpha(get(), from + (endValue - from) * f));
+            });
+        }
+
         static Vector3 Offset(Vector3 v, Vector3 by, float scale)
         {
             return new Vector3(v.x + by.x * scale, v.y + by.y * scale, v.z + by.z * scale);
@@ -190,11 +209,7 @@ namespace DG.Tweening
 
         public static Tweener DOFade(this SpriteRenderer target, float endValue, float duration)
         {
-            return new Tweener(target, duration, () =>
-            {
-                float from = target.color.a;
-                return f => target.color = WithAlpha(target.color, from + (endValue - from) * f);
-            });
+            return FadeTo(target, () => target.color, c => target.color = c, endValue, duration);
         }
 
         // Kills the running tweens whose target is this component; complete first shows their end.

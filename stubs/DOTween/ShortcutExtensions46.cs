@@ -9,29 +9,17 @@ namespace DG.Tweening
     {
         public static Tweener DOColor(this Graphic target, Color endValue, float duration)
         {
-            return new Tweener(target, duration, () =>
-            {
-                Color from = target.color;
-                return f => target.color = ShortcutExtensions.Lerp(from, endValue, f);
-            });
+            return ShortcutExtensions.ColorTo(target, () => target.color, c => target.color = c, endValue, duration);
         }
 
         public static Tweener DOFade(this Graphic target, float endValue, float duration)
         {
-            return new Tweener(target, duration, () =>
-            {
-                float from = target.color.a;
-                return f => target.color = ShortcutExtensions.WithAlpha(target.color, from + (endValue - from) * f);
-            });
+            return ShortcutExtensions.FadeTo(target, () => target.color, c => target.color = c, endValue, duration);
         }
 
         public static Tweener DOFade(this Outline target, float endValue, float duration)
         {
-            return new Tweener(target, duration, () =>
-            {
-                float from = target.effectColor.a;
-                return f => target.effectColor = ShortcutExtensions.WithAlpha(target.effectColor, from + (endValue - from) * f);
-            });
+            return ShortcutExtensions.FadeTo(target, () => target.effectColor, c => target.effectColor = c, endValue, duration);
         }
     }
 }

@@ -7,20 +7,12 @@ namespace DG.Tweening
     {
         public static Tweener DOColor(this tk2dBaseSprite target, Color endValue, float duration)
         {
-            return new Tweener(target, duration, () =>
-            {
-                Color from = target.color;
-                return f => target.color = ShortcutExtensions.Lerp(from, endValue, f);
-            });
+            return ShortcutExtensions.ColorTo(target, () => target.color, c => target.color = c, endValue, duration);
         }
 
         public static Tweener DOFade(this tk2dBaseSprite target, float endValue, float duration)
         {
-            return new Tweener(target, duration, () =>
-            {
-                float from = target.color.a;
-                return f => target.color = ShortcutExtensions.WithAlpha(target.color, from + (endValue - from) * f);
-            });
+            return ShortcutExtensions.FadeTo(target, () => target.color, c => target.color = c, endValue, duration);
         }
 
         public static Tweener DOScale(this tk2dBaseSprite target, Vector3 endValue, float duration)
@@ -34,11 +26,7 @@ namespace DG.Tweening
 
         public static Tweener DOColor(this tk2dTextMesh target, Color endValue, float duration)
         {
-            return new Tweener(target, duration, () =>
-            {
-                Color from = target.color;
-                return f => target.color = ShortcutExtensions.Lerp(from, endValue, f);
-            });
+            return ShortcutExtensions.ColorTo(target, () => target.color, c => target.color = c, endValue, duration);
         }
     }
 }

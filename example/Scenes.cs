@@ -50,10 +50,11 @@ public static class Scenes
         return true;
     }
 
-    // The first scene: XXX with Init_Data and its fcm text, and Audio_manager.
+    // The first scene: XXX with Init_Data and its fcm text, and GameStatsManager (kept with XXX,
+    // which Init_Data keeps, for every scene); and Audio_manager.
     static void First()
     {
-        Init_Data init = Host.CreateSceneObject("XXX", typeof(Init_Data)).GetComponent<Init_Data>();
+        Init_Data init = Host.CreateSceneObject("XXX", typeof(Init_Data), typeof(GameStatsManager)).GetComponent<Init_Data>();
         init.fcm.AddComponent<Text>();
         init.fcm.SetActive(false);
         Host.CreateSceneObject("Audio_manager", typeof(Audio_manager), typeof(AudioListener));

@@ -22,7 +22,7 @@ public class GameSetting
     // Set from the chosen server's BaseUrl.
     public static string GameHttpUrl = string.Empty;
 
-    public static Define.Channel_Type CHANNEL_TYPE = Define.Channel_Type.kEditor;
+    public static Define.Channel_Type CHANNEL_TYPE = (Define.Channel_Type)Enum.Parse(typeof(Define.Channel_Type), Environment.GetEnvironmentVariable("GAME_CHANNEL") ?? "kEditor");
 
     // The retail id each channel logs in with.
     public static readonly Dictionary<Define.Channel_Type, string> chanellist = new Dictionary<Define.Channel_Type, string>

@@ -1,7 +1,7 @@
 // Stand-in for Unity's platform and utility classes: Debug (console), PlayerPrefs (a file under
 // Application.persistentDataPath), Screen, Input (no input), Handheld, AndroidJavaObject/Class (do
-// nothing, return defaults), and the enums and structs src/ names (TouchPhase, FontStyle, TextAnchor,
-// UIVertex, FullScreenMovie modes).
+// nothing, return defaults; the game's own activity is ChannelActivity), and the enums and structs
+// src/ names (TouchPhase, FontStyle, TextAnchor, UIVertex, FullScreenMovie modes).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -138,14 +138,19 @@ namespace UnityEngine
 
         public T Call<T>(string methodName, params object[] args) { return Default<T>(); }
 
-        public void Call(string methodName, params object[] args) { }
+        public virtual void Call(string methodName, params object[] args) { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
     {
         public AndroidJavaClass(string className) { }
 
-        public T CallStatic<T>(string methodName, params object[] args) { return Default<T>(); }
+        // getInstance is asked only of the game's own activity (GameStatsManager.androidClassName).
+        public T CallStatic<T>(string methodName, params object[] args)
+        {
+            if (methodName == "getInstance") return (T)(object)new ChannelActivity();
+            return Default<T>();
+        }
 
         public T GetStatic<T>(string fieldName) { return Default<T>(); }
     }

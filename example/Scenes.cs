@@ -97,6 +97,8 @@ public static class Scenes
         Server_select_manager select = Under(root, Host.CreateSceneObject("server_select_group", typeof(Server_select_manager))).GetComponent<Server_select_manager>();
         select.selected_server_obj.AddComponent<Text>();
         select.server_list_mask.SetActive(false);
+        // One state sprite per status the list checks: 火爆, 顺畅, 拥挤.
+        select.server_state_sprites.AddRange(new[] { Blank("server_hot"), Blank("server_smooth"), Blank("server_crowded") });
         login.server_select_group = Replace(login.server_select_group, select.gameObject);
 
         Name_input_controller tribe = Under(root, Host.CreateSceneObject("new_tribe_group", typeof(Name_input_controller))).GetComponent<Name_input_controller>();
@@ -105,6 +107,9 @@ public static class Scenes
 
         Notice_menu_manager notice = Under(root, Host.CreateSceneObject("notice_group_obj", typeof(Notice_menu_manager))).GetComponent<Notice_menu_manager>();
         notice.obj = (GameObject)Resources.Load("Prefabs/UI/notice_element");
+        // The detail's texts are inside it, so closing the detail hides them.
+        Under(notice.detail_obj, notice.d_title.gameObject);
+        Under(notice.detail_obj, notice.d_content.gameObject);
         notice.detail_obj.SetActive(false);
         login.notice_group_obj = Replace(login.notice_group_obj, notice.gameObject);
         login.notice_obj = Replace(login.notice_obj, notice.detail_obj);
@@ -145,6 +150,8 @@ public static class Scenes
         ui.pvp_info_mngr.gameObject.SetActive(false);
         ui.battle_mngr.battle_camera.AddComponent<tk2dCamera>();
         ui.battle_mngr.battle_camera.SetActive(false);
+        // The arena's timer text is inside the timer that an arena fight shows and others hide.
+        Under(ui.battle_mngr.combat_mngr.pvp_timer_obj, ui.battle_mngr.combat_mngr.pvp_timer_txt.gameObject);
         // Battle_menu_manager finds the battle background by this name.
         ui.battle_mngr.bg_mngr.name = "Battle_BG_manager";
 

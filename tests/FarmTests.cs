@@ -157,6 +157,21 @@ public class FarmTests : GameFixture
     }
 
     [Fact]
+    public void AFishingRoundLeftAloneEndsWithTheFishBitingAndGettingAway()
+    {
+        server.SetReply(1046, "int 1\ndouble 3600\nint 400");
+        OpenVillage();
+        ui.switch_to_submenu(Define.UI_submenu.Fish_menu, false, true);
+        StepUntilAnswered(() => Menu<Fish_menu_mamager>() != null);
+        Fish_menu_mamager fishing = Menu<Fish_menu_mamager>();
+
+        fishing.start_btn_click();
+        StepUntil(() => !Define.FinshingState);
+
+        Assert.False(fishing.fishLayer.activeSelf);
+    }
+
+    [Fact]
     public void FishSoldFromTheCreelLeaveTheStockOnce()
     {
         Game_Data.warehouse_stock.fishes[1] = 5;

@@ -28,11 +28,12 @@ public class HeroesTests : GameFixture
         return hero;
     }
 
-    // The army menu's buttons: 0 gallery, 1 formation, 2 heroes, 3 gods, 4 totem merge.
+    // The army menu as the village's shortcut button opens it, and one of its buttons: 0 gallery,
+    // 1 formation, 2 heroes, 3 gods, 4 totem merge.
     private void Army(int button)
     {
-        Army_menu_manager army = Host.CreateSceneObject("army", typeof(Army_menu_manager)).GetComponent<Army_menu_manager>();
-        army.btn_Onclick(new GameObject("army_btn" + button));
+        ui.shortcut_mngr.switch_to_submenu("Army_Menu");
+        Click(ui.get_current_menu_manager<Army_menu_manager>().btn_list[button]);
         Step(10);
     }
 
@@ -74,6 +75,19 @@ public class HeroesTests : GameFixture
         Assert.Equal(4, Game_Data.tribe.skillpoint);
         Assert.Equal(1000 - 200, Game_Data.tribe.gold);
         Assert.Equal(1000 - 20, Game_Data.tribe.exp);
+    }
+
+    [Fact]
+    public void HeroInformationShowsOnlyTheLabelsOfTheButtonsItShows()
+    {
+        AddHero(1, 1, 5, true);
+        Army(2);
+        Click(Define.hero_element_container.element_list[0]);
+        Hero_information_manager info = ui.get_current_menu_manager<Hero_information_manager>();
+
+        Assert.Equal(new[] { false, false, false, true }, info.evolve_txt_list.ConvertAll(t => t.gameObject.activeInHierarchy));
+        Assert.Equal(info.skill_level_list.ConvertAll(b => b.activeSelf), info.skill_level_txt_list.ConvertAll(t => t.gameObject.activeInHierarchy));
+        Assert.Contains(false, info.skill_level_list.ConvertAll(b => b.activeSelf));
     }
 
     [Fact]

@@ -1,7 +1,8 @@
 // Stand-in for Unity's UnityEngine.Resources and its assets: TextAsset from files under
 // Host.ResourcesRoot, prefabs from plain text files `<path>.prefab` (first line: components of the root;
 // further lines `child_name: Component, Component`; a child `field[i]` is element i of a list field;
-// `field = value` sets an Inspector value, `.` or a child path for a reference), blank placeholders for
+// `[child/]field[i] = value` sets an Inspector value or list entry, `.` or a child path for a reference, or
+// a Transform's localPosition), blank placeholders for
 // art and for art-only prefabs.
 using System;
 using System.Collections.Generic;
@@ -138,30 +139,59 @@ namespace UnityEngine
             return go;
         }
 
-        // `[child/]field = value`: an Inspector value (number, flag, text or enum) of a script of the object.
+        // `[child/]field = value`: an Inspector value (number, flag, text or enum) of a script of the object;
+        // `field[i] = value` sets entry i of a list field, `localPosition = x,y,z` the object's position.
         static void SetValue(GameObject root, string line)
         {
             int eq = line.IndexOf('=');
             string left = line.Substring(0, eq).Trim();
             int slash = left.LastIndexOf('/');
             GameObject go = slash < 0 ? root : Walk(root, left.Substring(0, slash));
+            string name = left.Substring(slash + 1);
+            int index = -1, bracket = name.IndexOf('[');
+            if (bracket > 0)
+            {
+                index = int.Parse(name.Substring(bracket + 1, name.Length - bracket - 2));
+                name = name.Substring(0, bracket);
+            }
+            string text = line.Substring(eq + 1).Trim();
             foreach (Component c in go.m_Components)
             {
-                System.Reflection.FieldInfo f = Serialized.Of(c.GetType()).FirstOrDefault(x => x.Name == left.Substring(slash + 1));
+                System.Reflection.FieldInfo f = Serialized.Of(c.GetType()).FirstOrDefault(x => x.Name == name);
                 if (f == null) continue;
-                string text = line.Substring(eq + 1).Trim();
-                if (f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType))
+                if (index < 0)
                 {
-                    // A reference: `.` is the prefab's root, any other value a path of children from it.
-                    GameObject target = text == "." ? root : Walk(root, text);
-                    f.SetValue(c, f.FieldType == typeof(GameObject) ? (object)target : target.GetComponent(f.FieldType));
+                    f.SetValue(c, Parse(root, f.FieldType, text));
                     return;
                 }
-                f.SetValue(c, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, text)
-                    : Convert.ChangeType(text, f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                System.Collections.IList list = (System.Collections.IList)f.GetValue(c) ?? (System.Collections.IList)Activator.CreateInstance(f.FieldType);
+                while (list.Count <= index) list.Add(null);
+                list[index] = Parse(root, f.FieldType.GetGenericArguments()[0], text);
+                f.SetValue(c, list);
+                return;
+            }
+            if (name == "localPosition")
+            {
+                go.transform.localPosition = (Vector3)Parse(root, typeof(Vector3), text);
                 return;
             }
             Debug.LogWarning("Prefab value has no field: " + line);
+        }
+
+        static object Parse(GameObject root, Type type, string text)
+        {
+            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            {
+                // A reference: `.` is the prefab's root, any other value a path of children from it.
+                GameObject target = text == "." ? root : Walk(root, text);
+                return type == typeof(GameObject) ? (object)target : target.GetComponent(type);
+            }
+            if (type == typeof(Vector3))
+            {
+                float[] v = text.Split(',').Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                return new Vector3(v[0], v[1], v.Length > 2 ? v[2] : 0f);
+            }
+            return type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         static void AddAll(GameObject go, string list)

@@ -13,17 +13,15 @@ public static class Scenes
     public const string FirstScene = "first";
 
     /// <summary>
-    /// Registers a builder for the first scene and for every scene the code loads. Tests pass
-    /// redDots false: Red_Dot_manager's checking thread can't be stopped on .NET (Thread.Abort is
-    /// unsupported) and would outlive them.
+    /// Registers a builder for the first scene and for every scene the code loads.
     /// </summary>
-    public static void Register(bool redDots = true)
+    public static void Register()
     {
         Scene(FirstScene, First);
         Scene("new_game", NewGame);
         Scene("login", Login);
         Scene("op", Op);
-        Scene("main", () => Village(redDots));
+        Scene("main", Village);
     }
 
     static void Scene(string name, Action builder)
@@ -121,12 +119,12 @@ public static class Scenes
         Host.CreateSceneObject("CG", typeof(CG));
     }
 
-    static void Village(bool redDots)
+    static void Village()
     {
         GameObject root = Host.CreateSceneObject("UI_Root", typeof(Canvas));
         Tutorial(root);
         UI_Root_manager ui = Under(root, Host.CreateSceneObject("UI_Root_manager", typeof(UI_Root_manager))).GetComponent<UI_Root_manager>();
-        if (redDots) ui.gameObject.AddComponent<Red_Dot_manager>();
+        ui.gameObject.AddComponent<Red_Dot_manager>();
         // The hero and item lists that Scroll_List_controller lays out in the formation, totem and
         // other menus: a GridLayoutGroup (which makes the list a RectTransform) and the container.
         foreach (GameObject list in new[] { ui.hero_element_list, ui.item_element_list })

@@ -117,6 +117,7 @@ public class Battle_Lose_manager : MonoBehaviour
 
     private void RequestFightCallback(ActionResult actionResult)
     {
+        CancelInvoke("back_onclick");
         gameObject.SetActive(false);
         Define.current_boss.Clear();
         Define.UI_Root_mngr.manual_mngr.battle_again();

@@ -127,6 +127,7 @@ public class Game_Data : MonoBehaviour
 		
 	public static void new_game_data()
 	{
+		tribe.level = 1;
 		tribe.gold = 90000;
 		tribe.exp = 90000;
 		tribe.faith = 30000;

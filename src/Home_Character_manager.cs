@@ -421,6 +421,10 @@ public class Home_Character_manager : MonoBehaviour {
         if (Define.is_god_releasing_skill) {
             return;
         }
+        // Console mode has no server to ask, so no visitor comes.
+        if (Define.is_console_mode) {
+            return;
+        }
         if (e_state == Event_State.NO_EVENT || e_state == Event_State.HIDDEN) {
             get_new_event();
         } else {

@@ -13,7 +13,7 @@ using System.Collections.Generic;
 /// </summary>
 public class Red_Dot_manager : MonoBehaviour
 {
-    private Thread task_thread;
+    private volatile Thread task_thread;
     private readonly List<Hero> checking_heros = new List<Hero>();
     public void init()
     {
@@ -23,8 +23,7 @@ public class Red_Dot_manager : MonoBehaviour
 
         StartCoroutine(red_dot_check());
 
-        // The thread is not a background thread, so only OnDisable's Abort ends it; without that
-        // the loop would keep running after the object goes away.
+        // The thread is not a background thread: its loop ends once OnDisable clears task_thread.
         task_thread = new Thread(check_red_dot);
         task_thread.IsBackground = false;
         task_thread.Start();
@@ -33,7 +32,9 @@ public class Red_Dot_manager : MonoBehaviour
     private void OnDisable()
     {
         // Throws if OnDisable runs before init has created the thread.
-        task_thread.Abort();
+        Thread thread = task_thread;
+        task_thread = null;
+        thread.Join();
     }
 
     /// <summary>
@@ -175,7 +176,7 @@ public class Red_Dot_manager : MonoBehaviour
     /// </summary>
     private void check_red_dot()
     {
-        while (true)
+        while (task_thread != null)
         {
             try_to_refresh_active_time();
             check_godness();
@@ -289,8 +290,8 @@ public class Red_Dot_manager : MonoBehaviour
             return;
         }
 
-        // river_data keys run from 1 to 3.
-        for (var i = 0; i < 3;++i)
+        // river_data keys run from 1 to 3 as the server sends them; a console-mode game has none.
+        for (var i = 0; i < Game_Data.river_data.Count;++i)
         {
             var data = Game_Data.river_data[i + 1];
             if (data.isRewwarded)
@@ -341,7 +342,7 @@ public class Red_Dot_manager : MonoBehaviour
             }
         }
 
-        for (var mainid = 1; mainid <= 3; ++mainid)
+        for (var mainid = 1; mainid <= Game_Data.last_rewarded_level.Count; ++mainid)
         {
             var last_reward = Game_Data.last_rewarded_level[mainid];
             var current = last_reward;

@@ -331,6 +331,7 @@ public class UI_Root_manager : MonoBehaviour {
 	}
 
 	void OnApplicationQuit(){
+		save_game_data();
 	}
 
 	private void save_game_data(){

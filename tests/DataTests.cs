@@ -7,7 +7,7 @@ public class DataTests : GameFixture
     [Fact]
     public void Start_up_loads_every_table_and_the_texts()
     {
-        Scenes.Register(false);
+        Scenes.Register();
         Application.LoadLevel(Scenes.FirstScene);
         StepUntil(() => Application.loadedLevelName == "new_game");
 

@@ -92,7 +92,7 @@ public abstract class GameFixture : IDisposable
     /// <summary>The first scene as the program loads it, on through new_game to the login screen and its guest passport.</summary>
     protected static void StartGame()
     {
-        Scenes.Register(false);
+        Scenes.Register();
         Application.LoadLevel(Scenes.FirstScene);
         StepUntil(() => Application.loadedLevelName == "login" && GameSetting.Instance.Password != null);
     }
@@ -100,6 +100,10 @@ public abstract class GameFixture : IDisposable
     /// <summary>The main scene, as entering the game from the login screen loads it.</summary>
     protected void OpenVillage()
     {
+        // What login leaves and the village's red-dot thread reads (Red_Dot_manager.check_godness):
+        // the equipped gods, where the test left none.
+        foreach (int god in Game_Data.current_gods)
+            if (god > 0 && !Game_Data.gods.ContainsKey(god)) Game_Data.gods[god] = new God(god, 1);
         Application.LoadLevel("main");
         Step(5);
         ui = Define.UI_Root_mngr;

@@ -256,9 +256,10 @@ public class VillageTests : GameFixture
     }
 
     [Fact]
-    public void AVisitorTalksThenSaysFarewellWhenTappedAgain()
+    public void AVisitorTalksOffersItsOptionsRewardsTheChoiceThenSaysFarewell()
     {
         server.SetReply(1074, "int 1\ndouble 0\nint 0");
+        server.SetReply(1075, "string");
         Home_Character_manager village = ui.home_mngr.char_mngr;
         StepUntil(() => village.event_trigger_obj.activeSelf);
 
@@ -266,6 +267,16 @@ public class VillageTests : GameFixture
         Conversation_manager talk = null;
         StepUntil(() => (talk = ui.event_conversation_container_trans.GetComponentInChildren<Conversation_manager>()) != null);
         Assert.Equal("Hello, chief!", talk.speech_text.text);
+        Assert.False(talk.option_text_list[0].gameObject.activeSelf);
+        Click(talk.gameObject);
+        Assert.Equal(new[] { "Yes", "No" }, talk.option_text_list.ConvertAll(t => t.text));
+        Assert.True(talk.option_text_list[1].gameObject.activeSelf);
+
+        Click(talk.option_text_list[1].gameObject);
+        StepUntilAnswered(() => talk.speech_text.text == "Maybe later.");
+        Step(30);
+        Assert.Equal(20, Game_Data.tribe.exp);
+        Assert.False(talk.option_text_list[1].gameObject.activeSelf);
         Click(talk.gameObject);
         Step(1);
 
@@ -315,5 +326,36 @@ public class VillageTests : GameFixture
         Step(30);
         Assert.Equal(100, Game_Data.tribe.gold);
         Assert.Contains(menu.Contaner.GetComponentsInChildren<task_item>(), r => r.key == "1_1_2" && r.mask.activeSelf);
+    }
+
+    [Fact]
+    public void LeavingForTheStartScreenEndsTheRedDotCheck()
+    {
+        ui.open_popmenu_and_get_manager<Setting_Pop_Menu_manager>(Define.UI_popmenu.Setting_Popmenu).exit_to_start();
+        StepUntil(() => Application.loadedLevelName == "login");
+
+        // No river-god task is done: a check still running would clear the flag.
+        Red_Dot.has_river_god_complete = true;
+        System.Threading.Thread.Sleep(500);
+        Assert.True(Red_Dot.has_river_god_complete);
+    }
+
+    [Fact]
+    public void ABossReplayIsNotEndedByTheLoseLayersAutoClose()
+    {
+        server.SetReply(1068, "");
+        // A boss fight lost: the lose layer arms its 5 s auto-close.
+        ui.switch_to_manual_battle_mode();
+        ui.manual_mngr.open_lose_layer();
+        Battle_Lose_manager lose = ui.manual_mngr.Boss_Lose_Layer.GetComponent<Battle_Lose_manager>();
+
+        lose.replay_onclick();
+        for (int i = 0; i < 5000 && lose.gameObject.activeSelf; i++)
+        {
+            Host.Step(0f); // the reply comes in before those 5 s are up
+            System.Threading.Thread.Sleep(1);
+        }
+        Step(130);
+        Assert.True(Define.is_manual_mode);
     }
 }

@@ -20,6 +20,7 @@ namespace UnityEngine
         public static string DataPath;
 
         public static bool QuitRequested { get; internal set; }
+        static bool s_QuitSent;
 
         public static void Post(Action action)
         {
@@ -55,6 +56,18 @@ namespace UnityEngine
             Engine.Frame();
         }
 
+        /// <summary>
+        /// The player's process ends (Application.Quit, or the host's run is over): every active
+        /// script gets OnApplicationQuit, once.
+        /// </summary>
+        public static void Quit()
+        {
+            QuitRequested = true;
+            if (s_QuitSent) return;
+            s_QuitSent = true;
+            Engine.Each("OnApplicationQuit", false);
+        }
+
         public static void Reset()
         {
             foreach (GameObject go in Engine.Objects())
@@ -67,6 +80,7 @@ namespace UnityEngine
             Time.Reset();
             Application.s_LoadedLevelName = "";
             QuitRequested = false;
+            s_QuitSent = false;
         }
     }
 
@@ -402,7 +416,7 @@ namespace UnityEngine
 
         // ---- the frame ----
 
-        static void Each(string message, bool needStarted)
+        internal static void Each(string message, bool needStarted)
         {
             foreach (MonoBehaviour mb in s_Behaviours.ToArray())
                 if (Alive(mb) && (mb.m_Started || !needStarted) && mb.enabled && mb.m_Awoken && mb.m_GameObject.activeInHierarchy)
@@ -492,7 +506,7 @@ namespace UnityEngine
 
         public static void Quit()
         {
-            Host.QuitRequested = true;
+            Host.Quit();
         }
     }
 }

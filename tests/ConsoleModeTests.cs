@@ -1,0 +1,48 @@
+using UnityEngine;
+using Xunit;
+
+public class ConsoleModeTests : GameFixture
+{
+    private static Root_Page NewGameScreen()
+    {
+        StepUntil(() => Application.loadedLevelName == "new_game");
+        return GameObject.Find("UI_Root").GetComponent<Root_Page>();
+    }
+
+    private void Village()
+    {
+        StepUntil(() => Application.loadedLevelName == "main");
+        Step(100);
+        ui = Define.UI_Root_mngr;
+    }
+
+    [Fact]
+    public void ANewConsoleGameIsPlayedSavedOnQuittingAndLoadedAgain()
+    {
+        // The new_game scene's buttons, pressed once its loading is done: the game info (10010)
+        // gets no answer, so the scene stays.
+        server.SetReply(10010, null);
+        Scenes.Register();
+        Application.LoadLevel(Scenes.FirstScene);
+        StepUntil(() => Application.loadedLevelName == "new_game" && !Define.has_call_back);
+        NewGameScreen().new_game_console_mode();
+        Village();
+        Assert.Equal("Lv.1", ui.get_current_menu_manager<Op_menu_manager>().tribLv.text);
+        Assert.Equal(4, Game_Data.heroes.Count);
+        Assert.Single(FightManager.GetInstance().mineGroup.fightUnits); // the army's hero in the village's battle
+        Step(500); // no request stays pending (the offline reward's times out), so taps are taken
+        Assert.True(Define.has_call_back);
+        Game_Data.tribe.gold -= 1000;
+
+        Application.Quit();
+        Application.LoadLevel("new_game");
+        Root_Page page = NewGameScreen();
+        Game_Data.tribe = new Tribe();
+        Game_Data.heroes.Clear();
+        page.load_game_data();
+        Village();
+        Assert.Equal(89000, Game_Data.tribe.gold);
+        Assert.Equal(1, Game_Data.tribe.level);
+        Assert.Equal(4, Game_Data.heroes.Count);
+    }
+}

@@ -18,7 +18,7 @@ public class StoreTests : GameFixture
     public void AStoreChannelSignsInThroughTheChannelAndReachesTheServerList()
     {
         GameSetting.CHANNEL_TYPE = Define.Channel_Type.kVIVOStory;
-        Scenes.Register(false);
+        Scenes.Register();
         Application.LoadLevel(Scenes.FirstScene);
         StepUntil(() => GameObject.Find("channel_login") != null);
 

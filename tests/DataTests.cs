@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -39,5 +40,112 @@ public class DataTests : GameFixture
         Assert.Equal("Start", Language_manager.get_content("Start#28"));
         Assert.Equal(28, Language_manager.get_font_size("Start#28"));
         Assert.Equal(0, Language_manager.get_font_size("Start"));
+    }
+
+    // The start's clicks (example/clicks.txt), from the login screen into the village.
+    private void EnterTheVillage()
+    {
+        StartGame();
+        foreach (string line in new[] { "Login_manager Guest_Login", "Login_manager enterGame",
+            "new_tribe_group/input_txt set_text Ugg", "new_tribe_group new_name_edited",
+            "new_tribe_group accept_new_name", "Login_manager close_notice" })
+        {
+            bool clicked = false;
+            StepUntil(() => clicked || (clicked = Scenes.Act(line)));
+        }
+        StepUntilAnswered(() => Application.loadedLevelName == "main" && Define.UI_Root_mngr != null);
+        ui = Define.UI_Root_mngr;
+    }
+
+    [Fact]
+    public void The_day_the_shipped_replies_give_has_no_maintenance_due_and_the_tasks_each_job_reports()
+    {
+        EnterTheVillage();
+        // Red_Dot_manager pops the maintenance warning once maintain_time has passed.
+        Assert.True(Red_Dot.maintain_time > DateTime.Now.AddDays(1));
+
+        // A boss win, a raid, paying tax, an arena fight... each adds to its kind's daily task.
+        foreach (Define.DaliyTaskType type in Enum.GetValues(typeof(Define.DaliyTaskType)))
+            Game_Data.save_daliytask(type);
+        Assert.Equal(1, Game_Data.daliytask[(int)Define.DaliyTaskType.kPvpBattle].count);
+
+        // The river god menu (and the red dot's check) reads tasks 1 to 3.
+        ui.switch_to_submenu(Define.UI_submenu.Rivergod_menu);
+        Rivergod_menu_manager river = ui.get_current_menu_manager<Rivergod_menu_manager>();
+        Assert.EndsWith("/15", river.item_list[2].count_text_list[0].text);
+    }
+
+    [Fact]
+    public void The_next_map_after_a_cleared_first_one_has_five_stages_of_rates_waves_and_a_boss()
+    {
+        StartGame();
+        // A player past the tutorials who has cleared map 1, with a hero in the army and a god.
+        GameSetting.GameHttpUrl = "http://127.0.0.1:9002/default.ashx";
+        Game_Data.tribe = new Tribe { level = 1 };
+        Game_Data.heroes[1] = new Hero(1, 5) { is_for_battle = true, skill_level = new List<int> { 1, 1, 1 } };
+        Game_Data.the_army_hero_index.Add(1);
+        Game_Data.sort_hero_list();
+        Game_Data.gods[4] = new God(1, 1);
+        foreach (Define.Tutoral_Type type in Enum.GetValues(typeof(Define.Tutoral_Type)))
+            Game_Data.tutor_data[type] = new TutoralSData { step = 99 };
+        for (int i = 0; i < 6; i++) Game_Data.fields.Add(new Field());
+        Game_Data.MaxMinLevel[0] = 5;
+        Game_Data.CurrentUnlockLevel[0] = 10;
+        server.SetReply(1055, "string 0|0\nbyte 0");
+        OpenVillage();
+        ui.get_current_menu_manager<Op_menu_manager>().switch_to_battle_menu();
+        RiskMenu risk = ui.get_current_menu_manager<RiskMenu>();
+
+        risk.NextMinMap_OnClick();
+        Assert.Equal(2, Game_Data.current_map_area.main_index);
+        for (int stage = 2; stage <= 5; stage++)
+        {
+            StepUntil(() => !ui.is_loading_map());
+            risk.minMap_Onclick(stage - 1);
+            Assert.Equal(stage, Game_Data.current_map_area.stage_index);
+            Assert.Equal(1000 + 100 * stage + "/h", risk.GoldCountText.text);
+        }
+        List<FightUnit> enemies = Singleton<FightManager>.GetInstance().enemyGroup.fightUnits;
+        StepUntil(() => enemies.Count > 0);
+        Assert.All(enemies, e => Assert.Equal(5, e.fightUnitAttribute.level));
+
+        server.SetReply(1054, "double 400");
+        server.SetReply(1068, "");
+        StepUntilAnswered(() => risk.BossBtnEffect.activeSelf);
+        risk.BossBattal_OnClick();
+        StepUntil(() => Define.current_boss.Count > 0);
+        Assert.Equal(902, Define.current_boss[0].fightUnitAttribute.id);
+        Assert.Equal(5, Define.current_boss[0].fightUnitAttribute.level);
+    }
+
+    [Fact]
+    public void The_texts_the_jobs_name_after_their_table_rows_and_numbers_are_written()
+    {
+        Scenes.Register(false);
+        Application.LoadLevel(Scenes.FirstScene);
+        StepUntil(() => Application.loadedLevelName == "new_game");
+
+        // Each key as its job builds it: fishing, the creel and the shop name each fish of the
+        // table; the diamond shop describes packs 0 to 5; a battle log tells of a death or a return.
+        List<string> raw = new List<string>();
+        Action<Define.string_type, string> look = (type, key) => { if (Language_manager.get_value(type, key) == key) raw.Add(key); };
+        foreach (KeyValuePair<int, Fish_Data> fish in Base_Data.fish)
+        {
+            look(Define.string_type.Ui, "name_fish_" + fish.Key);
+            look(Define.string_type.Ui, "name_" + fish.Value.name_key);
+            look(Define.string_type.Ui, "des_" + fish.Value.name_key);
+        }
+        for (int i = 0; i < 6; i++) look(Define.string_type.Ui, "tip_purchase_diamond_des_" + i);
+        for (int i = 1; i < 4; i++)
+        {
+            look(Define.string_type.Skill, "show_text_death_" + i);
+            look(Define.string_type.Skill, "show_text_review_" + i);
+        }
+        look(Define.string_type.Tip, "disable4fishing_gold");
+        Assert.Empty(raw);
+
+        // The gods' tip shows the active skill of gods 4 and 8 with no value put in.
+        foreach (int god in new[] { 4, 8 })
+            Assert.DoesNotContain("{0}", Language_manager.get_value(Define.string_type.Skill, Base_Data.god[god].active_key));
     }
 }

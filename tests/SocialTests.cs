@@ -72,7 +72,7 @@ public class SocialTests : GameFixture
         Assert.Equal("12", wood.offcostText.text);
         Assert.Equal("Wolf Totem", shop.black_market_contaner.item_list[1].name.text);
         Assert.Equal("Potato", shop.seed_contaner.item_list[0].name.text);
-        Assert.Equal("Fish Bait", shop.item1_contaner.item_list[3].name.text);
+        Assert.Equal("Talent Scroll", shop.item1_contaner.item_list[3].name.text);
         Assert.Equal("5", shop.item1_contaner.item_count_list[3].text);
     }
 

@@ -121,7 +121,7 @@ public class DataTests : GameFixture
     [Fact]
     public void The_texts_the_jobs_name_after_their_table_rows_and_numbers_are_written()
     {
-        Scenes.Register(false);
+        Scenes.Register();
         Application.LoadLevel(Scenes.FirstScene);
         StepUntil(() => Application.loadedLevelName == "new_game");
 

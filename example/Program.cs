@@ -6,16 +6,21 @@ using UnityEngine;
 
 /// <summary>
 /// The Unity player's part: starts the server stand-in, loads the first scene, drives frames in
-/// real time and lets a person act on the screen. Each line typed on stdin, `object method
-/// [argument]`, is sent to that object with SendMessage once the object is on screen and no
-/// request is pending. The run ends on Application.Quit, or at end of input once the typed lines
-/// are delivered and the frames have settled.
+/// real time and lets a person act on the screen. Each line typed on stdin (PlayerInput: a tap,
+/// `object method [argument]`, `object = text`, `look`) is acted out once its object is on screen,
+/// no request or scene load is pending and the screen has settled, counted in real time: 1 s after
+/// a line or an answer, 0.3 s after a scene shows (new_game moves on to login within a second).
+/// The run ends on Application.Quit, or at end of input once the typed lines are delivered and the
+/// frames have settled.
 /// </summary>
 public static class Program
 {
     const float FrameSeconds = 1f / 30f;
+    const float LineSeconds = 1f;
+    const float SceneSeconds = 0.3f;
     const float SettleSeconds = 8f;
-    const float GiveUpSeconds = 60f;
+    // Longer than the adventure's 5-minute boss search, which a line may wait out.
+    const float GiveUpSeconds = 330f;
 
     public static int Main(string[] args)
     {
@@ -46,25 +51,33 @@ public static class Program
             Application.LoadLevel(Scenes.FirstScene);
             ScreenLog screen = new ScreenLog();
             string scene = null;
-            float lastChange = 0f;
+            // Real time (unscaled: a paused game still takes lines) of the last change, and the wait after it.
+            float lastChange = 0f, wait = LineSeconds, lastLine = 0f;
             Stopwatch clock = Stopwatch.StartNew();
             while (!Host.QuitRequested)
             {
                 Host.Step(FrameSeconds);
-                if (!Define.has_call_back) lastChange = Time.time;
+                float now = Time.realtimeSinceStartup;
+                if (!Define.has_call_back)
+                {
+                    lastChange = now;
+                    wait = LineSeconds;
+                }
                 if (Application.loadedLevelName != scene)
                 {
                     scene = Application.loadedLevelName;
-                    lastChange = Time.time;
+                    lastChange = now;
+                    wait = SceneSeconds;
                 }
                 screen.Look();
-                if (typed.Count > 0 && Time.time - lastChange >= 1f && Scenes.Act(typed.Peek()))
+                if (typed.Count > 0 && now - lastChange >= wait && PlayerInput.Act(typed.Peek()))
                 {
                     typed.Dequeue();
-                    lastChange = Time.time;
+                    lastChange = lastLine = now;
+                    wait = LineSeconds;
                 }
-                if (endOfInput && typed.Count == 0 && Time.time - lastChange >= SettleSeconds) break;
-                if (endOfInput && typed.Count > 0 && Time.time - lastChange >= GiveUpSeconds)
+                if (endOfInput && typed.Count == 0 && now - lastChange >= SettleSeconds) break;
+                if (endOfInput && typed.Count > 0 && now - lastLine >= GiveUpSeconds)
                 {
                     Console.WriteLine("[host] not delivered: " + string.Join(" | ", typed));
                     break;
@@ -72,7 +85,7 @@ public static class Program
                 int ahead = (int)(Time.realtimeSinceStartup * 1000f - clock.ElapsedMilliseconds);
                 if (ahead > 0) Thread.Sleep(ahead);
             }
-            Console.WriteLine("[host] " + (Host.QuitRequested ? "Application.Quit" : "end of input") + " after " + Time.time.ToString("0.0") + " s of game time, scene '" + Application.loadedLevelName + "'");
+            Console.WriteLine("[host] " + (Host.QuitRequested ? "Application.Quit" : "end of input") + " after " + Time.realtimeSinceStartup.ToString("0.0") + " s (game time " + Time.time.ToString("0.0") + " s), scene '" + Application.loadedLevelName + "'");
         }
         // As the player's process ends: threads the game started (Red_Dot_manager's) end with it.
         Environment.Exit(0);

@@ -35,21 +35,6 @@ public static class Scenes
         });
     }
 
-    /// <summary>
-    /// A person's act on the screen, `object method [argument]`: sent with SendMessage when the
-    /// object is on screen and no request or scene load is pending; false while it has to wait.
-    /// </summary>
-    public static bool Act(string line)
-    {
-        string[] parts = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
-        GameObject target = GameObject.Find(parts[0]);
-        if (target == null || parts.Length < 2 || !Define.has_call_back || Application.isLoadingLevel) return false;
-        Debug.Log("[input] " + line);
-        if (parts.Length > 2) target.SendMessage(parts[1], parts[2]);
-        else target.SendMessage(parts[1]);
-        return true;
-    }
-
     // The first scene: XXX with Init_Data and its fcm text, and Audio_manager.
     static void First()
     {

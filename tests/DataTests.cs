@@ -51,7 +51,7 @@ public class DataTests : GameFixture
             "new_tribe_group accept_new_name", "Login_manager close_notice" })
         {
             bool clicked = false;
-            StepUntil(() => clicked || (clicked = Scenes.Act(line)));
+            StepUntil(() => clicked || (clicked = PlayerInput.Act(line)));
         }
         StepUntilAnswered(() => Application.loadedLevelName == "main" && Define.UI_Root_mngr != null);
         ui = Define.UI_Root_mngr;

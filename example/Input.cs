@@ -21,7 +21,7 @@ public static class PlayerInput
     /// <summary>Acts out a line; false while it has to wait for its object or a pending request or scene load.</summary>
     public static bool Act(string line)
     {
-        if (!Define.has_call_back || Application.isLoadingLevel) return false;
+        if ((!Define.has_call_back || Application.isLoadingLevel) && !PageLoaded()) return false;
         if (line == "look")
         {
             Debug.Log("[input] look");
@@ -43,6 +43,17 @@ public static class PlayerInput
         }
         else return Send(target, parts[1], parts.Length > 2 ? parts[2] : null, line);
         return true;
+    }
+
+    /// <summary>
+    /// The new_game page once its loading bar is full: its buttons take a tap while it asks the
+    /// game info (10010), before it moves on to login.
+    /// </summary>
+    public static bool PageLoaded()
+    {
+        GameObject root = GameObject.Find("UI_Root");
+        Root_Page page = root != null ? root.GetComponent<Root_Page>() : null;
+        return page != null && page.loading_bar_img.fillAmount >= 1f && !Application.isLoadingLevel;
     }
 
     /// <summary>As GameObject.Find, and `name#i` for the i-th match under the root of the first.</summary>

@@ -8,8 +8,8 @@ using UnityEngine;
 /// The Unity player's part: starts the server stand-in, loads the first scene, drives frames in
 /// real time and lets a person act on the screen. Each line typed on stdin (PlayerInput: a tap,
 /// `object method [argument]`, `object = text`, `look`) is acted out once its object is on screen,
-/// no request or scene load is pending and the screen has settled, counted in real time: 1 s after
-/// a line or an answer, 0.3 s after a scene shows (new_game moves on to login within a second).
+/// no request or scene load is pending and the screen has settled for 1 s of real time (the
+/// new_game page takes its buttons as soon as its loading bar is full).
 /// The run ends on Application.Quit, or at end of input once the typed lines are delivered and the
 /// frames have settled.
 /// </summary>
@@ -17,7 +17,6 @@ public static class Program
 {
     const float FrameSeconds = 1f / 30f;
     const float LineSeconds = 1f;
-    const float SceneSeconds = 0.3f;
     const float SettleSeconds = 8f;
     // Longer than the adventure's 5-minute boss search, which a line may wait out.
     const float GiveUpSeconds = 330f;
@@ -27,6 +26,8 @@ public static class Program
         using (ServerStandIn server = new ServerStandIn())
         {
             server.LoadReplies(ServerStandIn.DefaultRepliesFolder);
+            // Each argument is a folder of the person's own reply files, over the shipped ones.
+            foreach (string folder in args) server.LoadReplies(folder);
             server.Log = Console.Out;
             server.Start();
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
@@ -51,30 +52,24 @@ public static class Program
             Application.LoadLevel(Scenes.FirstScene);
             ScreenLog screen = new ScreenLog();
             string scene = null;
-            // Real time (unscaled: a paused game still takes lines) of the last change, and the wait after it.
-            float lastChange = 0f, wait = LineSeconds, lastLine = 0f;
+            // Real time (unscaled: a paused game still takes lines) of the last change.
+            float lastChange = 0f, lastLine = 0f;
             Stopwatch clock = Stopwatch.StartNew();
             while (!Host.QuitRequested)
             {
                 Host.Step(FrameSeconds);
                 float now = Time.realtimeSinceStartup;
-                if (!Define.has_call_back)
-                {
-                    lastChange = now;
-                    wait = LineSeconds;
-                }
+                if (!Define.has_call_back) lastChange = now;
                 if (Application.loadedLevelName != scene)
                 {
                     scene = Application.loadedLevelName;
                     lastChange = now;
-                    wait = SceneSeconds;
                 }
                 screen.Look();
-                if (typed.Count > 0 && now - lastChange >= wait && PlayerInput.Act(typed.Peek()))
+                if (typed.Count > 0 && (now - lastChange >= LineSeconds || PlayerInput.PageLoaded()) && PlayerInput.Act(typed.Peek()))
                 {
                     typed.Dequeue();
                     lastChange = lastLine = now;
-                    wait = LineSeconds;
                 }
                 if (endOfInput && typed.Count == 0 && now - lastChange >= SettleSeconds) break;
                 if (endOfInput && typed.Count > 0 && now - lastLine >= GiveUpSeconds)

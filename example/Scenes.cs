@@ -45,7 +45,8 @@ public static class Scenes
 
     static void NewGame()
     {
-        Host.CreateSceneObject("UI_Root", typeof(Root_Page));
+        // The loading bar starts empty.
+        Host.CreateSceneObject("UI_Root", typeof(Root_Page)).GetComponent<Root_Page>().loading_bar_img.fillAmount = 0f;
         Preload preload = Host.CreateSceneObject("Preload", typeof(Preload)).GetComponent<Preload>();
         // The icon sheets are 1024 x 1024; the cell sizes give each sheet the cells its indexes
         // reach (materials up to 289, totems up to 64), 1029 in all.

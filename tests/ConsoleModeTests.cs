@@ -25,7 +25,7 @@ public class ConsoleModeTests : GameFixture
         Scenes.Register();
         Application.LoadLevel(Scenes.FirstScene);
         StepUntil(() => Application.loadedLevelName == "new_game" && !Define.has_call_back);
-        NewGameScreen().new_game_console_mode();
+        Assert.True(PlayerInput.Act("UI_Root new_game_console_mode")); // a tap while the page asks the game info
         Village();
         Assert.Equal("Lv.1", ui.get_current_menu_manager<Op_menu_manager>().tribLv.text);
         Assert.Equal(4, Game_Data.heroes.Count);

@@ -59,6 +59,8 @@ public abstract class GameFixture : IDisposable
         Directory.CreateDirectory(dataPath);
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
         Host.Reset();
+        // GameStatsManager keeps the first instance that woke in the process: this test's first scene makes its own.
+        typeof(GameStatsManager).GetField("Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         PlayerPrefs.DeleteAll();
         server.LoadReplies(ServerStandIn.DefaultRepliesFolder);
         server.Start();

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -8,9 +7,6 @@ public class StoreTests : GameFixture
 {
     public StoreTests()
     {
-        // GameStatsManager keeps the first instance that woke in the process; the channel SDK
-        // answers the one in this test's first scene.
-        typeof(GameStatsManager).GetField("Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         lock (ChannelActivity.Payments) ChannelActivity.Payments.Clear();
     }
 

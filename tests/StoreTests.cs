@@ -41,11 +41,6 @@ public class StoreTests : GameFixture
         GameSetting.GameHttpUrl = "http://203.0.113.10:9002/default.ashx";
         GameSetting.CHANNEL_TYPE = channel;
         OpenVillage();
-        server.SetReply(1037, "double 600\nint 0\nint 0");
-        string packs = "int 6\n";
-        for (int id = 1; id <= 6; id++)
-            packs += "begin\nint " + id + "\nint " + 60 * id + "\nint " + 6 * id + "\nstring pack\nint " + 6 * id + "\nstring bonus\nend\n";
-        server.SetReply(1034, packs + "int 0");
         StepUntil(() => UI_Root_manager.get_current_ui() == Define.UI_submenu.Op_Menu);
         ui.get_current_menu_manager<Op_menu_manager>().switch_to_shop_menu();
         StepUntilAnswered(() => UI_Root_manager.get_current_ui() == Define.UI_submenu.Shop_menu);

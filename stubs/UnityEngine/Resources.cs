@@ -1,9 +1,8 @@
 // Stand-in for Unity's UnityEngine.Resources and its assets: TextAsset from files under
 // Host.ResourcesRoot, prefabs from plain text files `<path>.prefab` (first line: components of the root;
 // further lines `child_name: Component, Component`; a child `field[i]` is element i of a list field;
-// `[child/]field[i] = value` sets an Inspector value or list entry, `.` or a child path for a reference, or
-// a Transform's localPosition), blank placeholders for
-// art and for art-only prefabs.
+// `[child/]field = value` sets an Inspector value, `.` or a child path for a reference; `field[i] = value`
+// a list entry; `localPosition = x,y,z` a position), blank placeholders for art and for art-only prefabs.
 using System;
 using System.Collections.Generic;
 using System.IO;

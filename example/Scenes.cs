@@ -192,11 +192,15 @@ public static class Scenes
     }
 
     // The tutorial overlay, hidden until a tutorial step shows; one head portrait per
-    // Headicon_Type of the tutorial steps.
+    // Headicon_Type of the tutorial steps. A step's parts are inside the overlay, so ending the
+    // tutorial (hiding Panal) hides them.
     static void Tutorial(GameObject root)
     {
         TutoralManager tutorial = Under(root, Host.CreateSceneObject("TutoralManager", typeof(TutoralManager))).GetComponent<TutoralManager>();
         tutorial.headicon_list.Add(Blank("headicon_1"));
+        foreach (Component part in new Component[] { tutorial.smart_mask, tutorial.TutoralTextBg, tutorial.headImg, tutorial.infoText, tutorial.BgButton })
+            Under(tutorial.Panal, part.gameObject);
+        Under(tutorial.Panal, tutorial.fingerAnim);
         tutorial.Panal.SetActive(false);
     }
 

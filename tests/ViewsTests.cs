@@ -5,14 +5,50 @@ using Xunit;
 
 public class ViewsTests : GameFixture
 {
-    // The village of a player past the tutorials, with every menu unlocked.
-    private void Village()
+    // The village of a player past the tutorials (but the one given), with every menu unlocked.
+    private void Village(Define.Tutoral_Type unfinished = Define.Tutoral_Type.Null)
     {
         StartGame();
         GameSetting.GameHttpUrl = "http://203.0.113.10:9002/default.ashx";
-        foreach (Define.Tutoral_Type type in Enum.GetValues(typeof(Define.Tutoral_Type))) Game_Data.tutor_data[type] = new TutoralSData { step = 100 };
+        foreach (Define.Tutoral_Type type in Enum.GetValues(typeof(Define.Tutoral_Type))) Game_Data.tutor_data[type] = new TutoralSData { step = type == unfinished ? 0 : 100 };
         Game_Data.CurrentUnlockLevel[0] = 30;
         OpenVillage();
+    }
+
+    [Fact]
+    public void AnEndedTutorialTakesItsTextOffTheScreen()
+    {
+        // The village menu asks its tutorial once it has shown the tribe.
+        Game_Data.tribe = new Tribe { level = 1 };
+        Village(Define.Tutoral_Type.StartBattleTutoral);
+        TutoralManager tutorial = TutoralManager.getInstance();
+        StepUntilAnswered(() => tutorial.infoText.gameObject.activeInHierarchy);
+
+        // Its one step: the tap ends it.
+        tutorial.bg_onclick();
+
+        Assert.False(tutorial.infoText.gameObject.activeInHierarchy);
+    }
+
+    [Fact]
+    public void ADailyTaskRowShowsNoCountLeftFromTheAchievementRowBefore()
+    {
+        Village();
+        foreach (Define.DaliyTaskType type in Enum.GetValues(typeof(Define.DaliyTaskType)))
+            Game_Data.daliytask[(int)type] = new DaliyTask { id = (int)type };
+        // The first quest at its second step, two rewards, takes the row that "Pay tax once" takes next.
+        Game_Data.forevertask[1] = new ForeverTask { id = 1, last_subid = 1 };
+        ui.get_current_menu_manager<Op_menu_manager>().switch_to_task_menu();
+        Task_menu_manager menu = ui.get_current_menu_manager<Task_menu_manager>();
+        menu.togo_click(1);
+        Step(2);
+
+        menu.togo_click(0);
+        Step(2);
+
+        task_item tax = Array.Find(menu.GetComponentsInChildren<task_item>(), row => row.titleText.text == "Pay tax once");
+        Assert.True(tax.item_count_list[0].gameObject.activeInHierarchy);
+        Assert.False(tax.item_count_list[1].gameObject.activeInHierarchy);
     }
 
     [Fact]

@@ -17,6 +17,7 @@ public class Root_Page :MonoBehaviour
     {
         Define.is_console_mode = true;
         Game_Data.new_game_data();
+        finish_tutorials();
         Application.LoadLevelAsync("op");
     }
 
@@ -35,8 +36,21 @@ public class Root_Page :MonoBehaviour
         Game_Data.the_arena_hero_index = UserData.getInstance().GetList<int>("the_arena_hero_index");
         Game_Data.current_map_area = UserData.getInstance().GetObject<Map_Area>("current_map_area");
         Game_Data.fields = UserData.getInstance().GetList<Field>("fields");
+        Game_Data.sort_hero_list();
+        finish_tutorials();
         Define.is_console_mode = true;
         Application.LoadLevelAsync("op");
+    }
+
+    // A console game has no server to report tutorial steps to (1070): every tutorial of the
+    // table starts finished, at its step count.
+    private void finish_tutorials()
+    {
+        foreach (Tutoral_Data tutor in Base_Data.tutor.Values)
+        {
+            Define.Tutoral_Type type = (Define.Tutoral_Type)Enum.Parse(typeof(Define.Tutoral_Type), tutor.type);
+            Game_Data.tutor_data[type] = new TutoralSData { index = (int)type, step = tutor.step };
+        }
     }
 
 	public void new_game_client_mode()

@@ -30,6 +30,7 @@ public class ConsoleModeTests : GameFixture
         Assert.Equal("Lv.1", ui.get_current_menu_manager<Op_menu_manager>().tribLv.text);
         Assert.Equal(4, Game_Data.heroes.Count);
         Assert.Single(FightManager.GetInstance().mineGroup.fightUnits); // the army's hero in the village's battle
+        Assert.True(TutoralManager.getInstance().get_tutoral_state(Define.Tutoral_Type.StartBattleTutoral)); // no server to report steps to
         Step(500); // no request stays pending (the offline reward's times out), so taps are taken
         Assert.True(Define.has_call_back);
         Game_Data.tribe.gold -= 1000;
@@ -39,10 +40,14 @@ public class ConsoleModeTests : GameFixture
         Root_Page page = NewGameScreen();
         Game_Data.tribe = new Tribe();
         Game_Data.heroes.Clear();
+        Game_Data.sorted_hero_index.Clear();
+        Game_Data.tutor_data.Clear();
         page.load_game_data();
         Village();
         Assert.Equal(89000, Game_Data.tribe.gold);
         Assert.Equal(1, Game_Data.tribe.level);
         Assert.Equal(4, Game_Data.heroes.Count);
+        Assert.Equal(4, Game_Data.sorted_hero_index.Count); // the village's walkers pick from it
+        Assert.True(TutoralManager.getInstance().get_tutoral_state(Define.Tutoral_Type.StartBattleTutoral));
     }
 }

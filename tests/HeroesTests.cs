@@ -107,22 +107,53 @@ public class HeroesTests : GameFixture
     }
 
     [Fact]
-    public void FarmerEvolvesIntoTheWarriorClassWithAction1011()
+    public void FarmersThreeChoicesEvolveIntoTheFirstClassOfEachTreeWithAction1011()
     {
         Hero hero = AddHero(1, 1, 5, true);
+        server.SetReply(1108, "");
+        Define.Hero_Type[] trees = { Define.Hero_Type.kZhanshi, Define.Hero_Type.kGongjian, Define.Hero_Type.kFashi };
+        for (int choice = 0; choice < 3; choice++)
+        {
+            hero.type = Define.FARMAER_ID;
+            hero.level = 5;
+            Army(2);
+            Click(Define.hero_element_container.element_list[0]);
+            ui.get_current_menu_manager<Hero_information_manager>().evolve_hero();
+            ui.get_current_menu_manager<FarmerEvolve_menu_manager>().item_OnClick(choice);
+            Hero_evolve_manager evolve = ui.get_current_menu_manager<Hero_evolve_manager>();
+
+            Send(1011, "", evolve.evolve_btn_click);
+
+            Assert.Equal(trees[choice], Common.get_hero_type(hero.type));
+            Assert.False(Base_Data.creature[hero.type].is_lock);
+            Assert.Equal(Language_manager.get_value(Define.string_type.Creature, Base_Data.creature[hero.type].name_key), evolve.name_txt.text);
+            Assert.Equal(1, hero.level);
+        }
+        Assert.NotEqual(0L, Define.hero_gallery & (1L << 1));
+    }
+
+    [Fact]
+    public void AWarriorAtItsMaxLevelEvolvesIntoTheNextWarriorClassWithAction1011()
+    {
+        Hero hero = AddHero(1, 2, 5, true);
+        Game_Data.warehouse_stock.materials[1] = 2;
         Army(2);
         Click(Define.hero_element_container.element_list[0]);
-        ui.get_current_menu_manager<Hero_information_manager>().evolve_hero();
-        ui.get_current_menu_manager<FarmerEvolve_menu_manager>().item_OnClick(0);
+        Hero_information_manager info = ui.get_current_menu_manager<Hero_information_manager>();
+        Assert.True(info.evolve_btn.activeSelf);
+        info.evolve_hero();
         Hero_evolve_manager evolve = ui.get_current_menu_manager<Hero_evolve_manager>();
+        int next = Base_Data.creature[2].evolve_to[0];
+        Click(evolve.ItemList.Find(b => b.GetComponent<ZhuanzhiButtonItem>().index == next));
+        Assert.False(evolve.btn_accept_block.activeSelf);
         server.SetReply(1108, "");
 
         Send(1011, "", evolve.evolve_btn_click);
 
-        Assert.Equal(2, hero.type);
-        Assert.Equal(1, hero.level);
-        Assert.Equal(1000 - Base_Data.creature[2].evolve_cost.gold, Game_Data.tribe.gold);
-        Assert.NotEqual(0L, Define.hero_gallery & (1L << 1));
+        Assert.Equal(next, hero.type);
+        Assert.Equal(Define.Hero_Type.kZhanshi, Common.get_hero_type(hero.type));
+        Assert.Equal(1000 - Base_Data.creature[next].evolve_cost.gold, Game_Data.tribe.gold);
+        Assert.Equal(0, Game_Data.warehouse_stock.materials[1]);
     }
 
     [Fact]

@@ -119,6 +119,38 @@ public class DataTests : GameFixture
     }
 
     [Fact]
+    public void Hard_opened_by_a_cleared_map_starts_its_battle_at_the_first_stage()
+    {
+        StartGame();
+        // A player past the tutorials who has cleared map 1, so Hard is open from 1-1.
+        GameSetting.GameHttpUrl = "http://127.0.0.1:9002/default.ashx";
+        Game_Data.tribe = new Tribe { level = 1, Max_Difficulty = 1 };
+        Game_Data.heroes[1] = new Hero(1, 5) { is_for_battle = true, skill_level = new List<int> { 1, 1, 1 } };
+        Game_Data.the_army_hero_index.Add(1);
+        Game_Data.sort_hero_list();
+        foreach (Define.Tutoral_Type type in Enum.GetValues(typeof(Define.Tutoral_Type)))
+            Game_Data.tutor_data[type] = new TutoralSData { step = 99 };
+        Game_Data.MaxMinLevel[0] = 5;
+        Game_Data.CurrentUnlockLevel[0] = 6;
+        Game_Data.MaxMapLevel[1] = 1;
+        Game_Data.CurrentUnlockLevel[1] = 5;
+        server.SetReply(1055, "string 0|0\nbyte 0");
+        OpenVillage();
+        ui.get_current_menu_manager<Op_menu_manager>().switch_to_battle_menu();
+        RiskMenu risk = ui.get_current_menu_manager<RiskMenu>();
+        StepUntil(() => !ui.is_loading_map());
+
+        risk.select_nomal_btn_click();
+        risk.nomal_btn_click(1);
+
+        Assert.Equal(2, Game_Data.current_map_area.difficulty);
+        Assert.Equal("900/h", risk.GoldCountText.text);
+        List<FightUnit> enemies = Singleton<FightManager>.GetInstance().enemyGroup.fightUnits;
+        StepUntil(() => enemies.Count > 0);
+        Assert.NotEmpty(enemies);
+    }
+
+    [Fact]
     public void The_texts_the_jobs_name_after_their_table_rows_and_numbers_are_written()
     {
         Scenes.Register();

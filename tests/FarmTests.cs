@@ -146,8 +146,10 @@ public class FarmTests : GameFixture
         fishing.get_fish_succ();
         StepUntilAnswered(() => Game_Data.warehouse_stock.fishes[3] == 1);
         Assert.Equal(1000, Game_Data.tribe.gold);
+        Tip_popmenu caught = Popup<Tip_popmenu>(Define.UI_popmenu.Tip_popmenu);
+        Assert.Equal("Reward", caught.title.text);
         server.SetReply(1046, "int 0\ndouble 3600\nint 400");
-        Popup<Tip_popmenu>(Define.UI_popmenu.Tip_popmenu).ok_click();
+        caught.ok_click();
         StepUntilAnswered(() => fishing.goldTextPanal.activeSelf);
 
         fishing.start_btn_click();

@@ -73,6 +73,7 @@ public class HeroesTests : GameFixture
         Assert.Equal(2, hero.level);
         Assert.Equal("lv.2", info.level_txt.text);
         Assert.Equal(4, Game_Data.tribe.skillpoint);
+        Assert.Equal("Skill points +4", GameObject.Find("UI_Root").GetComponentInChildren<Text_tip>().info.text);
         Assert.Equal(1000 - 200, Game_Data.tribe.gold);
         Assert.Equal(1000 - 20, Game_Data.tribe.exp);
     }
@@ -207,6 +208,7 @@ public class HeroesTests : GameFixture
         Assert.Equal(1, hero.skill_level[0]);
         Assert.Equal(2, Game_Data.tribe.skillpoint);
         Assert.Equal("Lv.1", row.cdText.text);
+        Assert.Equal("Next: Lv.2", row.costText.text);
     }
 
     [Fact]

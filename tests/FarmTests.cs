@@ -215,6 +215,26 @@ public class FarmTests : GameFixture
     }
 
     [Fact]
+    public void TheBagsSkillScrollGivesASkillPointAndLeavesTheDoubleCharm()
+    {
+        Game_Data.warehouse_stock.items[15] = 1;
+        Game_Data.warehouse_stock.items[19] = 1;
+        server.SetReply(1096, "");
+        OpenVillage();
+        ui.switch_to_submenu(Define.UI_submenu.Bag_menu);
+        BagMenu bag = Menu<BagMenu>();
+        bag.tag_switch_to_item();
+        Assert.Equal("Small Skill Scrollx1", bag.item_nameText.text);
+        Assert.False(bag.UseBtnMaskObj.activeSelf);
+
+        bag.use_btn_click();
+        StepUntilAnswered(() => Game_Data.warehouse_stock.items[15] == 0);
+        Step(2);
+        Assert.Equal(1, Game_Data.tribe.skillpoint);
+        Assert.Equal("Great Double Charmx1", bag.item_nameText.text);
+    }
+
+    [Fact]
     public void TheStorageShowsAMaterialWithoutSaleAndTheBagStillOffersIt()
     {
         Game_Data.warehouse_stock.materials[2] = 3;

@@ -146,8 +146,10 @@ public class FarmTests : GameFixture
         fishing.get_fish_succ();
         StepUntilAnswered(() => Game_Data.warehouse_stock.fishes[3] == 1);
         Assert.Equal(1000, Game_Data.tribe.gold);
+        Tip_popmenu caught = Popup<Tip_popmenu>(Define.UI_popmenu.Tip_popmenu);
+        Assert.Equal("Reward", caught.title.text);
         server.SetReply(1046, "int 0\ndouble 3600\nint 400");
-        Popup<Tip_popmenu>(Define.UI_popmenu.Tip_popmenu).ok_click();
+        caught.ok_click();
         StepUntilAnswered(() => fishing.goldTextPanal.activeSelf);
 
         fishing.start_btn_click();
@@ -210,6 +212,26 @@ public class FarmTests : GameFixture
         StepUntilAnswered(() => Game_Data.warehouse_stock.items[7] == 1);
         Step(25);
         Assert.Equal(1250, Game_Data.tribe.gold);
+    }
+
+    [Fact]
+    public void TheBagsSkillScrollGivesASkillPointAndLeavesTheDoubleCharm()
+    {
+        Game_Data.warehouse_stock.items[15] = 1;
+        Game_Data.warehouse_stock.items[19] = 1;
+        server.SetReply(1096, "");
+        OpenVillage();
+        ui.switch_to_submenu(Define.UI_submenu.Bag_menu);
+        BagMenu bag = Menu<BagMenu>();
+        bag.tag_switch_to_item();
+        Assert.Equal("Small Skill Scrollx1", bag.item_nameText.text);
+        Assert.False(bag.UseBtnMaskObj.activeSelf);
+
+        bag.use_btn_click();
+        StepUntilAnswered(() => Game_Data.warehouse_stock.items[15] == 0);
+        Step(2);
+        Assert.Equal(1, Game_Data.tribe.skillpoint);
+        Assert.Equal("Great Double Charmx1", bag.item_nameText.text);
     }
 
     [Fact]

@@ -75,19 +75,25 @@ public class DataTests : GameFixture
         Assert.EndsWith("/15", river.item_list[2].count_text_list[0].text);
     }
 
-    [Fact]
-    public void The_next_map_after_a_cleared_first_one_has_five_stages_of_rates_waves_and_a_boss()
+    // A player past the tutorials, with a level-5 hero in the army.
+    private void PastTheTutorialsWithAHero(Tribe tribe)
     {
         StartGame();
-        // A player past the tutorials who has cleared map 1, with a hero in the army and a god.
         GameSetting.GameHttpUrl = "http://127.0.0.1:9002/default.ashx";
-        Game_Data.tribe = new Tribe { level = 1 };
+        Game_Data.tribe = tribe;
         Game_Data.heroes[1] = new Hero(1, 5) { is_for_battle = true, skill_level = new List<int> { 1, 1, 1 } };
         Game_Data.the_army_hero_index.Add(1);
         Game_Data.sort_hero_list();
-        Game_Data.gods[4] = new God(1, 1);
         foreach (Define.Tutoral_Type type in Enum.GetValues(typeof(Define.Tutoral_Type)))
             Game_Data.tutor_data[type] = new TutoralSData { step = 99 };
+    }
+
+    [Fact]
+    public void The_next_map_after_a_cleared_first_one_has_five_stages_of_rates_waves_and_a_boss()
+    {
+        // The player has cleared map 1 and has a god.
+        PastTheTutorialsWithAHero(new Tribe { level = 1 });
+        Game_Data.gods[4] = new God(1, 1);
         for (int i = 0; i < 6; i++) Game_Data.fields.Add(new Field());
         Game_Data.MaxMinLevel[0] = 5;
         Game_Data.CurrentUnlockLevel[0] = 10;
@@ -121,15 +127,8 @@ public class DataTests : GameFixture
     [Fact]
     public void Hard_opened_by_a_cleared_map_starts_its_battle_at_the_first_stage()
     {
-        StartGame();
-        // A player past the tutorials who has cleared map 1, so Hard is open from 1-1.
-        GameSetting.GameHttpUrl = "http://127.0.0.1:9002/default.ashx";
-        Game_Data.tribe = new Tribe { level = 1, Max_Difficulty = 1 };
-        Game_Data.heroes[1] = new Hero(1, 5) { is_for_battle = true, skill_level = new List<int> { 1, 1, 1 } };
-        Game_Data.the_army_hero_index.Add(1);
-        Game_Data.sort_hero_list();
-        foreach (Define.Tutoral_Type type in Enum.GetValues(typeof(Define.Tutoral_Type)))
-            Game_Data.tutor_data[type] = new TutoralSData { step = 99 };
+        // The player has cleared map 1, so Hard is open from 1-1.
+        PastTheTutorialsWithAHero(new Tribe { level = 1, Max_Difficulty = 1 });
         Game_Data.MaxMinLevel[0] = 5;
         Game_Data.CurrentUnlockLevel[0] = 6;
         Game_Data.MaxMapLevel[1] = 1;

@@ -289,6 +289,7 @@ public class VillageTests : GameFixture
     public void AnUnansweredMailDeletionTimesOutLikeAnyRequest()
     {
         server.SetReply(1053, "");
+        server.SetReply(1052, null); // the deletion gets no answer
         Game_Data.mail_date.Clear();
         Game_Data.mail_date.Add(7, new Mail_Data { id = 7, title = "Gift", attach = "0_500" });
         Xinjian_menu_manager mail = ui.switch_to_submenu_and_get_menu_manager<Xinjian_menu_manager>(Define.UI_submenu.Xinjian_menu);

@@ -177,6 +177,22 @@ public class HeroesTests : GameFixture
     }
 
     [Fact]
+    public void DismissingARank3HeroConfirmsItsRewardAndSendsAction1063()
+    {
+        AddHero(4, 3, 2, false);
+        Army(2);
+        Click(Define.hero_element_container.element_list[0]);
+        ui.get_current_menu_manager<Hero_information_manager>().dismiss_hero();
+        // A Berserker (rank 3) of level 2 is paid from row 100 + 10 + 2.
+        Assert.EndsWith(Common.convert_int_to_string(Base_Data.dismisseHeroData[112].exp), Tip().info.text);
+
+        Send(1063, "", Tip().ok_click);
+
+        Assert.False(Game_Data.heroes.ContainsKey(4));
+        Assert.Equal(1000 + Base_Data.dismisseHeroData[112].gold, Game_Data.tribe.gold);
+    }
+
+    [Fact]
     public void FormationAddsAPickedHeroToTheArmyWithAction1008()
     {
         AddHero(1, 2, 1, true);

@@ -150,6 +150,39 @@ public class DataTests : GameFixture
     }
 
     [Fact]
+    public void A_tribe_at_5_5_that_beats_its_boss_opens_fishing()
+    {
+        // The player has cleared 5-4 (unlocked level 25); the hero is fed well past the boss's level 5.
+        PastTheTutorialsWithAHero(new Tribe { level = 1, age = Define.Tribe_age.Medieval_Age });
+        Game_Data.heroes[1].attribute_bouns[Define.Attribute_type.Hit_Point] = 9000;
+        Game_Data.heroes[1].attribute_bouns[Define.Attribute_type.Physical_Damage] = 1200;
+        for (int i = 0; i < 6; i++) Game_Data.fields.Add(new Field());
+        Game_Data.daliytask[(int)Define.DaliyTaskType.kBossBattleWin] = new DaliyTask { id = (int)Define.DaliyTaskType.kBossBattleWin };
+        Game_Data.current_map_area = new Map_Area(5, 5, 1);
+        Game_Data.MaxMapLevel[0] = 5;
+        Game_Data.MaxMinLevel[0] = 4;
+        Game_Data.CurrentUnlockLevel[0] = 25;
+        server.SetReply(1055, "string 0|0\nbyte 0");
+        server.SetReply(1069, "string 300|40");
+        OpenVillage();
+        ui.get_current_menu_manager<Op_menu_manager>().switch_to_battle_menu();
+        RiskMenu risk = ui.get_current_menu_manager<RiskMenu>();
+        StepUntil(() => Singleton<FightManager>.GetInstance().enemyGroup.fightUnits.Count > 0);
+        server.SetReply(1054, "double 400");
+        server.SetReply(1068, "");
+        StepUntilAnswered(() => risk.BossBtnEffect.activeSelf);
+        risk.BossBattal_OnClick();
+        StepUntil(() => Define.current_boss.Count > 0);
+
+        StepUntil(() => !Define.is_manual_mode);
+        Assert.Equal(26, Game_Data.CurrentUnlockLevel[0]);
+        server.SetReply(1046, "int 1\ndouble 3600\nint 400");
+        ui.shortcut_mngr.switch_to_submenu("Manor_Menu");
+        ui.get_current_menu_manager<Manor_menu_manager>().yutang_enter_OnClick();
+        StepUntilAnswered(() => UI_Root_manager.get_current_ui() == Define.UI_submenu.Fish_menu);
+    }
+
+    [Fact]
     public void The_texts_the_jobs_name_after_their_table_rows_and_numbers_are_written()
     {
         Scenes.Register();

@@ -76,7 +76,9 @@ public class FightTests : GameFixture
         StepUntilAnswered(() => enemies.Count > 0);
         ui.get_current_menu_manager<RiskMenu>().SelectMap_OnClick();
         Transform areas = ui.get_current_menu_manager<map_select_menu_manager>().elastic_container_obj.transform;
-        Assert.Equal(2, areas.childCount);
+        // Maps 1 to 6, the third still locked.
+        Assert.Equal(6, areas.childCount);
+        Assert.True(areas.GetChild(2).GetComponent<map_item>().locked.activeSelf);
 
         map_item second = areas.GetChild(1).GetComponent<map_item>();
         Assert.False(second.locked.activeSelf);

@@ -157,8 +157,8 @@ public static class Scenes
     static void ManualBattle(Manual_Battle_manager manual)
     {
         manual.note_clip = new AudioClip[4];
-        manual.player_fever_clip = new AudioClip[7];
-        manual.computer_fever_clip = new AudioClip[7];
+        manual.player_fever_clip = new AudioClip[8];
+        manual.computer_fever_clip = new AudioClip[8];
         manual.Boss_Win_Layer = Replace(manual.Boss_Win_Layer, Part<Battle_Win_manager>(manual, "Boss_Win_Layer").gameObject);
         manual.Boss_Lose_Layer = Replace(manual.Boss_Lose_Layer, Part<Battle_Lose_manager>(manual, "Boss_Lose_Layer").gameObject);
         Battle_Win_manager win = manual.Boss_Win_Layer.GetComponent<Battle_Win_manager>();

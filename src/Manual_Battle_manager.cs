@@ -541,8 +541,8 @@ public class Manual_Battle_manager : MonoBehaviour {
     if (!first_note_passed)
     {
       // Only tunes 3 and above have a bass clip, indexed from 0 at tune 3. The fever clip arrays
-      // need at least 7 entries, because current_tune_index has already been advanced past the
-      // spawned tune and can reach 9.
+      // need at least 8 entries, because current_tune_index has already been advanced past the
+      // spawned tune and can reach 10.
       if (current_tune_index >= 3)
       {
         if (is_fever())

@@ -98,6 +98,7 @@ public class DataTests : GameFixture
         Game_Data.MaxMinLevel[0] = 5;
         Game_Data.CurrentUnlockLevel[0] = 10;
         server.SetReply(1055, "string 0|0\nbyte 0");
+        server.SetReply(1054, "double 0"); // the search runs until the boss is asked for below
         OpenVillage();
         ui.get_current_menu_manager<Op_menu_manager>().switch_to_battle_menu();
         RiskMenu risk = ui.get_current_menu_manager<RiskMenu>();
@@ -163,6 +164,7 @@ public class DataTests : GameFixture
         Game_Data.MaxMinLevel[0] = 4;
         Game_Data.CurrentUnlockLevel[0] = 25;
         server.SetReply(1055, "string 0|0\nbyte 0");
+        server.SetReply(1054, "double 0"); // the search runs until the boss is asked for below
         server.SetReply(1069, "string 300|40");
         OpenVillage();
         ui.get_current_menu_manager<Op_menu_manager>().switch_to_battle_menu();

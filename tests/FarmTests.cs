@@ -197,15 +197,22 @@ public class FarmTests : GameFixture
         Assert.Equal(1020, Game_Data.tribe.gold);
     }
 
+    // The village's bag, open on its items tab.
+    private BagMenu BagItems()
+    {
+        OpenVillage();
+        ui.switch_to_submenu(Define.UI_submenu.Bag_menu);
+        BagMenu bag = Menu<BagMenu>();
+        bag.tag_switch_to_item();
+        return bag;
+    }
+
     [Fact]
     public void ATreasureStoneUsedFromTheBagGivesItsGold()
     {
         Game_Data.warehouse_stock.items[7] = 2;
         server.SetReply(1095, "int 250");
-        OpenVillage();
-        ui.switch_to_submenu(Define.UI_submenu.Bag_menu);
-        BagMenu bag = Menu<BagMenu>();
-        bag.tag_switch_to_item();
+        BagMenu bag = BagItems();
         Assert.Equal("Small Treasure Stonex2", bag.item_nameText.text);
 
         bag.use_btn_click();
@@ -220,10 +227,7 @@ public class FarmTests : GameFixture
         Game_Data.warehouse_stock.items[15] = 1;
         Game_Data.warehouse_stock.items[19] = 1;
         server.SetReply(1096, "");
-        OpenVillage();
-        ui.switch_to_submenu(Define.UI_submenu.Bag_menu);
-        BagMenu bag = Menu<BagMenu>();
-        bag.tag_switch_to_item();
+        BagMenu bag = BagItems();
         Assert.Equal("Small Skill Scrollx1", bag.item_nameText.text);
         Assert.False(bag.UseBtnMaskObj.activeSelf);
 

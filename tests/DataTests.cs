@@ -118,9 +118,7 @@ public class DataTests : GameFixture
 
         server.SetReply(1054, "double 400");
         server.SetReply(1068, "");
-        StepUntilAnswered(() => risk.BossBtnEffect.activeSelf);
-        risk.BossBattal_OnClick();
-        StepUntil(() => Define.current_boss.Count > 0);
+        TapTheBoss(risk);
         Assert.Equal(902, Define.current_boss[0].fightUnitAttribute.id);
         Assert.Equal(5, Define.current_boss[0].fightUnitAttribute.level);
     }
@@ -172,9 +170,7 @@ public class DataTests : GameFixture
         StepUntil(() => Singleton<FightManager>.GetInstance().enemyGroup.fightUnits.Count > 0);
         server.SetReply(1054, "double 400");
         server.SetReply(1068, "");
-        StepUntilAnswered(() => risk.BossBtnEffect.activeSelf);
-        risk.BossBattal_OnClick();
-        StepUntil(() => Define.current_boss.Count > 0);
+        TapTheBoss(risk);
 
         StepUntil(() => !Define.is_manual_mode);
         Assert.Equal(26, Game_Data.CurrentUnlockLevel[0]);

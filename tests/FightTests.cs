@@ -48,9 +48,7 @@ public class FightTests : GameFixture
         server.SetReply(1068, "");
         ui.get_current_menu_manager<Op_menu_manager>().switch_to_battle_menu();
         RiskMenu risk = ui.get_current_menu_manager<RiskMenu>();
-        StepUntilAnswered(() => risk.BossBtnEffect.activeSelf);
-        risk.BossBattal_OnClick();
-        StepUntil(() => Define.current_boss.Count > 0);
+        TapTheBoss(risk);
         Assert.True(Define.is_manual_mode);
     }
 

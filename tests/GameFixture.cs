@@ -134,6 +134,18 @@ public abstract class GameFixture : IDisposable
         StepUntil(() => done() && Define.has_call_back);
     }
 
+    /// <summary>
+    /// Taps the boss as a person does, on a settled screen: once the search is over and the wave,
+    /// fully spawned, rushes in. A tap whose answer lands while a wave spawns leaves no boss.
+    /// </summary>
+    protected static void TapTheBoss(RiskMenu risk)
+    {
+        StepUntilAnswered(() => risk.BossBtnEffect.activeSelf
+            && Define.UI_Root_mngr.battle_mngr.combat_mngr.get_bg_speed() == Define.BG_Rush_Speed);
+        risk.BossBattal_OnClick();
+        StepUntil(() => Define.current_boss.Count > 0);
+    }
+
     /// <summary>A tap, delivered once no request is pending, as the program delivers a person's clicks.</summary>
     protected static void Click(GameObject button)
     {

@@ -49,6 +49,29 @@ public class LoginTests : GameFixture
     }
 
     [Fact]
+    public void AForgottenPasswordIsResetByTheCodeSentToTheBoundPhone()
+    {
+        server.SetReply(10014, "{\"StateCode\":0,\"StateDescription\":\"\",\"Data\":{\"IsBind\":1}}");
+        Login_manager login = Login("player01", "secret1");
+        login.rest_passwrod();
+        StepUntil(() => login.restpwd_group.activeSelf);
+        Resetpwd reset = login.restpwd_group.GetComponent<Resetpwd>();
+        reset.phonenum_input.text = "13800138000";
+        reset.phone_input_change();
+        reset.get_checkcode();
+        StepUntil(() => Define.has_call_back);
+        reset.checkcode_input.text = "123456";
+        reset.checkcode_input_change();
+        reset.pwd_input.text = reset.pwd2_input.text = "newpass1";
+        reset.pwd_input_change();
+        reset.pwd2_input_change();
+
+        reset.sure_click();
+        StepUntil(() => !login.restpwd_group.activeSelf);
+        Assert.Equal("newpass1", new DESAlgorithmNew().DecodePwd(PlayerPrefs.GetString("pwd"), "j6=9=1ac"));
+    }
+
+    [Fact]
     public void AShortPasswordIsRefusedWithItsTip()
     {
         Login_manager login = Login("player01", "123");

@@ -150,6 +150,26 @@ public class BagMenu : MonoBehaviour {
                 item_desText.enabled = false;
                 UseBtnText.text = Language_manager.get_value(Define.string_type.Tip, "use");
                 break;
+            case Define.Item_class.Totems:
+                int totem_count = get_totem_count();
+
+                if (totem_count == 0)
+                {
+                    NoneItemObj.SetActive(true);
+                    ItemSelect.SetActive(false);
+                    UseBtnMaskObj.SetActive(true);
+                }
+                else
+                {
+                    NoneItemObj.SetActive(false);
+                }
+                scroll_ctl.init(totem_count, Define.item_element_list, true);
+                BagCountText.text = totem_count.ToString();
+
+                item_nameText.enabled = false;
+                item_iconImg.enabled = false;
+                item_desText.enabled = false;
+                break;
             default:
                 break;
         }

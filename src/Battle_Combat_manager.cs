@@ -1165,6 +1165,7 @@ public class Battle_Combat_manager : MonoBehaviour {
 
         
         this.packs_count ++;
+        fight_mngr.InitEnemyPassiveSkill();//各种突变初始化
         yield return null;
     }
     private void create_boss_group() {

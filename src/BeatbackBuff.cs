@@ -19,7 +19,7 @@ public class BeatbackBuff : Buff {
 		
 		Vector3 backPos = new Vector3(targetUnit.myTransform.localPosition.x-effectValues[0],targetUnit.myTransform.localPosition.y,targetUnit.myTransform.localPosition.z);
 		// The push always goes away from the source along x.
-		if(sourceUnit.myTransform.localPosition.x > targetUnit.myTransform.localPosition.x)
+		if(sourceUnit.myTransform.localPosition.x < targetUnit.myTransform.localPosition.x)
 		{
 			backPos = new Vector3(targetUnit.myTransform.localPosition.x+effectValues[0],targetUnit.myTransform.localPosition.y,targetUnit.myTransform.localPosition.z);
 		}

@@ -33,7 +33,7 @@ public class BingShuangLingYuBuff : Buff{
 			this.targetUnit.UnAbleMoveCount-=1;
 			this.targetUnit.UnAbleUseSkillCount -=1;
 		}
-		// The -1 set on freeze is not undone here; only the summed stacks are taken off.
+		// The -1 applied on freeze is part of the summed value taken off here.
 		targetUnit.attackSpeedRateBuff -=processTotalEffectValue;
 	}
 	
@@ -45,7 +45,8 @@ public class BingShuangLingYuBuff : Buff{
 		if(count>=effectValues[1] && !isFrozen)
 		{
 			isFrozen = true;
-			this.targetUnit.attackSpeedRateBuff = -1;
+			this.targetUnit.attackSpeedRateBuff -= 1;
+			processTotalEffectValue -= 1;
 			this.targetUnit.UnAbleFightCount+=1;
 			this.targetUnit.UnAbleMoveCount+=1;
 			this.targetUnit.UnAbleUseSkillCount +=1;

@@ -216,6 +216,7 @@ public class BuffManager:Singleton<BuffManager>
 					Buff buff = targetUnit.gameObject.AddComponent(type) as Buff;
 					buff.init(targetUnit,sourceUnit,newBuffData);
 					buffList.Add(buff);
+					AddEffects(buff.buffData.agentEffect,sourceUnit);
 				}
 				break;
 				case SuperpositionType.SuperpositionType_Add:
@@ -230,10 +231,9 @@ public class BuffManager:Singleton<BuffManager>
 			nowbuff = targetUnit.gameObject.AddComponent(type) as Buff;
 			nowbuff.init(targetUnit,sourceUnit,newBuffData);
 			buffList.Add(nowbuff);
+			// The agent effect is attached to the source unit, not the buff's target.
+			AddEffects(nowbuff.buffData.agentEffect,sourceUnit);
 		}
-
-		// The agent effect is attached to the source unit, not the buff's target.
-		AddEffects(nowbuff.buffData.agentEffect,sourceUnit);
 	}
 
 	void AddEffects(string name,FightUnit targetUnit)

@@ -16,7 +16,7 @@ public class ChaoNaiZouBuff : Buff {
 	protected override void BuffEnd ()
 	{
 		// On a boss fight an enemy unit gets its handler back and the WuYunZhaoHuan state;
-		// otherwise MyComplete is only removed.
+		// otherwise the unit only gets its handler back.
 		if(Define.UI_Root_mngr.battle_mngr.combat_mngr.get_battle_type() == Define.Battle_type.Boss &&
 			Singleton<FightManager>.GetInstance().enemyGroup.fightUnits.Contains(targetUnit))
 		{
@@ -25,7 +25,7 @@ public class ChaoNaiZouBuff : Buff {
 		}
 		else
 		{
-			targetUnit.skeletonAnimation.state.Complete -= MyComplete;
+			resetAction();
 		}
 	}
 	

@@ -60,16 +60,21 @@ public class CopyEnemyBuff : Buff
 	}
 
 	/// <summary>
-	/// Spawns one mirrored copy per enemy hero, 0.1 s apart. enemyCount is set to the full enemy
-	/// list count, so units with no hero are skipped yet still counted.
+	/// Spawns one mirrored copy per enemy hero, 0.1 s apart. enemyCount is set to the number of
+	/// enemy heroes, so units with no hero are skipped and not counted.
 	/// </summary>
 	private IEnumerator call ()
 	{
 
 		yield return new WaitForSeconds (.1f);
-		List<FightUnit> enemysFightUnits = targetUnit.fightGroup.targetGroup.fightUnits;
-		enemyCount = enemysFightUnits.Count;
-		for (int i=0; i<enemysFightUnits.Count; i++) {
+		List<FightUnit> enemysFightUnits = new List<FightUnit> (targetUnit.fightGroup.targetGroup.fightUnits);
+		int count = enemysFightUnits.Count;
+		enemyCount = 0;
+		for (int i=0; i<count; i++) {
+			if (enemysFightUnits [i].fightUnitAttribute.hero != null)
+				enemyCount++;
+		}
+		for (int i=0; i<count; i++) {
 			yield return new WaitForSeconds (.1f);
 			Hero hero = enemysFightUnits [i].fightUnitAttribute.hero;
 			if (hero == null)

@@ -59,7 +59,7 @@ public class EatFish_menu_manager : MonoBehaviour
             int fish_index = Base_Data.get_fish_index_by_sort_index(i);
             if (Game_Data.warehouse_stock.fishes[fish_index] > 0 && Base_Data.fish[fish_index].quality > 1)
             {
-                index_list.Add(i);
+                index_list.Add(fish_index);
             }
         }
         int fish_count = index_list.Count;

@@ -33,7 +33,7 @@ public class FengYinBuff : BingDongBuff
 				})).
 				Append (go.transform.DOScale (Vector3.one, 1f)).SetLoops (-1, LoopType.Yoyo).SetId (go);	
 			};
-		}).SetEase (Ease.Linear);
+		}).SetEase (Ease.Linear).SetId (go);
 	}
 
 	/// <summary>

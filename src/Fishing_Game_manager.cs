@@ -491,6 +491,10 @@ public class Fishing_Game_manager : MonoBehaviour
             // begin.
             bouy_subobj_trans.DOScale(Common.set_v3(0.6f, 0.6f, 1), swallow_time / 2).OnComplete(() =>
             {
+                if (fish_state != Fish_State.Fish_Biting)
+                {
+                    return;
+                }
                 bouy_img.DOColor(Common.set_color(1, 1, 1, 0), swallow_time / 2).OnComplete(() =>
                 {
                     fishing_start();

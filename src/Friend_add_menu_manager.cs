@@ -50,10 +50,11 @@ public class Friend_add_menu_manager : MonoBehaviour
     public void btn_friend_list_OnClick()
     {
         // Clicking the tab that is already shown does nothing.
-        if (currentType == global::Define.Friend_Menu_Type.FriendListMenu)
+        if (currentType == global::Define.Friend_Menu_Type.FriendListMenu && current_list.Count > 0)
             return;
         // Destroys the previous tab's rows before new ones are built.
         remove();
+        currentType = global::Define.Friend_Menu_Type.FriendListMenu;
 
         int _count = 4;
         for (int i = 0; i < _count; i++)
@@ -75,9 +76,10 @@ public class Friend_add_menu_manager : MonoBehaviour
 
     public void btn_friend_application_OnClick()
     {
-        if (currentType == global::Define.Friend_Menu_Type.FriendApplicationMenu)
+        if (currentType == global::Define.Friend_Menu_Type.FriendApplicationMenu && current_list.Count > 0)
             return;
         remove();
+        currentType = global::Define.Friend_Menu_Type.FriendApplicationMenu;
 
         int _count = 6;
 
@@ -100,9 +102,10 @@ public class Friend_add_menu_manager : MonoBehaviour
 
     public void btn_friend_add_OnClick()
     {
-        if (currentType == global::Define.Friend_Menu_Type.FriendAddMenu)
+        if (currentType == global::Define.Friend_Menu_Type.FriendAddMenu && current_list.Count > 0)
             return;
         remove();
+        currentType = global::Define.Friend_Menu_Type.FriendAddMenu;
 
         int _count = 2;
 

@@ -165,6 +165,9 @@ public class Friend_menu_manager : MonoBehaviour
 					GameObject tmp_go = current_list[b];
 					tmp_go.SetActive(true);
 					tmp_info = tmp_go.GetComponent<friend_item>();
+					MyButton.Get(tmp_info.btn_vist).onClick -= vist_friend_click;
+					MyButton.Get(tmp_info.btn_vist).onClick += vist_friend_click;
+					Common.setButtonEventListener(tmp_info.btn_vist);
 				}
 				else
 				{
@@ -365,7 +368,7 @@ public class Friend_menu_manager : MonoBehaviour
 		Debug.Log("SearchFriendPVECallback");
 
 		// The selected name is stored as the target before the popup reads friends_list with it.
-		// That name must be a key in friends_list, or the popup step throws.
+		// If that name is not a key in friends_list, no popup is opened.
 		Game_Data.pvp_friend_target_id = current_select_name;
 		goto_info_pop_menu() ;
 
@@ -511,6 +514,7 @@ public class Friend_menu_manager : MonoBehaviour
 		yield return null;
 		
 		int count = Game_Data.friends_apply_list.Count;
+		change_grid_size(count);
 		
 		if ( count <= 0)
 		{
@@ -722,10 +726,12 @@ public class Friend_menu_manager : MonoBehaviour
 	void goto_info_pop_menu()
 	{
 
+		FriendsData tmp_data;
+		if ( !Game_Data.friends_list.TryGetValue(current_select_name, out tmp_data) )
+			return;
+
         pvp_info_pop_menu_manager tmp_mgr = Define.UI_Root_mngr.open_popmenu_and_get_manager<pvp_info_pop_menu_manager>(Define.UI_popmenu.Pvp_info_popmenu,false);
         
-
-		FriendsData tmp_data = Game_Data.friends_list[current_select_name];
 
 		int sum = 0 ;
 

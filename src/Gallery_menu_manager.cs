@@ -92,6 +92,7 @@ public class Gallery_menu_manager : MonoBehaviour {
 		cast_highlight.SetActive(false);
 		cast_lowlight.SetActive(false);
 		gallery_type = 1;
+		StopAllCoroutines();
 		StartCoroutine( fill_all() );
 	}
 
@@ -108,6 +109,7 @@ public class Gallery_menu_manager : MonoBehaviour {
 		cast_highlight.SetActive(false);
 		cast_lowlight.SetActive(false);
 		gallery_type = 2;
+		StopAllCoroutines();
 		StartCoroutine( fill_all() );
 	}
 
@@ -124,6 +126,7 @@ public class Gallery_menu_manager : MonoBehaviour {
 		cast_highlight.SetActive(false);
 		cast_lowlight.SetActive(false);
 		gallery_type = 3;
+		StopAllCoroutines();
 		StartCoroutine( fill_all() );
 	}
 
@@ -140,6 +143,7 @@ public class Gallery_menu_manager : MonoBehaviour {
 		cast_highlight.SetActive(false);
 		cast_lowlight.SetActive(false);
 		gallery_type = 4;
+		StopAllCoroutines();
 		StartCoroutine( fill_all() );
 	}
 

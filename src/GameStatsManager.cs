@@ -210,13 +210,13 @@ public class GameStatsManager : MonoBehaviour {
 
     void delay_apply() {
 
-        // While no response has arrived, this reschedules itself every 0.1 seconds and sends the
-        // login request again each time. CancelInvoke keeps only one retry pending. If
-        // has_call_back is already true, the request is sent once with no retry.
+        // While another request is pending, this checks again every 0.1 seconds and sends the
+        // login request once it is free. CancelInvoke keeps only one check pending.
         if (!Define.has_call_back)
         {
             CancelInvoke("delay_apply");
             Invoke("delay_apply", 0.1f);
+            return;
         }
 
         GameSetting.Instance.RetailID = GameSetting.chanellist[GameSetting.CHANNEL_TYPE];
@@ -231,7 +231,7 @@ public class GameStatsManager : MonoBehaviour {
     //向我们自己的服务器发送登陆验证
     void LoginCheckCallback(ActionResult r)
     {
-        // Setting has_call_back ends the delay_apply resend loop.
+        // Setting has_call_back lets a waiting delay_apply send.
         Define.has_call_back = true;
         TimeOutManager.getInstance().stop_timer();
 
@@ -392,6 +392,9 @@ public class GameStatsManager : MonoBehaviour {
         aibei_pay_iteminfo = aibei_pay_iteminfo + "|" + rep_str;
 
         call_java_buy(aibei_pay_iteminfo);
+
+        Define.has_call_back = true;
+        TimeOutManager.getInstance().stop_timer();
     }
     //---------------------------------------
     void OnApplicationQuit() {

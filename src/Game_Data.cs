@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class Game_Data : MonoBehaviour
@@ -355,11 +356,11 @@ public class Game_Data : MonoBehaviour
                 int key = int.Parse(buff_string_pair[0]);
                 if (god_buffs.ContainsKey(key))
                 {
-                    god_buffs[key] += float.Parse(buff_string_pair[1]);
+                    god_buffs[key] += float.Parse(buff_string_pair[1], CultureInfo.InvariantCulture);
 				}
 				else
 				{
-                    god_buffs.Add(key, float.Parse(buff_string_pair[1]));
+                    god_buffs.Add(key, float.Parse(buff_string_pair[1], CultureInfo.InvariantCulture));
 				}
             }
 	    }

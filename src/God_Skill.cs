@@ -97,7 +97,7 @@ public class God_Skill_1 : IAttack{
 		DOTween.To(delegate { return sb; }, delegate (float x) { sb = x; }, 0, 0.1f).OnComplete(delegate {
 				flash_count--;
 				int fu_count=Singleton<FightManager>.GetInstance().enemyGroup.fightUnits.Count;
-				if(flash_count>0&&fu_count>0){
+				if(flash_count>=0&&fu_count>0){
 					// The next flash is scheduled before this strike resolves, so strikes chain
 					// every 0.1 seconds until the count runs out or no enemies are left.
 					add_flash();

@@ -29,9 +29,9 @@ public class God_Skill_6 : IAttack {
                 sp.DOFade(1, 2).OnComplete(() => {
                     Define.UI_Root_mngr.battle_mngr.combat_mngr.god_bg_disappear();
                     var buffData = Singleton<ResourcesManager>.GetInstance().buffDatas[attackActionData.buffIds[0]][attackActionData.level];
-                    // Each yoyo half lasts 0.25 s, so two loops make one buff second: a lastTime
-                    // of 3 gives 6 loops, or 1.5 s.
-                    var a = Mathf.RoundToInt(buffData.lastTime * 2);
+                    // Each yoyo half lasts 0.25 s, so four loops make one buff second: a lastTime
+                    // of 3 gives 12 loops, or 3 s.
+                    var a = Mathf.RoundToInt(buffData.lastTime * 4);
                     sp.DOFade(0.7f, .25f).SetLoops(a, LoopType.Yoyo).OnComplete(() => {
                         // Must run to balance the increment made in StartAttack.
                         Remove_Shield(shield);

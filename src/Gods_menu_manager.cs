@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine.UI;
 using System.Text.RegularExpressions;
+using System.Globalization;
 
 public class Gods_menu_manager : MonoBehaviour {
     public RectTransform GodContaner;
@@ -80,7 +81,7 @@ public class Gods_menu_manager : MonoBehaviour {
             // the table's rows throws.
             string value = Singleton<ResourcesManager>.GetInstance().attackActionDatas[buffID][Game_Data.gods[ClickGodId].level].effectValues[0];
             // Round-tripping through float drops trailing zeros, so "1.50" is shown as "1.5".
-            value = float.Parse(gpv_rg.Match(value).ToString()).ToString();
+            value = float.Parse(gpv_rg.Match(value).ToString(), CultureInfo.InvariantCulture).ToString();
             textinfotip.infoText.text = Language_manager.get_value_with_inserted_parameter_value(Define.string_type.Skill, passive_key, value);
 
         }
@@ -435,6 +436,7 @@ public class Gods_menu_manager : MonoBehaviour {
             god.set_mask_or_light(false);
             god.stop_anim();
         }
+        set_godUI_state(true);
         isChangeGodState = false;
     }
     private void change_grid_size(int count, bool restpos)

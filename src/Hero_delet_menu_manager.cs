@@ -45,6 +45,7 @@ public class Hero_delet_menu_manager : MonoBehaviour
 	public void init(bool is_pvp = false)
 	{
 		mask_btn.SetActive(true);
+		delete_hero_id_list.Clear();
 		is_pvp_mode = is_pvp;
 
 		// This count is read before reset_is_for_battle_in_plan_tag runs.
@@ -181,7 +182,7 @@ public class Hero_delet_menu_manager : MonoBehaviour
 		bool select_for_deletion = false;
 		
 		
-		if(hero.is_for_delete_state)
+		if(delete_hero_id_list.Contains(hero.dictionary_index))
 		{
 			hero.is_for_delete_state = false;
 			if(delete_hero_id_list.Contains(hero.dictionary_index))

@@ -688,6 +688,7 @@ public class Hero_evolve_manager : MonoBehaviour
     /// </summary>
     private void accept_and_evolve_hero_callback(ActionResult actionResult = null)
     {
+        CancelInvoke("delay_apply_evolve");
         // Gold, experience and materials are subtracted here on the client; refresh_date then
         // pushes the new totals to the shared UI.
         Game_Data.tribe.gold -= evolve_cost.gold;

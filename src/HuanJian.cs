@@ -10,9 +10,12 @@ public class HuanJian : ActionSkill {
 
 	private Vector3 lastPos;
 
+	private bool isActive;
+
 	public override void StartAttack () {
 		
 		base.StartAttack ();
+		isActive = true;
 		lastPos = attacker.myTransform.localPosition;
 		// Counter is increased here and decreased once in resetData, so the attacker cannot be hit
 		// while warping.
@@ -30,7 +33,6 @@ public class HuanJian : ActionSkill {
     IEnumerator setCanBeAttack()
     {
         yield return null;
-        resetData();
         EndAttack();
     }
 
@@ -72,9 +74,12 @@ public class HuanJian : ActionSkill {
 	}
 
 	/// <summary>
-	/// Undoes everything StartAttack set up; running it twice would undo the state twice.
+	/// Undoes everything StartAttack set up, once per start; later calls do nothing.
 	/// </summary>
 	void resetData(){
+		if (!isActive)
+			return;
+		isActive = false;
         attacker.CannotBeAttackedStateCount -= 1;
         attacker.myTransform.localPosition = lastPos;
         attacker.damageRateBuff -= float.Parse (attackActionData.effectValues [0]);

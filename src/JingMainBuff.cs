@@ -8,6 +8,8 @@ using UnityEngine;
 public class JingMainBuff : Buff
 {
     private GameObject dungo;
+    private Coroutine burstRoutine;
+    private bool burstStarted;
     protected override void BuffStart()
     {
         // Returning 0 from the shield callback is what this buff contributes to the unit's shield
@@ -21,7 +23,7 @@ public class JingMainBuff : Buff
         // unit's parent afterwards keeps it in place instead of following the unit.
         dungo.transform.parent = targetUnit.myTransform.parent;
 
-        Singleton<FightManager>.GetInstance().StartCoroutine(doDamage());
+        burstRoutine = Singleton<FightManager>.GetInstance().StartCoroutine(doDamage());
     }
 
     protected int OnHudun(params object[] objs)
@@ -32,9 +34,17 @@ public class JingMainBuff : Buff
     protected override void BuffEnd()
     {
         targetUnit.OnHudunList.Remove(OnHudun);
-        // The burst coroutine is started at the end too, so it may run twice; the activeSelf check
-        // skips the burst once the effect object is gone or inactive.
-        Singleton<FightManager>.GetInstance().StartCoroutine(doDamage());
+        // A pending burst is cancelled when the buff ends; if the burst never started, the effect
+        // object is removed together with the buff.
+        if (burstRoutine != null)
+        {
+            Singleton<FightManager>.GetInstance().StopCoroutine(burstRoutine);
+            burstRoutine = null;
+        }
+        if (!burstStarted && dungo)
+        {
+            Util.SafeDestroy(dungo, 0f);
+        }
     }
     
     private IEnumerator doDamage()
@@ -54,6 +64,7 @@ public class JingMainBuff : Buff
                     Util.SafeDestroy(sprite.gameObject, 0f);
                 };
 
+                burstStarted = true;
                 play.Play("Skill_Effect_JingMian2");
                 // The buff is cleared only once the burst animation completes, not when damage is
                 // dealt.

@@ -63,6 +63,11 @@ namespace UnityEngine
             Engine.StopCoroutine(this, routine);
         }
 
+        public void StopCoroutine(Coroutine routine)
+        {
+            if (routine != null && routine.m_Owner == this) routine.m_Done = true;
+        }
+
         public void StopAllCoroutines()
         {
             Engine.StopCoroutines(this);

@@ -11,6 +11,8 @@ using System.Collections.Generic;
 /// </summary>
 public class MuChaoBuff : Buff
 {
+    private Coroutine chanluanCoroutine;
+
     public void Event(AnimationState state, int trackIndex, Spine.Event e)
     {
         if (e.Data.name.Equals(Define.EVENT_SKILL_ATTACK))
@@ -60,14 +62,17 @@ public class MuChaoBuff : Buff
         targetUnit.skeletonAnimation.state.Event += Event;
         targetUnit.skeletonAnimation.state.Complete -= targetUnit.Complete;
         targetUnit.skeletonAnimation.state.Complete += Complete;
-        // The loop never stops by itself and is started again in BuffEnd, so attack loops can pile
-        // up on FightManager.
-        Singleton<FightManager>.GetInstance().StartCoroutine(chanluan());
+        // The loop never stops by itself; BuffEnd stops it on FightManager.
+        chanluanCoroutine = Singleton<FightManager>.GetInstance().StartCoroutine(chanluan());
     }
 
     protected override void BuffEnd()
     {
-        Singleton<FightManager>.GetInstance().StartCoroutine(chanluan());
+        if (chanluanCoroutine != null)
+        {
+            Singleton<FightManager>.GetInstance().StopCoroutine(chanluanCoroutine);
+            chanluanCoroutine = null;
+        }
         targetUnit.OnUpdateFightHp -= OnUpdateHp;
         targetUnit.skeletonAnimation.state.Event += targetUnit.Event;
         targetUnit.skeletonAnimation.state.Event -= Event;

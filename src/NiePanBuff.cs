@@ -37,6 +37,12 @@ public class NiePanBuff : Buff
     protected override void BuffEnd()
     {
         targetUnit.OnBeHurtList.Remove(OnHurtOne);
+        targetUnit.OnBeforeBeKilled -= BeforeBeKilled;
+        targetUnit.OnBeforeBeKilled -= targetUnit.BeforeBeKilled;
+        targetUnit.OnBeforeBeKilled += targetUnit.BeforeBeKilled;
+        targetUnit.OnBeKilled -= targetUnit.BeKilled;
+        targetUnit.OnBeKilled += targetUnit.BeKilled;
+        targetUnit.skeletonAnimation.state.Complete -= targetUnit.Complete;
         targetUnit.skeletonAnimation.state.Complete += targetUnit.Complete;
         targetUnit.skeletonAnimation.state.Event -= Event;
     }
@@ -47,8 +53,10 @@ public class NiePanBuff : Buff
         {
             Debug.Log("si le ");
             targetUnit.ClearDebuffs();
+            targetUnit.OnBeKilled -= targetUnit.BeKilled;
             targetUnit.OnBeKilled += targetUnit.BeKilled;
             targetUnit.OnBeforeBeKilled -= BeforeBeKilled;
+            targetUnit.OnBeforeBeKilled -= targetUnit.BeforeBeKilled;
             targetUnit.OnBeforeBeKilled += targetUnit.BeforeBeKilled;
             Destroy(eggGo);
             targetUnit.ClearBuff(buffId, buffData.level);
@@ -123,7 +131,9 @@ public class NiePanBuff : Buff
         {
             // Once the hit count runs out, the default death handlers are added back so the next
             // lethal blow ends in the egg branch.
+            targetUnit.OnBeforeBeKilled -= targetUnit.BeforeBeKilled;
             targetUnit.OnBeforeBeKilled += targetUnit.BeforeBeKilled;
+            targetUnit.OnBeKilled -= targetUnit.BeKilled;
             targetUnit.OnBeKilled += targetUnit.BeKilled;
         }
         return 1;

@@ -32,6 +32,14 @@ public class Notice_menu_manager : MonoBehaviour
 	
 	void init()
 	{
+		foreach(GameObject old_element in bans)
+		{
+			if(old_element != null)
+			{
+				Destroy(old_element);
+			}
+		}
+		bans.Clear();
 		foreach(Game_Notice game_notice in Game_Data.game_notice.Values)
 		{
 			// Creates one element per notice each time the menu is enabled.
@@ -43,6 +51,7 @@ public class Notice_menu_manager : MonoBehaviour
 			element_ctl.date.text = game_notice.date;
 			
 			element.transform.SetParent(trans);
+			bans.Add(element);
 			MyButton.Get(element).onClick = notice_click;
 			Common.setButtonEventListener(element);
 		}

@@ -48,9 +48,9 @@ public class PVP_info_manager : MonoBehaviour
 	/// <summary>
 	/// pvp挑战时，切到后台直接结束pvp
 	/// </summary>
-	void OnApplicationPause()
+	void OnApplicationPause(bool pauseStatus)
 	{
-		if (!Define.is_friend_pvp)
+		if (pauseStatus && !Define.is_friend_pvp)
 		{
 			// Time scale is restored so the game is not left paused or sped up after the loss is
 			// sent.

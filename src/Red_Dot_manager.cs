@@ -347,9 +347,9 @@ public class Red_Dot_manager : MonoBehaviour
             var last_reward = Game_Data.last_rewarded_level[mainid];
             var current = last_reward;
             var passed = Game_Data.pass_level[mainid];
-            // Only last_reward is compared; the unused current and passed values have no effect on
-            // the result.
-            if (last_reward >= (Base_Data.map_area.Count - 1) * 5)
+            // A reward is claimable while the final threshold is not yet claimed and the passed
+            // level is beyond the last rewarded level.
+            if (last_reward < (Base_Data.map_area.Count - 1) * 5 && passed > current)
             {
                 Red_Dot.has_task_complete = true;
                 return;

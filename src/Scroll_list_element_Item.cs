@@ -103,9 +103,10 @@ public class Scroll_list_element_Item : MonoBehaviour
 
     public void set_and_refresh_element_with_num(Define.Item_class new_class, int new_index, int new_num)
     {
-        // is_lock is not cleared here, unlike the overload above, and indices of 501 and above are
-        // not routed to the plant table.
+        // Like the overload above, is_lock is cleared and indices of 501 and above come from the
+        // plant table.
         is_blank = false;
+        is_lock = false;
         item_class = new_class;
         item_index = new_index;
         tip_obj.SetActive(false);
@@ -115,7 +116,14 @@ public class Scroll_list_element_Item : MonoBehaviour
         switch (item_class)
         {
             case Define.Item_class.Use_Items:
-                img.sprite = Preload.getInstance().getIconSpriteByIndext(Define.IconType.ICON_ITEM, Base_Data.item[item_index].icon_index);
+                if (item_index >= 501)
+                {
+                    img.sprite = Preload.getInstance().getIconSpriteByIndext(Define.IconType.ICON_ITEM, Base_Data.plant[item_index].icon_index);
+                }
+                else
+                {
+                    img.sprite = Preload.getInstance().getIconSpriteByIndext(Define.IconType.ICON_ITEM, Base_Data.item[item_index].icon_index);
+                }
                 break;
             case Define.Item_class.Materials:
                 img.sprite = Preload.getInstance().getIconSpriteByIndext(Define.IconType.ICON_MATERIAL, Base_Data.material[item_index].icon_index);

@@ -101,6 +101,9 @@ public class ShopZuanshi_menu_manager : MonoBehaviour
 	{
 		// The click is raised on the button object, whose parent holds shop_item.
 		shop_item item_info = go.transform.parent.GetComponent<shop_item>();
+		if (!Define.has_call_back) {
+			return;
+		}
 		select_id = item_info.id;
 		apply_buy_diamon ();
 	}

@@ -45,8 +45,10 @@ public class SydaVelTalking : MonoBehaviour
 		m_playerNickName = name;
 	}
 
-	void OnApplicationPause()
+	void OnApplicationPause(bool pauseStatus)
 	{
+		if (!pauseStatus)
+			return;
 		OutofWorldTalk();
 		m_isQJPaused = true;
 	}
@@ -257,11 +259,11 @@ public class SydaVelTalking : MonoBehaviour
 
     public void IntoGuild()
     {
-		m_worldGroup = new GotyeGroup(m_guildID);
+		GotyeGroup guildGroup = new GotyeGroup(m_guildID);
 
-		// The guild group is stored in m_worldGroup, so pause and resume leave and rejoin the
-		// guild instead of the world channel.
-		code = api.JoinGroup(m_worldGroup);
+		// The guild group is kept apart from m_worldGroup, so world chat and pause/resume keep
+		// using the world channel.
+		code = api.JoinGroup(guildGroup);
     }
 
     public void SendToGuild(string str)

@@ -259,7 +259,7 @@ internal class GroupFucktion : gotye.GotyeListener ,gotye.GroupListener
 		//发送信息给公会
 		if(group.Name.Contains("Player_"))
 		{
-			SydaVelTalking.m_thisComponent.SendToWorld(api.GetLoginUser().NickName + "已加入公会");
+			SydaVelTalking.m_thisComponent.SendToGuild(api.GetLoginUser().NickName + "已加入公会");
 		}
 	}
 	void gotye.GroupListener.onLeaveGroup (gotye.GotyeStatusCode code ,gotye.GotyeGroup group)

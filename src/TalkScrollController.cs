@@ -363,8 +363,9 @@ public class TalkScrollController
             // Every message is recorded, even when it is not drawn.
             this.m_temps.Add(chanel, playerNickName, innerStr);
         }
-        // Outside the pull-to-bottom mode the message is only stored; no row is drawn or moved.
-        if (this.downMoveMode != "文字下拉到底")
+        // Outside the pull-to-bottom and keep-in-place modes, and in keep-in-place mode at capacity,
+        // the message is only stored; MoveDownATalk draws it as the player scrolls down.
+        if (this.downMoveMode != "文字下拉到底" && (this.downMoveMode != "文字保持原位" || this.m_textBlocks.Count >= m_nMaxCount))
         {
             return;
         }

@@ -222,8 +222,8 @@ public class TalkUIControl : MonoBehaviour
             }
         }
 
-        // With no touches present, any active drag is treated as released.
-        if (Input.touchCount <= 0)
+        // With no touches present and the mouse button up, any active drag is treated as released.
+        if (Input.touchCount <= 0 && !Input.GetMouseButton(0))
         {
             //鼠标左键释放事件
             if (m_isMoveScroll)

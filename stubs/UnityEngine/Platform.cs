@@ -104,6 +104,8 @@ namespace UnityEngine
         public static Vector3 mousePosition { get { return Vector3.zero; } }
         public static int touchCount { get { return 0; } }
 
+        public static bool GetMouseButton(int button) { return false; }
+
         public static bool GetMouseButtonDown(int button) { return false; }
 
         public static Touch GetTouch(int index)

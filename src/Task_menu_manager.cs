@@ -67,6 +67,11 @@ public class Task_menu_manager : MonoBehaviour
     private string level_reward_key = string.Empty;
 
     /// <summary>
+    /// 已发送、等待回复的关卡奖励key
+    /// </summary>
+    private string sent_level_reward_key = string.Empty;
+
+    /// <summary>
     /// 当前可以领取主线任务奖励的key
     /// </summary>
     private string forever_task_key = string.Empty;
@@ -483,6 +488,12 @@ public class Task_menu_manager : MonoBehaviour
     /// <param name="go"></param>
     private void item_click(GameObject go)
     {
+        // Clicks are ignored while another request is waiting for its reply.
+        if (!Define.has_call_back)
+        {
+            return;
+        }
+
         task_item info = go.transform.parent.GetComponent<task_item>();
         DaliyTask data = Game_Data.daliytask[info.task_id];
 
@@ -503,8 +514,7 @@ public class Task_menu_manager : MonoBehaviour
     }
     private void apply_to_reward()
     {
-        // A daily claim made while another request is pending is dropped. The row below is still
-        // marked as rewarded by the caller.
+        // item_click already drops clicks while a request is pending; this guard repeats it.
         if (!Define.has_call_back)
         {
             return;
@@ -767,9 +777,11 @@ public class Task_menu_manager : MonoBehaviour
     private void apply_level_reward()
     {
         // Only one request may be in flight, and Define.has_call_back is false until a callback
-        // clears it. The level claim retries every 0.1 s instead of dropping the click.
+        // clears it. The level claim retries every 0.1 s instead of dropping the click; a later
+        // click while it waits replaces it.
         if (!Define.has_call_back)
         {
+            CancelInvoke("delay_appy_level_reward");
             Invoke("delay_appy_level_reward", 0.1f);
             return;
         }
@@ -793,6 +805,7 @@ public class Task_menu_manager : MonoBehaviour
         param["SmallLevel"] = level;
         param["Difficulty"] = diff;
 
+        sent_level_reward_key = level_reward_key;
         NetWriter.SetUrl(GameSetting.GameHttpUrl, ResponseContentType.Stream);
         Net.Instance.Send(1082, level_reward_callback, param, true);
 
@@ -807,11 +820,11 @@ public class Task_menu_manager : MonoBehaviour
     /// <param name="resurt"></param>
     private void level_reward_callback(ActionResult resurt)
     {
-        string reward = Base_Data.bossCd_Data[level_reward_key].reward;
+        string reward = Base_Data.bossCd_Data[sent_level_reward_key].reward;
 
         this.reward(reward);
 
-        string[] keys = level_reward_key.Split('_');
+        string[] keys = sent_level_reward_key.Split('_');
         int map = int.Parse(keys[0]);
         int diff = int.Parse(keys[1]);
         int level = int.Parse(keys[2]);

@@ -86,6 +86,7 @@ public class Tip_popmenu:MonoBehaviour
 		this.HarvestTipPanal.SetActive (true);
 		this.SoldierTipPanal.SetActive (false);
 		this.title.text = _title;
+		this.close_enable = true;
 		if (item_count == 1) {
 			harvest_object_list [0].SetActive (true);
 			harvest_object_list [1].SetActive (false);
@@ -116,13 +117,14 @@ public class Tip_popmenu:MonoBehaviour
 		this.HarvestTipPanal.SetActive (false);
 		this.SoldierTipPanal.SetActive (true);
 		this.title.text = _title;
+		this.close_enable = true;
 	}
 
 	public void close_pop_menu ()
 	{
 		// Closing is blocked while a request is in flight, so a confirm callback that sent a
-		// request cannot be dismissed mid-call.
-		if (!Define.has_call_back)
+		// request cannot be dismissed mid-call, and while the opener has disabled closing.
+		if (!Define.has_call_back || !this.close_enable)
 			return;
 		if (exit_click != null) {
 			exit_click ();
@@ -134,7 +136,10 @@ public class Tip_popmenu:MonoBehaviour
 	{
 		if (!Define.has_call_back)
 			return;
-		close_pop_menu ();
+		if (exit_click != null) {
+			exit_click ();
+		}
+		Define.UI_Root_mngr.close_popmenu ();
 	}
 
 	public void ok_click ()

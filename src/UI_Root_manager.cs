@@ -309,12 +309,12 @@ public class UI_Root_manager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Going to background normally forces a return to login. This is skipped during a manual
-	/// battle, while a request is awaiting its callback (has_call_back false means still waiting,
-	/// true means free), or during a purchase.
+	/// Going to background while a request is awaiting its callback (has_call_back false means
+	/// still waiting, true means free) forces a return to login, since the reply may be lost. This
+	/// is skipped during a manual battle or during a purchase.
 	/// </summary>
-	void OnApplicationPause(){
-		if(Define.is_manual_mode){
+	void OnApplicationPause(bool pauseStatus){
+		if(!pauseStatus || Define.is_manual_mode){
 			return;
 		}
         if (Define.has_call_back)
@@ -612,7 +612,8 @@ public class UI_Root_manager : MonoBehaviour {
 		// The bg-close setting of the pop-up underneath becomes active again when this one is
 		// popped.
 		Define.UI_popmenu temp_popmenu = popmenu_stack.Pop();
-		Popmenu_bg_trigger.can_bg_close = popmenu_bg_close_stack.Pop();
+		popmenu_bg_close_stack.Pop();
+		if(popmenu_bg_close_stack.Count > 0) Popmenu_bg_trigger.can_bg_close = popmenu_bg_close_stack.Peek();
 		popmenus[temp_popmenu].transform.SetParent(recycle_pop_window_container_trans);
 		popmenus[temp_popmenu].SetActive(false);
 		popmenu_cover.SetActive(popmenu_stack.Count > 0);

@@ -19,6 +19,7 @@ public class ZhaoHuanBoss : ActionSkill
         if (fightUnits == null)
         {
             fightUnits = new List<FightUnit>();
+            attacker.chidlFightUnits = fightUnits;
         }
         totalCount = attackActionData.targetCount;
         int liveCount = 0;

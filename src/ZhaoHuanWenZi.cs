@@ -59,7 +59,9 @@ public class ZhaoHuanWenZi : ActionSkill {
 			attacker.chidlFightUnits.Add (fightUnit);
 			fightUnit.fartherFightUnit = attacker;
 
-			fightUnits.Add (fightUnit);
+			if (fightUnits != attacker.chidlFightUnits) {
+				fightUnits.Add (fightUnit);
+			}
 			Singleton<BuffManager>.GetInstance().AddOtherNoClearBuffs (fightUnit);
 			if (indexPos == dxs.Length) {
 				indexPos = 0;

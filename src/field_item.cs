@@ -502,9 +502,9 @@ public class field_item : MonoBehaviour {
                 start_time(false);
                 clock.text = "00:00:00";
                 itemImg.gameObject.SetActive(true);
-                // Index 3 is used directly as the ripe seed icon. The friend plot instead reads it
-                // from the plant's icon_list[3].
-                itemImg.sprite = Preload.getInstance().getIconSpriteByIndext(Define.IconType.ICON_SEED, 3);
+                // The ripe seed icon is read from the plant's icon_list[3], as the friend plot
+                // does.
+                itemImg.sprite = Preload.getInstance().getIconSpriteByIndext(Define.IconType.ICON_SEED, Base_Data.plant[Game_Data.fields[field_id].seed_id].icon_list[3]);
                 buttonName.text = Language_manager.get_value(Define.string_type.Ui, "field_shouhuo");
                 string seed_harvest_name = Base_Data.plant[Game_Data.fields[field_id].seed_id].name_key;
                 name.text = Language_manager.get_value(Define.string_type.Item, "name_" + seed_harvest_name) + Language_manager.get_value(Define.string_type.Tip, "fanshu");

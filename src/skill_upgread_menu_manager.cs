@@ -112,6 +112,9 @@ public class Skill_Upgread_menu_manager : MonoBehaviour
     }
 
 	public void item_onClick(GameObject go) {
+		if (!Define.has_call_back) {
+			return;
+		}
 		select_info = go.transform.parent.GetComponent<skill_upgread_item>();
 		if (select_info.lock_state ) {
 			return;
@@ -189,9 +192,9 @@ public class Skill_Upgread_menu_manager : MonoBehaviour
 		string name_key = Base_Data.skill[skill_index].name_key;
 
 		List<string> paramList = new List<string>();
-		// Unlike init, any non-empty description table is accepted here, so a level above its row
-		// count would index past the end.
-		if (Base_Data.skill[skill_index].des_data.Count > 0  && skill_lev >0) {
+		// As in init, parameterised text is used only for a ten-row description table once the
+		// skill is learned.
+		if (Base_Data.skill[skill_index].des_data.Count == 10  && skill_lev >0) {
 			paramList = new List<string>(Base_Data.skill[skill_index].des_data[skill_lev-1].Split('|'));
 			item_info.desText.text = Language_manager.get_value_with_inserted_parameter(Define.string_type.Skill, "des_"+name_key, paramList);
 		} else {
@@ -326,6 +329,7 @@ public class Skill_Upgread_menu_manager : MonoBehaviour
 					item_info.mask.SetActive(false);
 				} else {
 					item_info.mask.SetActive(true);
+					item_info.lock_state = true;
 				}
 			} else {
 				item_info.buttonObj.SetActive(false);

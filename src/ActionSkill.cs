@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
+using System.Globalization;
 //技能Buff
 public class ActionSkill : IAttack {
 
@@ -59,12 +60,12 @@ public class ActionSkill : IAttack {
     /// </summary>
     public virtual void beforeDamage()
     {
-        attacker.damageRateBuff += float.Parse(attackActionData.effectValues[0]);
+        attacker.damageRateBuff += float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
     }
 
     public virtual void endDamage()
     {
-        attacker.damageRateBuff -= float.Parse(attackActionData.effectValues[0]);
+        attacker.damageRateBuff -= float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
     }
 
     public virtual void DamageAndBuffAction()

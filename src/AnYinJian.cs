@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 //技能Buff
 public class AnYinJian : ActionSkill {
 
@@ -50,7 +51,7 @@ public class AnYinJian : ActionSkill {
                 if (targetUnit1.GetComponent<ZuZhouBuff>() != null)
                 {
                     // Only cursed targets get the effectValues[0] damage rate.
-                    missile.damageRate = float.Parse(attackActionData.effectValues[0]);
+                    missile.damageRate = float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
                 }
                 missile.isSkillEffect = true;
                 missile.attackActionData = attackActionData;

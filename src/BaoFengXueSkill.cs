@@ -1,16 +1,17 @@
 using UnityEngine;
+using System.Globalization;
 /// <summary>
 /// 暴风雪
 /// </summary>
 public class BaoFengXueSkill : ActionSkill {
     public override void beforeDamage()
     {
-        attacker.magicDamageRateBuff += float.Parse(attackActionData.effectValues[0]);
+        attacker.magicDamageRateBuff += float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
     }
 
     public override void endDamage()
     {
-        attacker.magicDamageRateBuff -= float.Parse(attackActionData.effectValues[0]);
+        attacker.magicDamageRateBuff -= float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
     }
 
     public override void DoEffectFrame()

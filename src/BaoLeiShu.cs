@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// 爆雷术
@@ -11,22 +12,22 @@ public class BaoLeiShu : ActionSkill {
     {
         if (attacker.fightUnitAttribute.attackType == Define.UnitAttackType.Physics)
         {
-            attacker.damageRateBuff += float.Parse(attackActionData.effectValues[0]);
+            attacker.damageRateBuff += float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
         }
         else
         {
-            attacker.magicDamageRateBuff += float.Parse(attackActionData.effectValues[0]);
+            attacker.magicDamageRateBuff += float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
         }
     }
     public override void endDamage()
     {
         if (attacker.fightUnitAttribute.attackType == Define.UnitAttackType.Physics)
         {
-            attacker.damageRateBuff -= float.Parse(attackActionData.effectValues[0]);
+            attacker.damageRateBuff -= float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
         }
         else
         {
-            attacker.magicDamageRateBuff -= float.Parse(attackActionData.effectValues[0]);
+            attacker.magicDamageRateBuff -= float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
         }
     }
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
+using System.Globalization;
 /// <summary>
 /// 冰霜领域
 /// </summary>
@@ -63,7 +64,7 @@ public class BingShuangLingYuSkill : ActionSkill
             if (FightRuleUtil.CheckFightUnitAlive(targetUnit))
             {
                 // Each frame lowers attack speed by effectValues[1], and nothing here restores it.
-                targetUnit.attackSpeedRateBuff -= float.Parse(attackActionData.effectValues[1]);
+                targetUnit.attackSpeedRateBuff -= float.Parse(attackActionData.effectValues[1], CultureInfo.InvariantCulture);
             }
         }
         endDamage();

@@ -1,6 +1,7 @@
 using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 
 /// <summary>
@@ -52,12 +53,12 @@ public class BuWenDingHuaHeWuSkill : ActionSkill
 
     public override void beforeDamage()
     {
-        attacker.magicDamageRateBuff += float.Parse(attackActionData.effectValues[0]);
+        attacker.magicDamageRateBuff += float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
     }
 
     public override void endDamage()
     {
-        attacker.magicDamageRateBuff -= float.Parse(attackActionData.effectValues[0]);
+        attacker.magicDamageRateBuff -= float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
     }
 
     /// <summary>

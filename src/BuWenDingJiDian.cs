@@ -1,5 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// 不稳定基点
@@ -8,12 +9,12 @@ public class BuWenDingJiDian : ActionSkill
 {
     public override void beforeDamage()
     {
-        attacker.magicDamageRateBuff += float.Parse(attackActionData.effectValues[0]);
+        attacker.magicDamageRateBuff += float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
     }
 
     public override void endDamage()
     {
-        attacker.magicDamageRateBuff -= float.Parse(attackActionData.effectValues[0]);
+        attacker.magicDamageRateBuff -= float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
     }
 
     public override void DoEffectFrame()

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
+using System.Globalization;
 
 /// <summary>
 /// Charge skill: holds an idle pose, then dashes at the first enemy, hits once and buffs it.
@@ -33,7 +34,7 @@ public class ChongFengSkill : ActionSkill {
 
 		// effectValues[1] is the charge speed; effectValues[0] is the extra damage rate added for
 		// the hit.
-		speed = float.Parse (attackActionData.effectValues [1]);
+		speed = float.Parse (attackActionData.effectValues [1], CultureInfo.InvariantCulture);
 		// NoActions keeps the state machine from acting while the tweens move the unit.
 		attacker.changeMachineState (StateType.NoActions);
 		attacker.skeletonAnimation.state.SetAnimation (0, "idle2", true);
@@ -64,7 +65,7 @@ public class ChongFengSkill : ActionSkill {
 					.SetEase (Ease.Linear)
 					.OnComplete (() => {
 					attacker.canNotChangeIdleListAnimationNames.Remove (Define.SKILL01);
-					var p = float.Parse (attackActionData.effectValues [0]);
+					var p = float.Parse (attackActionData.effectValues [0], CultureInfo.InvariantCulture);
 					// The rate buff is added only around this one damage call and removed right
 					// after, so it never persists.
 					attacker.damageRateBuff += p;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Piercing shot: spawns a line-through missile at the missile bone and hands it three damage
@@ -19,9 +20,9 @@ public class ChuanXinJian : ActionSkill {
         linethroug.sourcesFightUnit = attacker;
         // effectValues 0, 1, 2 are total, per-hit reduction and minimum damage rate, all parsed as
         // floats.
-        linethroug.totalDamageRate = float.Parse(attackActionData.effectValues[0]);
-        linethroug.subDamageRate = float.Parse(attackActionData.effectValues[1]);
-        linethroug.minDamageRate = float.Parse(attackActionData.effectValues[2]);
+        linethroug.totalDamageRate = float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
+        linethroug.subDamageRate = float.Parse(attackActionData.effectValues[1], CultureInfo.InvariantCulture);
+        linethroug.minDamageRate = float.Parse(attackActionData.effectValues[2], CultureInfo.InvariantCulture);
         base.DoSkillFrame();
     }
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Same flow as ChuanXinJian but attaches LineThroughMissileBase1.
@@ -18,9 +19,9 @@ public class ChuanXinJian1 : ActionSkill {
         linethroug.sourcesFightUnit = attacker;
         // effectValues 0, 1, 2 are total, per-hit reduction and minimum damage rate, all parsed as
         // floats.
-        linethroug.totalDamageRate = float.Parse(attackActionData.effectValues[0]);
-        linethroug.subDamageRate = float.Parse(attackActionData.effectValues[1]);
-        linethroug.minDamageRate = float.Parse(attackActionData.effectValues[2]);
+        linethroug.totalDamageRate = float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
+        linethroug.subDamageRate = float.Parse(attackActionData.effectValues[1], CultureInfo.InvariantCulture);
+        linethroug.minDamageRate = float.Parse(attackActionData.effectValues[2], CultureInfo.InvariantCulture);
         base.DoSkillFrame();
     }
 }

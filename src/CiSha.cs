@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Execute-style strike: targets are picked on the effect frame and hit on the skill frame.
@@ -16,10 +17,10 @@ public class CiSha : ActionSkill {
 				// Bosses take effectValues[1] times physical attack instead of a max-HP share, so
 				// they cannot be cut by percent.
 				if (target.fightUnitAttribute.armyType == ArmyType.Boss) {
-					var bloodPercent = float.Parse (attackActionData.effectValues [1]);
+					var bloodPercent = float.Parse (attackActionData.effectValues [1], CultureInfo.InvariantCulture);
 					hurtValue = Mathf.RoundToInt (bloodPercent * attacker.PhysicalAttackPower);
 				} else {
-					var bloodPercent = float.Parse (attackActionData.effectValues [0]); // 伤血百分比
+					var bloodPercent = float.Parse (attackActionData.effectValues [0], CultureInfo.InvariantCulture); // 伤血百分比
 					hurtValue = Mathf.RoundToInt (target.MaxHP * bloodPercent);
 				}
 				FightRuleUtil.CheckHurtHudun (hurtValue, attacker, target, false, true, false);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// A creature row. Level stats are kept in a separate table and looked up through level_data_index.
@@ -91,11 +92,11 @@ public class Creature_Data : Csv_Data {
 
 		this.extend_states = String_Tool.prase_to_string_list(splits [Csv_Data.value_index ["Extend_States"]], '|');
 
-		this.attack_range = float.Parse (splits [Csv_Data.value_index ["Attack_Range"]]);
-		this.width = float.Parse (splits [Csv_Data.value_index ["Width"]]);
-		this.height = float.Parse (splits [Csv_Data.value_index ["Height"]]);
-		this.hp_offset = float.Parse (splits [Csv_Data.value_index ["Hp_Offset"]]);
-		this.move_speed = float.Parse (splits [Csv_Data.value_index ["Move_Speed"]]);
+		this.attack_range = float.Parse (splits [Csv_Data.value_index ["Attack_Range"]], CultureInfo.InvariantCulture);
+		this.width = float.Parse (splits [Csv_Data.value_index ["Width"]], CultureInfo.InvariantCulture);
+		this.height = float.Parse (splits [Csv_Data.value_index ["Height"]], CultureInfo.InvariantCulture);
+		this.hp_offset = float.Parse (splits [Csv_Data.value_index ["Hp_Offset"]], CultureInfo.InvariantCulture);
+		this.move_speed = float.Parse (splits [Csv_Data.value_index ["Move_Speed"]], CultureInfo.InvariantCulture);
 
 		this.line_up_index = int.Parse (splits [Csv_Data.value_index ["Line_Up_Index"]]);
 		this.sort_index = int.Parse (splits [Csv_Data.value_index ["Sort_Index"]]);

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// One level row of a creature. index is the creature and level is the key within that creature's
@@ -27,13 +28,13 @@ public class Creature_Level_Data : Csv_Data
 		this.base_attribute.Add (Define.Attribute_type.Armor_Rating, 
 			int.Parse (splits [Csv_Data.value_index ["Armor_Rating"]]));
 		this.base_attribute.Add (Define.Attribute_type.Attack_Speed, 
-			Mathf.RoundToInt(float.Parse (splits [Csv_Data.value_index ["Attack_Speed"]])*1000));
-		float ratio = float.Parse (splits [Csv_Data.value_index ["Critical_Chance"]]);
+			Mathf.RoundToInt(float.Parse (splits [Csv_Data.value_index ["Attack_Speed"]], CultureInfo.InvariantCulture)*1000));
+		float ratio = float.Parse (splits [Csv_Data.value_index ["Critical_Chance"]], CultureInfo.InvariantCulture);
 		// A chance p in [0,1) is turned into a rating of 1000*p/(1-p). For example, 0.2 gives 250
 		// and 0.5 gives 1000. A value of 1.0 divides by zero.
 		this.base_attribute.Add (Define.Attribute_type.Critical_Chance, 
 			Mathf.RoundToInt (1000*ratio/(1.0f - ratio)));
-			ratio = float.Parse (splits [Csv_Data.value_index ["Evade_Chance"]]);
+			ratio = float.Parse (splits [Csv_Data.value_index ["Evade_Chance"]], CultureInfo.InvariantCulture);
 		this.base_attribute.Add (Define.Attribute_type.Evade_Chance, 
 			Mathf.RoundToInt (1500*ratio/(1.0f - ratio)));
 		this.base_attribute.Add (Define.Attribute_type.Hit_Point, 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Self-sacrifice hit: the attacker loses a share of its current HP, then deals percent damage.
@@ -15,7 +16,7 @@ public class DuanTouTai : ActionSkill {
             // was checked alive.
             var target = targets[0];
             // Self damage is effectValues[0] times current HP, e.g. 1000 * 0.2 = 200.
-            var p = attacker.currentHp * float.Parse(attackActionData.effectValues[0]);
+            var p = attacker.currentHp * float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
 
             FightRuleUtil.CheckHurt(Mathf.RoundToInt(p), target, attacker, true, true, false);
 
@@ -23,11 +24,11 @@ public class DuanTouTai : ActionSkill {
             // Bosses take effectValues[2] times physical attack; others take effectValues[1] of
             // max HP.
             if (target.fightUnitAttribute.armyType == ArmyType.Boss) {
-                var bloodPercent = float.Parse(attackActionData.effectValues[2]);
+                var bloodPercent = float.Parse(attackActionData.effectValues[2], CultureInfo.InvariantCulture);
                 hurtValue = Mathf.RoundToInt(bloodPercent * attacker.PhysicalAttackPower);
             }
             else {
-                var bloodPercent = float.Parse(attackActionData.effectValues[1]); // 伤血百分比
+                var bloodPercent = float.Parse(attackActionData.effectValues[1], CultureInfo.InvariantCulture); // 伤血百分比
                 hurtValue = Mathf.RoundToInt(target.MaxHP * bloodPercent);
             }
             FightRuleUtil.CheckHurt(hurtValue, attacker, target, true, true, false);

@@ -1,6 +1,7 @@
 using CsvParserBase;
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Seal skill: damages targets and applies buffs with a random chance per target.
@@ -52,7 +53,7 @@ public class FengYinSkill : BingFengShu
                 continue;
             }
             // effectValues[1] is the apply chance; a roll above it skips all buffs for this unit.
-            if(Random.Range(0f,1f) > float.Parse(attackActionData.effectValues[1]))
+            if(Random.Range(0f,1f) > float.Parse(attackActionData.effectValues[1], CultureInfo.InvariantCulture))
             {
                 continue;
             }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 
 /// <summary>
@@ -87,9 +88,9 @@ public class FightUnitAttribute
 				int key = int.Parse(data_temp[0]);
 				if(god_and_totem_buff.ContainsKey(key))
 				{
-					god_and_totem_buff[key] += float.Parse(data_temp[1]);
+					god_and_totem_buff[key] += float.Parse(data_temp[1], CultureInfo.InvariantCulture);
 				}else{
-					god_and_totem_buff.Add(key, float.Parse(data_temp[1]));
+					god_and_totem_buff.Add(key, float.Parse(data_temp[1], CultureInfo.InvariantCulture));
 				}
 			}
 		}

@@ -1,6 +1,7 @@
 using System.Collections;
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Blink skill: warps onto random attackable enemies, hits each, then returns to the start spot.
@@ -23,7 +24,7 @@ public class HuanJian : ActionSkill {
 		// effectValues[1] hits are given; count is one higher because each frame hits only while
 		// count > 1.
 		count = int.Parse (attackActionData.effectValues [1]) + 1;
-		attacker.damageRateBuff += float.Parse (attackActionData.effectValues [0]);
+		attacker.damageRateBuff += float.Parse (attackActionData.effectValues [0], CultureInfo.InvariantCulture);
 		resetPos ();
 	}
 
@@ -82,7 +83,7 @@ public class HuanJian : ActionSkill {
 		isActive = false;
         attacker.CannotBeAttackedStateCount -= 1;
         attacker.myTransform.localPosition = lastPos;
-        attacker.damageRateBuff -= float.Parse (attackActionData.effectValues [0]);
+        attacker.damageRateBuff -= float.Parse (attackActionData.effectValues [0], CultureInfo.InvariantCulture);
 		attacker.idle ();
 	}
 

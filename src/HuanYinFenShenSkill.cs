@@ -1,6 +1,7 @@
 using CsvParserBase;
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Summons a copy of a unit with reduced HP, tinted red, next to the attacker.
@@ -29,7 +30,7 @@ public class HuanYinFenShenSkill : ActionSkill
         list.Add(FightUnit);
         AddBuffs(list);
         // effectValues[1] is the HP share, e.g. 5000 * 0.3 = 1500.
-        FightUnit.currentHp = (int)(FightUnit.MaxHP * float.Parse(attackActionData.effectValues[1]));
+        FightUnit.currentHp = (int)(FightUnit.MaxHP * float.Parse(attackActionData.effectValues[1], CultureInfo.InvariantCulture));
         FightUnit.skeletonAnimation.skeleton.r = 254/255f;
         FightUnit.skeletonAnimation.skeleton.g = 28/255f;
         FightUnit.skeletonAnimation.skeleton.b = 70/255f;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
+using System.Globalization;
 
 /// <summary>
 /// Base for all skills; holds the attacker, data and sound, and provides buff and effect helpers.
@@ -155,12 +156,12 @@ public class IAttack {
                 go.transform.parent = attacker.myTransform.parent;
             }
             var  tkanimator = go.GetComponentInChildren<tk2dSpriteAnimator>();
-            float xOff = float.Parse(attackActionData.effectValues[1]);
+            float xOff = float.Parse(attackActionData.effectValues[1], CultureInfo.InvariantCulture);
             if (attacker.spineTransform.localEulerAngles.y > 0)
             {
                 xOff *= -1;
             }
-            go.transform.DOLocalMoveX(go.transform.localPosition.x + xOff, float.Parse(attackActionData.effectValues[2]));
+            go.transform.DOLocalMoveX(go.transform.localPosition.x + xOff, float.Parse(attackActionData.effectValues[2], CultureInfo.InvariantCulture));
             tkanimator.AnimationCompleted =(tk2dSpriteAnimator sprite, tk2dSpriteAnimationClip clip) =>
             {
                 // The parent object is destroyed when the animation ends.

@@ -1,6 +1,7 @@
 using System.Collections;
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Arrow barrage: 5 waves of 8 arrows fall from fixed points, and damage is dealt 5 times on its
@@ -42,8 +43,8 @@ public class JianYu1 : ActionSkill
         count = int.Parse(attackActionData.effectValues[3]);
         // Spacing is effectValues[1] / count, e.g. 600 / 10 = 60 per point from -300 past the
         // parent offset.
-        var xStart = float.Parse(attackActionData.effectValues[1]) / count;
-        float y = float.Parse(attackActionData.effectValues[2]);
+        var xStart = float.Parse(attackActionData.effectValues[1], CultureInfo.InvariantCulture) / count;
+        float y = float.Parse(attackActionData.effectValues[2], CultureInfo.InvariantCulture);
 
         for (int i = 0; i < count; i++)
         {
@@ -78,9 +79,9 @@ public class JianYu1 : ActionSkill
                 if (FightRuleUtil.CheckFightUnitAlive(targetUnit))
                 {
                     // effectValues[0] is added only around each single damage call.
-                    attacker.damageRateBuff += float.Parse(attackActionData.effectValues[0]);
+                    attacker.damageRateBuff += float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
                     FightRuleUtil.SkillAttackDamage(attacker, targetUnit);
-                    attacker.damageRateBuff -= float.Parse(attackActionData.effectValues[0]);
+                    attacker.damageRateBuff -= float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
                 }
             }
         }

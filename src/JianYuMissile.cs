@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using DG.Tweening;
+using System.Globalization;
 
 /// <summary>
 /// One falling arrow. It drops onto the target, hits once with a scaled damage rate, then fades
@@ -36,9 +37,9 @@ public class JianYuMissile : MonoBehaviour
 			{
 				// Lowers the rate by (1 - effectValues[0]) for this hit only, so 0.6 lowers it by
 				// 0.4. It is restored right after so other attacks are unaffected.
-				attacker.damageRateBuff -= (1f - float.Parse(attackActionData.effectValues[0]));
+				attacker.damageRateBuff -= (1f - float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture));
 				FightRuleUtil.SkillAttackDamage(attacker,target);
-				attacker.damageRateBuff += (1f - float.Parse(attackActionData.effectValues[0]));
+				attacker.damageRateBuff += (1f - float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture));
 				if(!string.IsNullOrEmpty(attackActionData.endEffect))
 				{
 					GameObject endEffect =  ResourcesManager.GetInstance().CreatePrefab(Define.SkillEffects_Path + attackActionData.endEffect);

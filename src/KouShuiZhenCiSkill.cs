@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Fires one missile per chosen live target; if the selector finds no one, it fires at the whole
@@ -38,7 +39,7 @@ public class KouShuiZhenCiSkill : ActionSkill {
 				missileBase.sourcesFightUnit = attacker;
 				missileBase.targetFightUnit = fightUnit;
 				missileBase.endEffect = attackActionData.endEffect;
-				missileBase.damageRate = float.Parse(attackActionData.effectValues[0]);
+				missileBase.damageRate = float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
 			}
 		}
 	}

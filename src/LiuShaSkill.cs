@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class LiuShaSkill : YanQiangSkill {
 
@@ -8,11 +9,11 @@ public class LiuShaSkill : YanQiangSkill {
 	/// </summary>
 	public override void beforeDamage ()
 	{
-		attacker.damageRateBuff += float.Parse(attackActionData.effectValues[0]);
+		attacker.damageRateBuff += float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
 	}
 
 	public override void endDamage ()
 	{
-		attacker.damageRateBuff -= float.Parse(attackActionData.effectValues[0]);
+		attacker.damageRateBuff -= float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
 	}
 }

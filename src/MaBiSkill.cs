@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class MaBiSkill : ActionSkill {
 
@@ -7,12 +8,12 @@ public class MaBiSkill : ActionSkill {
 	/// </summary>
 	public override void beforeDamage ()
 	{
-		attacker.damageRateBuff += float.Parse(attackActionData.effectValues[0]);
+		attacker.damageRateBuff += float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
 	}
 	
 	public override void endDamage ()
 	{
-		attacker.damageRateBuff -= float.Parse(attackActionData.effectValues[0]);
+		attacker.damageRateBuff -= float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
 	}
 
 	public override void DoSkillFrame()

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
+using System.Globalization;
 
 /// <summary>
 /// Thrown object that, after landing, stops far-attack enemies from fighting, moving and using
@@ -91,7 +92,7 @@ public class MissileTouZhi : MonoBehaviour
 	IEnumerator checkAction(GameObject go)
 	{
 		// effectValues[0] must parse as a float, or Parse throws and the freeze never starts.
-		time = float.Parse(attackActionData.effectValues[0]);
+		time = float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
 		while(true)
 		{
 			NoAction();

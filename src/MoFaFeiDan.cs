@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Skill version of the magic missile: one missile per live target, carrying the skill damage rate.
@@ -23,7 +24,7 @@ public class MoFaFeiDan : ActionSkill {
 				effectInstance.endEffect = attackActionData.endEffect;
 				effectInstance.processEffect = attackActionData.processEffect;
 				// effectValues[0] is the damage rate handed to each missile.
-				effectInstance.damageRate = float.Parse(attackActionData.effectValues[0]);
+				effectInstance.damageRate = float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
 				effectInstance.isSkillEffect = true;
 				effectInstance.attackActionData = attackActionData;
 			}

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class ResourcesManager : Singleton<ResourcesManager> 
 {
@@ -55,12 +56,12 @@ public class ResourcesManager : Singleton<ResourcesManager>
             data.disperse = (DisperseType)((int)System.Enum.Parse(typeof(DisperseType), Array[i][Count()]));
             data.buffTargetType = (BuffTargetType)((int)System.Enum.Parse(typeof(BuffTargetType), Array[i][Count()]));
             data.controlType = (ControlType)((int)System.Enum.Parse(typeof(ControlType), Array[i][Count()]));
-            data.lastTime = float.Parse(Array[i][Count()]);
+            data.lastTime = float.Parse(Array[i][Count()], CultureInfo.InvariantCulture);
             string[] effectArray = Array[i][Count()].Split(System.Convert.ToChar("|"));
             data.effectValues =new float[effectArray.Length];
             for (int j = 0; j < effectArray.Length; j++)
             {
-                data.effectValues[j] = float.Parse(effectArray[j]);
+                data.effectValues[j] = float.Parse(effectArray[j], CultureInfo.InvariantCulture);
             }
             if (data.buffType == BuffType.BuffType_DeBuff)
             {
@@ -68,7 +69,7 @@ public class ResourcesManager : Singleton<ResourcesManager>
                 // always stored as negative.
                 data.effectValues[0] *= -1;
             }
-            data.interval = float.Parse(Array[i][Count()]);
+            data.interval = float.Parse(Array[i][Count()], CultureInfo.InvariantCulture);
             data.superpositionType = (SuperpositionType)((int)System.Enum.Parse(typeof(SuperpositionType), Array[i][Count()]));
             data.postionType = (PostionType)((int)System.Enum.Parse(typeof(PostionType), Array[i][Count()]));
 
@@ -130,7 +131,7 @@ public class ResourcesManager : Singleton<ResourcesManager>
             data.detail = Array[i][Count()];
             data.actionName = Array[i][Count()];
             data.skillType = (SkillType)((int)System.Enum.Parse(typeof(SkillType), Array[i][Count()]));
-            data.lastTime = float.Parse(Array[i][Count()]);
+            data.lastTime = float.Parse(Array[i][Count()], CultureInfo.InvariantCulture);
 
             // Empty pieces between '|' stay 0, so "5||7" gives the delays 5, 0 and 7.
             string[] tempStringArray = Array[i][Count()].Split(System.Convert.ToChar("|"));
@@ -139,7 +140,7 @@ public class ResourcesManager : Singleton<ResourcesManager>
             {
                 if (!string.IsNullOrEmpty(tempStringArray[j]))
                 {
-                    data.processTimeDelay[j] = float.Parse(tempStringArray[j]);
+                    data.processTimeDelay[j] = float.Parse(tempStringArray[j], CultureInfo.InvariantCulture);
                 }
             }
 
@@ -160,7 +161,7 @@ public class ResourcesManager : Singleton<ResourcesManager>
             string[] effectArray = Array[i][Count()].Split(System.Convert.ToChar("|"));
             data.effectValues = effectArray;
 
-            data.range = float.Parse(Array[i][Count()]);
+            data.range = float.Parse(Array[i][Count()], CultureInfo.InvariantCulture);
             data.attachType = (AttachType)((int)System.Enum.Parse(typeof(AttachType), Array[i][Count()]));
             data.startEffect = Array[i][Count()];
             data.processEffect = Array[i][Count()];

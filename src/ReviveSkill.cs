@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Revives one dead ally with a share of max HP.
@@ -25,7 +26,7 @@ public class ReviveSkill : ActionSkill {
 		FightUnit fightUnit = attacker.fightGroup.ReviveFightUnit();
 		ShowTargetSkillTargetEffect(fightUnit, fightUnit.headEffectGameObject.transform);
 		// Revived HP is MaxHP times effectValues[0], rounded; 1000 × 0.3 gives 300.
-		fightUnit.currentHp = Mathf.RoundToInt(fightUnit.MaxHP * float.Parse(attackActionData.effectValues[0]));
+		fightUnit.currentHp = Mathf.RoundToInt(fightUnit.MaxHP * float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture));
 		base.DoSkillFrame();
 	}
 }

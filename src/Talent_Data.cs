@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 public class Talent_Data : Csv_Data
 {
@@ -14,6 +15,6 @@ public class Talent_Data : Csv_Data
 		name_key = splits[Csv_Data.value_index["Name_Key"]];
 		rank = int.Parse(splits[Csv_Data.value_index["Rank"]]);
 		effect_index = int.Parse(splits[Csv_Data.value_index["Effect_Index"]]);
-		effect_value = float.Parse(splits[Csv_Data.value_index["Effect_Value"]]);
+		effect_value = float.Parse(splits[Csv_Data.value_index["Effect_Value"]], CultureInfo.InvariantCulture);
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// One scrolling layer of a battle background; rows share index and differ by layer.
@@ -20,10 +21,10 @@ public class Terrain_Data : Csv_Data
 		index = int.Parse(splits[Csv_Data.value_index["Index"]]);
 		layer = int.Parse(splits[Csv_Data.value_index["Layer"]]);
 		path_list = String_Tool.prase_to_string_list(splits[Csv_Data.value_index["Path_List"]], '|');
-		depth = float.Parse(splits[Csv_Data.value_index["Depth"]]);
-		loop_length = float.Parse(splits[Csv_Data.value_index["Loop_Length"]]);
-		natural_speed = float.Parse(splits[Csv_Data.value_index["Natural_Speed"]]);
-		x_factor = float.Parse(splits[Csv_Data.value_index["X_Factor"]]);
-		y_factor = float.Parse(splits[Csv_Data.value_index["Y_Factor"]]);
+		depth = float.Parse(splits[Csv_Data.value_index["Depth"]], CultureInfo.InvariantCulture);
+		loop_length = float.Parse(splits[Csv_Data.value_index["Loop_Length"]], CultureInfo.InvariantCulture);
+		natural_speed = float.Parse(splits[Csv_Data.value_index["Natural_Speed"]], CultureInfo.InvariantCulture);
+		x_factor = float.Parse(splits[Csv_Data.value_index["X_Factor"]], CultureInfo.InvariantCulture);
+		y_factor = float.Parse(splits[Csv_Data.value_index["Y_Factor"]], CultureInfo.InvariantCulture);
 	}
 }

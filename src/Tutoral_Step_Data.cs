@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// One tutorial step, keyed by des_key ("FieldTutoral_3"), which is also its text key.
@@ -37,6 +38,6 @@ public class Tutoral_Step_Data : Csv_Data
 	private static Vector2 parse_pos(string s)
 	{
 		string[] xy = s.Split('_');
-		return new Vector2(float.Parse(xy[0]), float.Parse(xy[1]));
+		return new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
 	}
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// A multi-hit skill that shakes the screen on every skill frame.
@@ -16,12 +17,12 @@ public class XieQuanSkill:ActionSkill
 
         // The bonus is added for this batch of hits only and removed afterwards. Both sides parse
         // the same value, so the buff returns to its earlier total.
-        attacker.damageRateBuff += float.Parse(attackActionData.effectValues[0]);
+        attacker.damageRateBuff += float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
         foreach (FightUnit targetUnit in targetUnits)
         {
             FightRuleUtil.SkillAttackDamage(attacker, targetUnit);
         }
-        attacker.damageRateBuff -= float.Parse(attackActionData.effectValues[0]);
+        attacker.damageRateBuff -= float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
 
         // The start effect plays on every second frame. Count resets at 8, so the pattern repeats
         // every eight frames.

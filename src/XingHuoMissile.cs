@@ -1,5 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Falls straight down onto the target's height, then does skill damage with a reduced rate.
@@ -25,11 +26,11 @@ public class XingHuoMissile : MonoBehaviour {
 
                 // The damage rate drops by 1 - effectValues[0] for this hit only, so 0.6 means 40%
                 // less damage; the same amount is added back.
-                attacker.damageRateBuff-=1-float.Parse(attackActionData.effectValues[0]);
+                attacker.damageRateBuff-=1-float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
             
                 FightRuleUtil.SkillAttackDamage(attacker, target);
 
-                attacker.damageRateBuff+=1-float.Parse(attackActionData.effectValues[0]);
+                attacker.damageRateBuff+=1-float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
 
 	            if(!string.IsNullOrEmpty(attackActionData.endEffect))
 	            {

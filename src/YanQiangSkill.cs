@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class YanQiangSkill : ActionSkill
 {
@@ -13,11 +14,11 @@ public class YanQiangSkill : ActionSkill
     /// </summary>
     public override void beforeDamage()
     {
-        attacker.magicDamageRateBuff += float.Parse(attackActionData.effectValues[0]);
+        attacker.magicDamageRateBuff += float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
     }
     public override void endDamage()
     {
-        attacker.magicDamageRateBuff -= float.Parse(attackActionData.effectValues[0]);
+        attacker.magicDamageRateBuff -= float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
     }
 
     public override void ShowAttachSkillEffect(FightUnit target)

@@ -1,5 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
+using System.Globalization;
 
 public class YuLeiSkill:ActionSkill
 {
@@ -30,16 +31,16 @@ public class YuLeiSkill:ActionSkill
         {
             // Effect value 0 is the magic damage bonus, and effect value 1 is the blast radius
             // around the landing point.
-            attacker.magicDamageRateBuff += float.Parse(attackActionData.effectValues[0]);
+            attacker.magicDamageRateBuff += float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
             foreach (FightUnit one in attacker.fightGroup.targetGroup.fightUnits)
             {
                 if (FightRuleUtil.CheckFightUnitAlive(one))
-                if ((Util.Distance(go.transform.localPosition,one.myTransform.localPosition)) < float.Parse(attackActionData.effectValues[1]))
+                if ((Util.Distance(go.transform.localPosition,one.myTransform.localPosition)) < float.Parse(attackActionData.effectValues[1], CultureInfo.InvariantCulture))
                 {
                     FightRuleUtil.SkillAttackDamage(attacker, one);
                 }
             }
-            attacker.magicDamageRateBuff -= float.Parse(attackActionData.effectValues[0]);
+            attacker.magicDamageRateBuff -= float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
             go.GetComponent<tk2dSpriteAnimator>().Play("Skill_Effect_YuLei2");
             go.GetComponent<tk2dSpriteAnimator>().AnimationCompleted = (tk2dSpriteAnimator sprite, tk2dSpriteAnimationClip clip) => {
                 Util.SafeDestroy(sprite.gameObject);

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using DG.Tweening;
+using System.Globalization;
 
 /// <summary>
 /// Locks a target at the effect frame, then fires a projectile when the intro animation ends. The
@@ -58,18 +59,18 @@ public class YuanChengYaZhi:ActionSkill
                     // of 5000, the hit is 500.
                     if (target.fightUnitAttribute.armyType == ArmyType.Boss)
                     {
-                        float factor = float.Parse(attackActionData.effectValues[1]);
+                        float factor = float.Parse(attackActionData.effectValues[1], CultureInfo.InvariantCulture);
                         damageValue = Mathf.RoundToInt(factor * attacker.PhysicalAttackPower);
                     }
                     else
                     {
-                        float factor = float.Parse(attackActionData.effectValues[0]);
+                        float factor = float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture);
                         damageValue = Mathf.RoundToInt(target.MaxHP * factor);
                     }
                     FightRuleUtil.CheckHurtHudun(damageValue, attacker, target, false, true, false);
                     // Effect value 2 is the buff chance as a fraction. For example, 0.3 becomes
                     // 30, which beats Random.Range(0,100) for 30 of its 100 outcomes.
-                    if (float.Parse(attackActionData.effectValues[2]) * 100f > UnityEngine.Random.Range(0, 100))
+                    if (float.Parse(attackActionData.effectValues[2], CultureInfo.InvariantCulture) * 100f > UnityEngine.Random.Range(0, 100))
                     {
                         List<FightUnit> units = new List<FightUnit>();
                         units.Add(target);

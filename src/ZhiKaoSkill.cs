@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class ZhiKaoSkill : ActionSkill {
 	/// <summary>
@@ -6,11 +7,11 @@ public class ZhiKaoSkill : ActionSkill {
 	/// persists.
 	/// </summary>
 	public override void beforeDamage(){
-		attacker.magicDamageRateBuff += float.Parse (attackActionData.effectValues [0]);
+		attacker.magicDamageRateBuff += float.Parse (attackActionData.effectValues [0], CultureInfo.InvariantCulture);
 	}
 
 	public override void endDamage(){
-		attacker.magicDamageRateBuff -= float.Parse (attackActionData.effectValues [0]);
+		attacker.magicDamageRateBuff -= float.Parse (attackActionData.effectValues [0], CultureInfo.InvariantCulture);
 	}
 
 	public override void DoEffectFrame() {

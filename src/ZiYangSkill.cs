@@ -1,5 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
+using System.Globalization;
 
 public class ZiYangSkill : ActionSkill {
 	public override void DoEffectFrame() {
@@ -29,7 +30,7 @@ public class ZiYangSkill : ActionSkill {
 		System.Collections.Generic.List<FightUnit> fightUnits = TargetsSelectorUtil.GetTargets(attackActionData.targetSelectType,attacker,attackActionData.range,attackActionData.targetCount);
 		// Each target is healed by the caster's MaxHP times effectValues[0]. Example: 1200 × 0.15
 		// gives 180.
-		int val = Mathf.RoundToInt (attacker.MaxHP * float.Parse(attackActionData.effectValues[0]));
+		int val = Mathf.RoundToInt (attacker.MaxHP * float.Parse(attackActionData.effectValues[0], CultureInfo.InvariantCulture));
 		foreach (FightUnit t in fightUnits) {
 			FightRuleUtil.CureCaculate (val, t, false);
 		}

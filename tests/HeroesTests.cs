@@ -158,6 +158,30 @@ public class HeroesTests : GameFixture
     }
 
     [Fact]
+    public void PressingEvolveAgainWhileThePromotionIsSentPromotesAndChargesOnce()
+    {
+        Hero hero = AddHero(1, 2, 5, true);
+        Game_Data.warehouse_stock.materials[1] = 4;
+        Army(2);
+        Click(Define.hero_element_container.element_list[0]);
+        ui.get_current_menu_manager<Hero_information_manager>().evolve_hero();
+        Hero_evolve_manager evolve = ui.get_current_menu_manager<Hero_evolve_manager>();
+        int next = Base_Data.creature[2].evolve_to[0];
+        Click(evolve.ItemList.Find(b => b.GetComponent<ZhuanzhiButtonItem>().index == next));
+        // The new class is already in the gallery, so the reply sends nothing more.
+        Define.hero_gallery |= 1L << (next - 1);
+
+        Send(1011, "", () => { evolve.evolve_btn_click(); evolve.evolve_btn_click(); });
+        // Time for a press left waiting to go out.
+        Step(5);
+        StepUntilAnswered(() => true);
+
+        Assert.Equal(next, hero.type);
+        Assert.Equal(1000 - Base_Data.creature[next].evolve_cost.gold, Game_Data.tribe.gold);
+        Assert.Equal(2, Game_Data.warehouse_stock.materials[1]);
+    }
+
+    [Fact]
     public void DismissingMarkedHeroesRemovesThemAndPaysTheirReward()
     {
         AddHero(1, 2, 1, true);

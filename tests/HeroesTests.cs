@@ -201,6 +201,27 @@ public class HeroesTests : GameFixture
     }
 
     [Fact]
+    public void AHeroMarkedBeforeLeavingTheDismissMenuIsNotDismissedWithTheNextOnes()
+    {
+        AddHero(1, 2, 1, true);
+        AddHero(2, 2, 3, false);
+        AddHero(3, 2, 2, false);
+        Hero_delet_menu_manager menu = Menu<Hero_delet_menu_manager>(Define.UI_submenu.heroes_delet_menu);
+        Click(Define.hero_element_container.element_list[1]);
+        menu.back_to_higher_menu();
+        menu = Menu<Hero_delet_menu_manager>(Define.UI_submenu.heroes_delet_menu);
+        Click(Define.hero_element_container.element_list[2]);
+        menu.apply_format_and_back_to_heroes_menu();
+
+        Send(1063, "", Tip().ok_click);
+        Step(60);
+
+        Assert.Equal(new[] { 1, 2 }, Game_Data.heroes.Keys);
+        // A rank 2 hero of level 2 is paid from row 50 + 10 + 2.
+        Assert.Equal(1000 + Base_Data.dismisseHeroData[62].gold, Game_Data.tribe.gold);
+    }
+
+    [Fact]
     public void DismissingARank3HeroConfirmsItsRewardAndSendsAction1063()
     {
         AddHero(4, 3, 2, false);

@@ -272,6 +272,56 @@ public class HeroesTests : GameFixture
         Assert.Equal("Next: Lv.2", row.costText.text);
     }
 
+    // The skill menu as the first skill button of the army's first hero opens it.
+    private Skill_Upgread_menu_manager SkillMenu()
+    {
+        Army(2);
+        Click(Define.hero_element_container.element_list[0]);
+        ui.get_current_menu_manager<Hero_information_manager>().skill_btn_click(0);
+        return ui.get_current_menu_manager<Skill_Upgread_menu_manager>();
+    }
+
+    [Fact]
+    public void UpgradingASkillPastLevelFiveShowsLevelSixWithNoTimeoutWarning()
+    {
+        // Skill_Data describes the first five levels of a skill; it goes up to level 10.
+        Hero hero = AddHero(1, 2, 1, true);
+        hero.skill_level[0] = 5;
+        Game_Data.tribe.skillpoint = 6;
+        WarningManager.getInstance().ok_click();
+        skill_upgread_item row = SkillMenu().mItemList[0].GetComponent<skill_upgread_item>();
+
+        Send(1062, "", () => Click(row.buttonObj));
+
+        // Answered at once, not freed by the request timeout and its warning.
+        Assert.Null(WarningManager.getInstance().current);
+        Assert.Equal(6, hero.skill_level[0]);
+        Assert.Equal(0, Game_Data.tribe.skillpoint);
+        Assert.Equal("Lv.6", row.cdText.text);
+        Assert.Equal("Next: Lv.7", row.costText.text);
+    }
+
+    [Fact]
+    public void ASkillThePointsLeftNoLongerPayForIsGreyedAndSendsNoUpgrade()
+    {
+        Hero hero = AddHero(1, 2, 1, true);
+        hero.skill_level[0] = 1;
+        hero.skill_level[1] = 1;
+        Game_Data.tribe.skillpoint = 3;
+        Skill_Upgread_menu_manager menu = SkillMenu();
+        skill_upgread_item first = menu.mItemList[0].GetComponent<skill_upgread_item>();
+        skill_upgread_item second = menu.mItemList[1].GetComponent<skill_upgread_item>();
+        Send(1062, "", () => Click(first.buttonObj));
+        Assert.Equal(1, Game_Data.tribe.skillpoint);
+        Assert.True(second.mask.activeSelf);
+
+        Click(second.buttonObj);
+        StepUntilAnswered(() => true);
+
+        Assert.Equal(1, hero.skill_level[1]);
+        Assert.Equal(1, Game_Data.tribe.skillpoint);
+    }
+
     [Fact]
     public void TalentChangeAddsTheServersTalentForOneItem()
     {

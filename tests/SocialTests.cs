@@ -212,6 +212,24 @@ public class SocialTests : GameFixture
     }
 
     [Fact]
+    public void TappingTheHeadOfAStrangersRequestStillLetsTheRequestBeAgreedAtOnce()
+    {
+        WarningManager.getInstance().ok_click();   // no warning left from before
+        Friend_menu_manager friends = OpenFriends("int 1\nbegin\nint 9\nstring Cid\ndouble 60\nend");
+        friend_item cid = Row(friends.grid_rect, "Cid");
+        server.SetReply(1073, "int 0\nint 0\nint 0\nint 0");
+        Click(cid.icon_img.gameObject);
+        Answered();
+
+        server.SetReply(1091, "");
+        Click(cid.btn_agree);
+        Answered();
+
+        Assert.False(cid.gameObject.activeSelf);
+        Assert.Null(WarningManager.getInstance().current);
+    }
+
+    [Fact]
     public void SearchingAFriendByNameShowsThemReadyToAdd()
     {
         server.SetReply(1090, "int 0");
@@ -296,5 +314,30 @@ public class SocialTests : GameFixture
         // A private message to oneself comes back through the chat service.
         SydaVelTalking.m_thisComponent.SendToOnePlayer("Me", "hi");
         StepUntil(() => talk.m_tsc.m_textBlocks.Count == 2);
+    }
+
+    [Fact]
+    public void WorldMessagesThatArriveWhileScrolledUpAreAllShownOnJumpingToTheBottom()
+    {
+        Define.chat_world_channel_key = "7";
+        SydaVelTalking.SetPlayerNameAndID("Me");
+        TalkUIControl talk = Host.CreateSceneObject("ChatPanl", typeof(SydaVelTalking), typeof(TalkUIControl)).GetComponent<TalkUIControl>();
+        StepUntil(() => TalkUIControl.m_isLogInOK && TalkUIControl.m_isIntoWorldOK);
+        // A chat strip lower than three rows, so three messages already need scrolling.
+        talk.m_RTtalkScreen.sizeDelta = new Vector2(600, 40);
+
+        // Other players' world messages, queued as the chat listener queues them.
+        for (int i = 1; i <= 3; i++) talk.m_strInnerList.Add(new StringInner { m_channel = TalkChannel.World, m_name = "Ann", m_inner = "m" + i });
+        Step(3);
+        // The player drags the chat up, which TalkUIControl.Update answers with this mode (the Input
+        // stand-in has no pointer, so the drag itself cannot be played).
+        talk.m_tsc.downMoveMode = DownMoveMode.NotDown;
+        for (int i = 4; i <= 5; i++) talk.m_strInnerList.Add(new StringInner { m_channel = TalkChannel.World, m_name = "Ann", m_inner = "m" + i });
+        Step(2);
+        talk.ToDown();
+
+        Assert.Equal(5, talk.m_tsc.m_textBlocks.Count);
+        Assert.Equal(new[] { "m1", "m2", "m3", "m4", "m5" },
+            talk.m_RTtalkScroll.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text).Where(t => t.StartsWith("m")));
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -27,6 +28,35 @@ public class DataTests : GameFixture
         Assert.Equal(300, Base_Data.get_bossCd_bymapId("1_1_3"));
         Assert.Equal("Not enough gold", Language_manager.get_value(Define.string_type.Tip, "notenough_gold"));
         Assert.Contains(Language_manager.get_random_name(), new List<string> { "Ugg", "Mok", "Tala", "Brak", "Rua" });
+    }
+
+    [Fact]
+    public void On_a_decimal_comma_device_the_tables_decimals_read_as_written()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            // Base_Data reads its tables once a process, so the 1-1 Normal boss row (half strength)
+            // is read here the way Base_Data reads each row.
+            string[] lines = Resources.Load<TextAsset>("Data/Map_Area/Boss_Data").text.Split('\r');
+            Csv_Data.init_value_index(lines[0]);
+            Map_Boss_Data boss = new Map_Boss_Data();
+            boss.parse_with_string(lines[16].Trim());
+            Assert.Equal(0.5f, boss.hp_factor);
+
+            Scenes.Register();
+            Application.LoadLevel(Scenes.FirstScene);
+            StepUntil(() => Application.loadedLevelName == "new_game");
+            // The stun's 0.6 s, from this start-up's own copy: Singleton keeps the process's first,
+            // read under an earlier test's culture.
+            ResourcesManager resources = GameObject.Find("XXX").GetComponent<ResourcesManager>();
+            Assert.Equal(0.6f, resources.buffDatas[101][1].lastTime);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]

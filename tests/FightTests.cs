@@ -66,6 +66,19 @@ public class FightTests : GameFixture
     }
 
     [Fact]
+    public void The_first_pack_of_a_wave_comes_with_its_passive_skills()
+    {
+        List<FightUnit> enemies = Singleton<FightManager>.GetInstance().enemyGroup.fightUnits;
+        ui.get_current_menu_manager<Op_menu_manager>().switch_to_battle_menu();
+        // Map 1-1's first pack, a wolf or a boar of pool 1, fully spawned and rushing in.
+        StepUntil(() => enemies.Count > 0 && ui.battle_mngr.combat_mngr.get_bg_speed() == Define.BG_Rush_Speed);
+
+        // Their passive Thick_Skin puts its defence buff on them.
+        Assert.All(enemies, e => Assert.NotNull(e.CheckSameBuffExist(103)));
+        Assert.All(enemies, e => Assert.Equal(0.1f, e.defenceRateBuff, 3));
+    }
+
+    [Fact]
     public void The_map_list_opens_the_next_area_once_its_forerunner_is_cleared_and_the_battle_moves_there()
     {
         Game_Data.MaxMinLevel[0] = 5;

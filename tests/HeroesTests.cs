@@ -473,6 +473,28 @@ public class HeroesTests : GameFixture
     }
 
     [Fact]
+    public void TheTotemsCostTipClosesOnlyThroughItsButtons()
+    {
+        Hero hero = AddHero(1, 2, 1, true);
+        Game_Data.warehouse_stock.totems[1] = 2;
+        Army(2);
+        Click(Define.hero_element_container.element_list[0]);
+        ui.get_current_menu_manager<Hero_information_manager>().totem_btn_click(0);
+        Step(60);
+        totem_equip_menu_manager menu = ui.get_current_menu_manager<totem_equip_menu_manager>();
+        Click(Array.Find(menu.GetComponentsInChildren<totem_item>(), t => t.id == 1).gameObject);
+        menu.equp_click();
+
+        Tip().close_pop_menu();
+        Assert.True(ui.has_popmenu_active());
+        Tip().no_click();
+
+        Assert.False(ui.has_popmenu_active());
+        Assert.Equal(2, Game_Data.warehouse_stock.totems[1]);
+        Assert.Equal(1000, Game_Data.tribe.gold);
+    }
+
+    [Fact]
     public void ThreeTotemsMergeIntoTheServersTotemWithAction1020()
     {
         Game_Data.warehouse_stock.totems[1] = 3;

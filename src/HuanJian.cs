@@ -1,6 +1,7 @@
 using System.Collections;
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Blink skill: warps onto random attackable enemies, hits each, then returns to the start spot.
@@ -10,9 +11,12 @@ public class HuanJian : ActionSkill {
 
 	private Vector3 lastPos;
 
+	private bool isActive;
+
 	public override void StartAttack () {
 		
 		base.StartAttack ();
+		isActive = true;
 		lastPos = attacker.myTransform.localPosition;
 		// Counter is increased here and decreased once in resetData, so the attacker cannot be hit
 		// while warping.
@@ -20,7 +24,7 @@ public class HuanJian : ActionSkill {
 		// effectValues[1] hits are given; count is one higher because each frame hits only while
 		// count > 1.
 		count = int.Parse (attackActionData.effectValues [1]) + 1;
-		attacker.damageRateBuff += float.Parse (attackActionData.effectValues [0]);
+		attacker.damageRateBuff += float.Parse (attackActionData.effectValues [0], CultureInfo.InvariantCulture);
 		resetPos ();
 	}
 
@@ -30,7 +34,6 @@ public class HuanJian : ActionSkill {
     IEnumerator setCanBeAttack()
     {
         yield return null;
-        resetData();
         EndAttack();
     }
 
@@ -72,12 +75,15 @@ public class HuanJian : ActionSkill {
 	}
 
 	/// <summary>
-	/// Undoes everything StartAttack set up; running it twice would undo the state twice.
+	/// Undoes everything StartAttack set up, once per start; later calls do nothing.
 	/// </summary>
 	void resetData(){
+		if (!isActive)
+			return;
+		isActive = false;
         attacker.CannotBeAttackedStateCount -= 1;
         attacker.myTransform.localPosition = lastPos;
-        attacker.damageRateBuff -= float.Parse (attackActionData.effectValues [0]);
+        attacker.damageRateBuff -= float.Parse (attackActionData.effectValues [0], CultureInfo.InvariantCulture);
 		attacker.idle ();
 	}
 

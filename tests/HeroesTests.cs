@@ -158,6 +158,30 @@ public class HeroesTests : GameFixture
     }
 
     [Fact]
+    public void PressingEvolveAgainWhileThePromotionIsSentPromotesAndChargesOnce()
+    {
+        Hero hero = AddHero(1, 2, 5, true);
+        Game_Data.warehouse_stock.materials[1] = 4;
+        Army(2);
+        Click(Define.hero_element_container.element_list[0]);
+        ui.get_current_menu_manager<Hero_information_manager>().evolve_hero();
+        Hero_evolve_manager evolve = ui.get_current_menu_manager<Hero_evolve_manager>();
+        int next = Base_Data.creature[2].evolve_to[0];
+        Click(evolve.ItemList.Find(b => b.GetComponent<ZhuanzhiButtonItem>().index == next));
+        // The new class is already in the gallery, so the reply sends nothing more.
+        Define.hero_gallery |= 1L << (next - 1);
+
+        Send(1011, "", () => { evolve.evolve_btn_click(); evolve.evolve_btn_click(); });
+        // Time for a press left waiting to go out.
+        Step(5);
+        StepUntilAnswered(() => true);
+
+        Assert.Equal(next, hero.type);
+        Assert.Equal(1000 - Base_Data.creature[next].evolve_cost.gold, Game_Data.tribe.gold);
+        Assert.Equal(2, Game_Data.warehouse_stock.materials[1]);
+    }
+
+    [Fact]
     public void DismissingMarkedHeroesRemovesThemAndPaysTheirReward()
     {
         AddHero(1, 2, 1, true);
@@ -174,6 +198,27 @@ public class HeroesTests : GameFixture
         Assert.Equal(new[] { 1 }, Game_Data.heroes.Keys);
         // A rank 2 hero of level 3 is paid from row 50 + 10 + 3.
         Assert.Equal(1000 + Base_Data.dismisseHeroData[63].gold, Game_Data.tribe.gold);
+    }
+
+    [Fact]
+    public void AHeroMarkedBeforeLeavingTheDismissMenuIsNotDismissedWithTheNextOnes()
+    {
+        AddHero(1, 2, 1, true);
+        AddHero(2, 2, 3, false);
+        AddHero(3, 2, 2, false);
+        Hero_delet_menu_manager menu = Menu<Hero_delet_menu_manager>(Define.UI_submenu.heroes_delet_menu);
+        Click(Define.hero_element_container.element_list[1]);
+        menu.back_to_higher_menu();
+        menu = Menu<Hero_delet_menu_manager>(Define.UI_submenu.heroes_delet_menu);
+        Click(Define.hero_element_container.element_list[2]);
+        menu.apply_format_and_back_to_heroes_menu();
+
+        Send(1063, "", Tip().ok_click);
+        Step(60);
+
+        Assert.Equal(new[] { 1, 2 }, Game_Data.heroes.Keys);
+        // A rank 2 hero of level 2 is paid from row 50 + 10 + 2.
+        Assert.Equal(1000 + Base_Data.dismisseHeroData[62].gold, Game_Data.tribe.gold);
     }
 
     [Fact]
@@ -225,6 +270,56 @@ public class HeroesTests : GameFixture
         Assert.Equal(2, Game_Data.tribe.skillpoint);
         Assert.Equal("Lv.1", row.cdText.text);
         Assert.Equal("Next: Lv.2", row.costText.text);
+    }
+
+    // The skill menu as the first skill button of the army's first hero opens it.
+    private Skill_Upgread_menu_manager SkillMenu()
+    {
+        Army(2);
+        Click(Define.hero_element_container.element_list[0]);
+        ui.get_current_menu_manager<Hero_information_manager>().skill_btn_click(0);
+        return ui.get_current_menu_manager<Skill_Upgread_menu_manager>();
+    }
+
+    [Fact]
+    public void UpgradingASkillPastLevelFiveShowsLevelSixWithNoTimeoutWarning()
+    {
+        // Skill_Data describes the first five levels of a skill; it goes up to level 10.
+        Hero hero = AddHero(1, 2, 1, true);
+        hero.skill_level[0] = 5;
+        Game_Data.tribe.skillpoint = 6;
+        WarningManager.getInstance().ok_click();
+        skill_upgread_item row = SkillMenu().mItemList[0].GetComponent<skill_upgread_item>();
+
+        Send(1062, "", () => Click(row.buttonObj));
+
+        // Answered at once, not freed by the request timeout and its warning.
+        Assert.Null(WarningManager.getInstance().current);
+        Assert.Equal(6, hero.skill_level[0]);
+        Assert.Equal(0, Game_Data.tribe.skillpoint);
+        Assert.Equal("Lv.6", row.cdText.text);
+        Assert.Equal("Next: Lv.7", row.costText.text);
+    }
+
+    [Fact]
+    public void ASkillThePointsLeftNoLongerPayForIsGreyedAndSendsNoUpgrade()
+    {
+        Hero hero = AddHero(1, 2, 1, true);
+        hero.skill_level[0] = 1;
+        hero.skill_level[1] = 1;
+        Game_Data.tribe.skillpoint = 3;
+        Skill_Upgread_menu_manager menu = SkillMenu();
+        skill_upgread_item first = menu.mItemList[0].GetComponent<skill_upgread_item>();
+        skill_upgread_item second = menu.mItemList[1].GetComponent<skill_upgread_item>();
+        Send(1062, "", () => Click(first.buttonObj));
+        Assert.Equal(1, Game_Data.tribe.skillpoint);
+        Assert.True(second.mask.activeSelf);
+
+        Click(second.buttonObj);
+        StepUntilAnswered(() => true);
+
+        Assert.Equal(1, hero.skill_level[1]);
+        Assert.Equal(1, Game_Data.tribe.skillpoint);
     }
 
     [Fact]
@@ -375,6 +470,28 @@ public class HeroesTests : GameFixture
         Assert.Equal(1, hero.totem_list[0].type);
         Assert.Equal(1, Game_Data.warehouse_stock.totems[1]);
         Assert.Equal(1000 - 100, Game_Data.tribe.gold);
+    }
+
+    [Fact]
+    public void TheTotemsCostTipClosesOnlyThroughItsButtons()
+    {
+        Hero hero = AddHero(1, 2, 1, true);
+        Game_Data.warehouse_stock.totems[1] = 2;
+        Army(2);
+        Click(Define.hero_element_container.element_list[0]);
+        ui.get_current_menu_manager<Hero_information_manager>().totem_btn_click(0);
+        Step(60);
+        totem_equip_menu_manager menu = ui.get_current_menu_manager<totem_equip_menu_manager>();
+        Click(Array.Find(menu.GetComponentsInChildren<totem_item>(), t => t.id == 1).gameObject);
+        menu.equp_click();
+
+        Tip().close_pop_menu();
+        Assert.True(ui.has_popmenu_active());
+        Tip().no_click();
+
+        Assert.False(ui.has_popmenu_active());
+        Assert.Equal(2, Game_Data.warehouse_stock.totems[1]);
+        Assert.Equal(1000, Game_Data.tribe.gold);
     }
 
     [Fact]

@@ -66,8 +66,8 @@ public class RiskMenu : UnityEngine.MonoBehaviour {
         SydaVelTalking.SetPlayerNameAndID(Game_Data.tribe.name);
         // The stored difficulty counts from 1, but button ids and the per-difficulty arrays count
         // from 0.
-        int a = Game_Data.current_map_area.difficulty - 1;
-        nomal_btn_click(a);
+        int difficulty_index = Game_Data.current_map_area.difficulty - 1;
+        nomal_btn_click(difficulty_index);
         // Cleared only after the first nomal_btn_click. From now on, picking a difficulty moves to
         // that difficulty's furthest stage.
         is_init = false;
@@ -86,8 +86,8 @@ public class RiskMenu : UnityEngine.MonoBehaviour {
     }
     private void resetMinMap() {
         // Terrain ids in the table count from 1; terrian_list counts from 0.
-        int a = Base_Data.map_area[Game_Data.current_map_area.main_index][Game_Data.current_map_area.stage_index][Game_Data.current_map_area.difficulty].terrain - 1;
-        terrian_map.sprite = terrian_list[a];
+        int terrain_index = Base_Data.map_area[Game_Data.current_map_area.main_index][Game_Data.current_map_area.stage_index][Game_Data.current_map_area.difficulty].terrain - 1;
+        terrian_map.sprite = terrian_list[terrain_index];
         upgrade_tip.SetActive(Red_Dot.can_hero_strengthen);
         bag_tip.SetActive(Red_Dot.has_new_item);
     }
@@ -157,8 +157,8 @@ public class RiskMenu : UnityEngine.MonoBehaviour {
             return;
         }
         if (!Common.get_menu_state(Define.UI_submenu.Bag_menu)) {
-            string a = "3-1" + Language_manager.get_value(Define.string_type.Tip, "unlock");
-            Common.tip(a);
+            string tip = "3-1" + Language_manager.get_value(Define.string_type.Tip, "unlock");
+            Common.tip(tip);
             return;
         }
         Define.UI_Root_mngr.switch_to_submenu_and_get_menu_manager<map_select_menu_manager>(Define.UI_submenu.Bag_menu, false, false);
@@ -180,33 +180,33 @@ public class RiskMenu : UnityEngine.MonoBehaviour {
         // Asks the server how many raids have been used. The reply's MSG field holds that count as
         // a decimal string.
         NetWriter.SetUrl(GameSetting.GameHttpUrl, ResponseContentType.Stream, true);
-        Net.Instance.Send(1067, new System.Action<ActionResult>(GetStrikeInfoCallClick), null, true);
+        Net.Instance.Send(1067, GetStrikeInfoCallClick, null, true);
         Define.has_call_back = false;
         TimeOutManager.getInstance().start_timer();
     }
     private void GetStrikeInfoCallClick(ActionResult actionResult) {
-        string a = actionResult["MSG"].ToString();
+        string raid_count = actionResult["MSG"].ToString();
         // int.Parse throws if MSG is not a plain integer.
-        saodang_count = int.Parse(a);
-        int b = Base_Data.riadData.Count;
+        saodang_count = int.Parse(raid_count);
+        int max_raid_count = Base_Data.riadData.Count;
         // Raids are allowed only while the used count is below the number of raid table entries.
-        if (saodang_count < b) {
+        if (saodang_count < max_raid_count) {
             // Reads the cost from the entry keyed one past the used count.
-            Riad_Data c = Base_Data.riadData[saodang_count + 1];
-            riad_cost = c.Cost;
-            Tip_popmenu d = Define.UI_Root_mngr.open_popmenu_and_get_manager<Tip_popmenu>(Define.UI_popmenu.Tip_popmenu, true);
-            string e = Language_manager.get_value(Define.string_type.Tip, "riad_info") + riad_cost;
-            string f = Language_manager.get_value(Define.string_type.Tip, "riad_title");
-            d.init(f, e);
+            Riad_Data raid_data = Base_Data.riadData[saodang_count + 1];
+            riad_cost = raid_data.Cost;
+            Tip_popmenu tip_popmenu = Define.UI_Root_mngr.open_popmenu_and_get_manager<Tip_popmenu>(Define.UI_popmenu.Tip_popmenu, true);
+            string info = Language_manager.get_value(Define.string_type.Tip, "riad_info") + riad_cost;
+            string title = Language_manager.get_value(Define.string_type.Tip, "riad_title");
+            tip_popmenu.init(title, info);
             // The plain assignment on the next line replaces every handler on sure_click, so the
             // popup ends up with exactly this one.
-            d.sure_click -= new Tip_popmenu.sureDelegate(tip_sure_click);
-            d.sure_click = new Tip_popmenu.sureDelegate(tip_sure_click);
+            tip_popmenu.sure_click -= tip_sure_click;
+            tip_popmenu.sure_click = tip_sure_click;
             Define.has_call_back = true;
             TimeOutManager.getInstance().stop_timer();
         } else {
-            string g = Language_manager.get_value(Define.string_type.Tip, "riad_maxcount");
-            Common.tip(g + b);
+            string tip = Language_manager.get_value(Define.string_type.Tip, "riad_maxcount");
+            Common.tip(tip + max_raid_count);
             Define.has_call_back = true;
             TimeOutManager.getInstance().stop_timer();
         }
@@ -217,8 +217,8 @@ public class RiskMenu : UnityEngine.MonoBehaviour {
         if (Game_Data.tribe.diamond - riad_cost >= 0) {
             apply_to_raid();
         } else {
-            string a = Language_manager.get_value(Define.string_type.Tip, "notenough_diamond");
-            Common.tip(a);
+            string tip = Language_manager.get_value(Define.string_type.Tip, "notenough_diamond");
+            Common.tip(tip);
         }
     }
     /// <summary>
@@ -238,20 +238,20 @@ public class RiskMenu : UnityEngine.MonoBehaviour {
             base.Invoke("delay_apply_raid", 0.1f);
             return;
         }
-        ActionParam a = new ActionParam();
-        a["BigLevel"] = (object)Game_Data.current_map_area.main_index;
-        a["SmallLevel"] = (object)Game_Data.current_map_area.stage_index;
-        a["Difficulty"] = (object)Game_Data.current_map_area.difficulty;
+        ActionParam param = new ActionParam();
+        param["BigLevel"] = Game_Data.current_map_area.main_index;
+        param["SmallLevel"] = Game_Data.current_map_area.stage_index;
+        param["Difficulty"] = Game_Data.current_map_area.difficulty;
         NetWriter.SetUrl(GameSetting.GameHttpUrl, ResponseContentType.Stream, true);
         // Sends the current map, stage and difficulty as the raid target.
-        Net.Instance.Send(1066, new System.Action<ActionResult>(StrikeRewardCallback), a, true);
+        Net.Instance.Send(1066, StrikeRewardCallback, param, true);
         Define.has_call_back = false;
         TimeOutManager.getInstance().start_timer();
     }
     private void StrikeRewardCallback(ActionResult actionResult) {
-        string a = actionResult["MSG"].ToString();
-        Riad_popmenu b = Define.UI_Root_mngr.open_popmenu_and_get_manager<Riad_popmenu>(Define.UI_popmenu.saodang_popmenu, true);
-        b.init(a, saodang_count);
+        string result = actionResult["MSG"].ToString();
+        Riad_popmenu riad_popmenu = Define.UI_Root_mngr.open_popmenu_and_get_manager<Riad_popmenu>(Define.UI_popmenu.saodang_popmenu, true);
+        riad_popmenu.init(result, saodang_count);
         // Diamonds are deducted locally by the cost read when the popup opened, after the server
         // has answered.
         Game_Data.tribe.diamond -= riad_cost;
@@ -270,13 +270,13 @@ public class RiskMenu : UnityEngine.MonoBehaviour {
             return;
         }
         if (!Common.get_menu_state(Define.UI_submenu.Hero_Upgrade_Menu)) {
-            string a = "1-2" + Language_manager.get_value(Define.string_type.Tip, "unlock");
-            Common.tip(a);
+            string tip = "1-2" + Language_manager.get_value(Define.string_type.Tip, "unlock");
+            Common.tip(tip);
             return;
         }
-        Hero_upgrade_manager b = Define.UI_Root_mngr.switch_to_submenu_and_get_menu_manager<Hero_upgrade_manager>(Define.UI_submenu.Hero_Upgrade_Menu, false, false);
+        Hero_upgrade_manager hero_upgrade_manager = Define.UI_Root_mngr.switch_to_submenu_and_get_menu_manager<Hero_upgrade_manager>(Define.UI_submenu.Hero_Upgrade_Menu, false, false);
         // Tells the upgrade menu to return to this screen.
-        b.set_toMenuType(Define.UI_submenu.Risk_Menu);
+        hero_upgrade_manager.set_toMenuType(Define.UI_submenu.Risk_Menu);
         TutoralManager.getInstance().Next(Define.Tutoral_Type.StartBattleTutoral);
     }
     public void Chat_OnClick() {
@@ -317,8 +317,8 @@ public class RiskMenu : UnityEngine.MonoBehaviour {
         }
         // Advances to the next map only if the table has it. Otherwise the map stays the same, but
         // the stage is still recalculated and the map is reloaded.
-        int a = Game_Data.current_map_area.main_index + 1;
-        if (Base_Data.map_area.ContainsKey(a)) {
+        int next_map_index = Game_Data.current_map_area.main_index + 1;
+        if (Base_Data.map_area.ContainsKey(next_map_index)) {
             Game_Data.current_map_area.main_index++;
         }
         set_small_map_info();
@@ -326,20 +326,20 @@ public class RiskMenu : UnityEngine.MonoBehaviour {
         Define.UI_Root_mngr.battle_mngr.switch_map(true);
         // Removing the handler before adding it keeps exactly one NetCallBack subscription,
         // however often this runs.
-        Define.UI_Root_mngr.battle_mngr.NetCallBack -= new Battle_manager.NetCallBackDelegate(NetCallBack);
-        Define.UI_Root_mngr.battle_mngr.NetCallBack += new Battle_manager.NetCallBackDelegate(NetCallBack);
+        Define.UI_Root_mngr.battle_mngr.NetCallBack -= NetCallBack;
+        Define.UI_Root_mngr.battle_mngr.NetCallBack += NetCallBack;
         resetMinMap();
     }
     private void apply_boss_battle() {
         if (!Define.has_call_back) {
             return;
         }
-        ActionParam a = new ActionParam();
-        a["BigLevel"] = (object)Game_Data.current_map_area.main_index;
-        a["SmallLevel"] = (object)Game_Data.current_map_area.stage_index;
-        a["Difficulty"] = (object)Game_Data.current_map_area.difficulty;
+        ActionParam param = new ActionParam();
+        param["BigLevel"] = Game_Data.current_map_area.main_index;
+        param["SmallLevel"] = Game_Data.current_map_area.stage_index;
+        param["Difficulty"] = Game_Data.current_map_area.difficulty;
         NetWriter.SetUrl(GameSetting.GameHttpUrl, ResponseContentType.Stream, true);
-        Net.Instance.Send(1068, new System.Action<ActionResult>(RequestFightCallback), a, true);
+        Net.Instance.Send(1068, RequestFightCallback, param, true);
         Define.has_call_back = false;
         TimeOutManager.getInstance().start_timer();
     }
@@ -357,21 +357,21 @@ public class RiskMenu : UnityEngine.MonoBehaviour {
     /// level 12.
     /// </summary>
     public void set_small_map_info() {
-        int a = Game_Data.current_map_area.difficulty - 1;
-        // b is the number of the furthest cleared level for this difficulty, and b+1 is the next
+        int difficulty_index = Game_Data.current_map_area.difficulty - 1;
+        // cleared_level is the number of the furthest cleared level for this difficulty, and cleared_level+1 is the next
         // playable level.
-        int b = Game_Data.MaxMapLevel[a] * 5 + Game_Data.MaxMinLevel[a] - 5;
-        int c = 1;
-        // Maps fully covered by b+1 open at stage 5; the frontier map opens at (b+1)%5. For
-        // example, with map 2 stage 3 cleared, b=8: map 1 gets stage 5 and map 2 gets 9%5=4. When
-        // b+1 is a multiple of 5, the frontier map also passes this test and gets 5, so the else
+        int cleared_level = Game_Data.MaxMapLevel[difficulty_index] * 5 + Game_Data.MaxMinLevel[difficulty_index] - 5;
+        int open_stage = 1;
+        // Maps fully covered by cleared_level+1 open at stage 5; the frontier map opens at (cleared_level+1)%5. For
+        // example, with map 2 stage 3 cleared, cleared_level=8: map 1 gets stage 5 and map 2 gets 9%5=4. When
+        // cleared_level+1 is a multiple of 5, the frontier map also passes this test and gets 5, so the else
         // branch never produces 0 there.
-        if (Game_Data.current_map_area.main_index <= (b + 1) / 5) {
-            c = 5;
+        if (Game_Data.current_map_area.main_index <= (cleared_level + 1) / 5) {
+            open_stage = 5;
         } else {
-            c = (b + 1) % 5;
+            open_stage = (cleared_level + 1) % 5;
         }
-        Game_Data.current_map_area.stage_index = c;
+        Game_Data.current_map_area.stage_index = open_stage;
         switch (Game_Data.current_map_area.difficulty - 1) {
         case 0:
             nomal_btn_Text.text = Language_manager.get_value(Define.string_type.Tip, "difficulty_1");
@@ -388,14 +388,14 @@ public class RiskMenu : UnityEngine.MonoBehaviour {
         SeachPercent = 0f;
         SeachExpImg.fillAmount = 0f;
         SeachStateEnd = false;
-        ((UnityEngine.Component)NextLevelBtn).gameObject.SetActive(false);
-        ((UnityEngine.Component)BossBtn).gameObject.SetActive(true);
+        NextLevelBtn.gameObject.SetActive(false);
+        BossBtn.gameObject.SetActive(true);
         bossbtn_img.sprite = bossbtn_unenable_sprite;
         boss_click_enable = false;
         BossBtnEffect.SetActive(false);
         SeachExpText.text = string.Concat(new object[]{Game_Data.current_map_area.main_index, "-", Game_Data.current_map_area.stage_index, Language_manager.get_value(Define.string_type.Tip, "search")});
-        string d = string.Format("map_{0:D}_name", (object)Game_Data.current_map_area.main_index);
-        current_map_name_text.text = Language_manager.get_value(Define.string_type.Ui, d) + "-" + Game_Data.current_map_area.stage_index;
+        string map_name_key = string.Format("map_{0:D}_name", Game_Data.current_map_area.main_index);
+        current_map_name_text.text = Language_manager.get_value(Define.string_type.Ui, map_name_key) + "-" + Game_Data.current_map_area.stage_index;
         reset_min_map_btnList();
     }
     public void select_nomal_btn_click() {
@@ -415,8 +415,8 @@ public class RiskMenu : UnityEngine.MonoBehaviour {
         // Max_Difficulty is the highest unlocked id (0-based). Higher ids only show a locked tip,
         // and nothing else changes.
         if (Game_Data.tribe.Max_Difficulty < id) {
-            string a = string.Concat(Language_manager.get_value(Define.string_type.Tip, "timer"), id+1, Language_manager.get_value(Define.string_type.Tip, "unlock"));
-            Common.tip(a);
+            string tip = string.Concat(Language_manager.get_value(Define.string_type.Tip, "timer"), id+1, Language_manager.get_value(Define.string_type.Tip, "unlock"));
+            Common.tip(tip);
             return;
         }
         switch (id) {
@@ -440,25 +440,25 @@ public class RiskMenu : UnityEngine.MonoBehaviour {
                 return;
             }
             Game_Data.current_map_area.difficulty = id + 1;
-            // b is the target level: the next level after the furthest cleared, capped by this
+            // target_level is the target level: the next level after the furthest cleared, capped by this
             // difficulty's unlock level.
-            int b = UnityEngine.Mathf.Min(Game_Data.MaxMapLevel[id] * 5 + Game_Data.MaxMinLevel[id] - 5 + 1, Game_Data.CurrentUnlockLevel[id]);
-            // Converts the linear level back to map and stage. For example, b=12 gives map 3,
-            // stage 2; b=15 gives map 3, stage 5 rather than map 4, stage 0.
-            Game_Data.current_map_area.main_index = (b - 1) / 5 + 1;
-            Game_Data.current_map_area.stage_index = b % 5 == 0 ? 5 : b % 5;
+            int target_level = UnityEngine.Mathf.Min(Game_Data.MaxMapLevel[id] * 5 + Game_Data.MaxMinLevel[id] - 5 + 1, Game_Data.CurrentUnlockLevel[id]);
+            // Converts the linear level back to map and stage. For example, target_level=12 gives map 3,
+            // stage 2; target_level=15 gives map 3, stage 5 rather than map 4, stage 0.
+            Game_Data.current_map_area.main_index = (target_level - 1) / 5 + 1;
+            Game_Data.current_map_area.stage_index = target_level % 5 == 0 ? 5 : target_level % 5;
             Define.UI_Root_mngr.battle_mngr.switch_map(true);
-            Define.UI_Root_mngr.battle_mngr.NetCallBack -= new Battle_manager.NetCallBackDelegate(NetCallBack);
-            Define.UI_Root_mngr.battle_mngr.NetCallBack += new Battle_manager.NetCallBackDelegate(NetCallBack);
+            Define.UI_Root_mngr.battle_mngr.NetCallBack -= NetCallBack;
+            Define.UI_Root_mngr.battle_mngr.NetCallBack += NetCallBack;
         }
-        string c = string.Format("map_{0:D}_name", (object)Game_Data.current_map_area.main_index);
-        current_map_name_text.text = Language_manager.get_value(Define.string_type.Ui, c) + "-" + Game_Data.current_map_area.stage_index;
+        string map_name_key = string.Format("map_{0:D}_name", Game_Data.current_map_area.main_index);
+        current_map_name_text.text = Language_manager.get_value(Define.string_type.Ui, map_name_key) + "-" + Game_Data.current_map_area.stage_index;
         SeachExpText.text = string.Concat(new object[]{Game_Data.current_map_area.main_index, "-", Game_Data.current_map_area.stage_index, Language_manager.get_value(Define.string_type.Tip, "search")});
         SeachPercent = 0f;
         SeachExpImg.fillAmount = 0f;
         SeachStateEnd = false;
-        ((UnityEngine.Component)NextLevelBtn).gameObject.SetActive(false);
-        ((UnityEngine.Component)BossBtn).gameObject.SetActive(true);
+        NextLevelBtn.gameObject.SetActive(false);
+        BossBtn.gameObject.SetActive(true);
         bossbtn_img.sprite = bossbtn_unenable_sprite;
         boss_click_enable = false;
         BossBtnEffect.SetActive(false);
@@ -467,18 +467,18 @@ public class RiskMenu : UnityEngine.MonoBehaviour {
         update_exp();
         reset_min_map_btnList();
         // This lookup needs the new map, stage and difficulty to exist in Base_Data.map_area.
-        int d = Base_Data.map_area[Game_Data.current_map_area.main_index][Game_Data.current_map_area.stage_index][Game_Data.current_map_area.difficulty].terrain - 1;
-        terrian_map.sprite = terrian_list[d];
+        int terrain_index = Base_Data.map_area[Game_Data.current_map_area.main_index][Game_Data.current_map_area.stage_index][Game_Data.current_map_area.difficulty].terrain - 1;
+        terrian_map.sprite = terrian_list[terrain_index];
     }
     private void reset_map_data() {
-        ActionParam a = new ActionParam();
-        a["BigLevel"] = (object)Game_Data.current_map_area.main_index;
-        a["SmallLevel"] = (object)Game_Data.current_map_area.stage_index;
-        a["Difficulty"] = (object)Game_Data.current_map_area.difficulty;
+        ActionParam param = new ActionParam();
+        param["BigLevel"] = Game_Data.current_map_area.main_index;
+        param["SmallLevel"] = Game_Data.current_map_area.stage_index;
+        param["Difficulty"] = Game_Data.current_map_area.difficulty;
         NetWriter.SetUrl(GameSetting.GameHttpUrl, ResponseContentType.Stream, true);
         // Request sent only on the initial call from Awake. The reply resets the search state
         // through NetCallBack.
-        Net.Instance.Send(1054, new System.Action<ActionResult>(ask_for_drops_callback), a, true);
+        Net.Instance.Send(1054, ask_for_drops_callback, param, true);
         Define.has_call_back = false;
         TimeOutManager.getInstance().start_timer();
     }
@@ -488,30 +488,30 @@ public class RiskMenu : UnityEngine.MonoBehaviour {
         TimeOutManager.getInstance().stop_timer();
     }
     private void open_nomal_btn_list() {
-        for (int a = 0; a < nomal_btnList.Count; a++) {
-            UnityEngine.GameObject b = nomal_btnList[a];
-            b.SetActive(true);
+        for (int btn_index = 0; btn_index < nomal_btnList.Count; btn_index++) {
+            UnityEngine.GameObject btn_obj = nomal_btnList[btn_index];
+            btn_obj.SetActive(true);
             // Each button restarts from the anchor, so repeated opens do not stack offsets.
-            b.transform.localPosition = new UnityEngine.Vector3(4.5f, 0f, 0f);
-            // Slides button a down to -3-44*(a+1): -47, -91 and -135 for the first three.
-            DG.Tweening.ShortcutExtensions.DOLocalMoveY(b.transform, (float)(-3 - 44 * (a + 1)), 0.1f);
-            UnityEngine.UI.Button c = b.GetComponent<UnityEngine.UI.Button>();
-            ((UnityEngine.UI.Graphic)nomal_btn_text_List[a]).color = _color[0];
-            UnityEngine.UI.Image d = b.GetComponent<UnityEngine.UI.Image>();
-            d.sprite = nomal_btn_spriteList[0];
+            btn_obj.transform.localPosition = new UnityEngine.Vector3(4.5f, 0f, 0f);
+            // Slides button btn_index down to -3-44*(btn_index+1): -47, -91 and -135 for the first three.
+            DG.Tweening.ShortcutExtensions.DOLocalMoveY(btn_obj.transform, -3 - 44 * (btn_index + 1), 0.1f);
+            UnityEngine.UI.Button btn = btn_obj.GetComponent<UnityEngine.UI.Button>();
+            nomal_btn_text_List[btn_index].color = _color[0];
+            UnityEngine.UI.Image btn_img = btn_obj.GetComponent<UnityEngine.UI.Image>();
+            btn_img.sprite = nomal_btn_spriteList[0];
             // Unlocked entries use sprite 0, or sprite 1 when current. Locked entries (above
             // Max_Difficulty) use sprite 2 and the grey color.
-            if (a <= Game_Data.tribe.Max_Difficulty) {
-                if (a == currentNomalId) {
-                    d.sprite = nomal_btn_spriteList[1];
-                    ((UnityEngine.UI.Graphic)nomal_btn_text_List[a]).color = _color[1];
+            if (btn_index <= Game_Data.tribe.Max_Difficulty) {
+                if (btn_index == currentNomalId) {
+                    btn_img.sprite = nomal_btn_spriteList[1];
+                    nomal_btn_text_List[btn_index].color = _color[1];
                 } else {
-                    d.sprite = nomal_btn_spriteList[0];
-                    ((UnityEngine.UI.Graphic)nomal_btn_text_List[a]).color = _color[0];
+                    btn_img.sprite = nomal_btn_spriteList[0];
+                    nomal_btn_text_List[btn_index].color = _color[0];
                 }
             } else {
-                ((UnityEngine.UI.Graphic)nomal_btn_text_List[a]).color = _color[2];
-                d.sprite = nomal_btn_spriteList[2];
+                nomal_btn_text_List[btn_index].color = _color[2];
+                btn_img.sprite = nomal_btn_spriteList[2];
             }
         }
         nomalBtnObj.SetActive(false);
@@ -522,12 +522,12 @@ public class RiskMenu : UnityEngine.MonoBehaviour {
         if (!NOMAL_BTN_LIST_OPENSTATE) {
             return;
         }
-        for (int a = 0; a < nomal_btnList.Count; a++) {
-            UnityEngine.GameObject obj = nomal_btnList[a];
+        for (int btn_index = 0; btn_index < nomal_btnList.Count; btn_index++) {
+            UnityEngine.GameObject obj = nomal_btnList[btn_index];
             // Kept active so the slide back is visible; the tween hides the button when it
             // finishes.
             obj.SetActive(true);
-            DG.Tweening.TweenSettingsExtensions.OnComplete<DG.Tweening.Tweener>(DG.Tweening.ShortcutExtensions.DOLocalMoveY(obj.transform, 0f, 0.1f), new DG.Tweening.TweenCallback(() => {
+            DG.Tweening.TweenSettingsExtensions.OnComplete(DG.Tweening.ShortcutExtensions.DOLocalMoveY(obj.transform, 0f, 0.1f), new DG.Tweening.TweenCallback(() => {
                 obj.SetActive(false);
                 return;
             } ));
@@ -540,28 +540,28 @@ public class RiskMenu : UnityEngine.MonoBehaviour {
         isFinishingEditing = true;
         ChatPanl.SetActive(true);
         DG.Tweening.ShortcutExtensions.DOLocalMoveY(ChatPanl.transform, 0f, 0.5f);
-        ((UnityEngine.Component)ChatPanlMask).gameObject.SetActive(true);
+        ChatPanlMask.gameObject.SetActive(true);
         DG.Tweening.ShortcutExtensions46.DOFade(ChatPanlMask, 0.3f, 0.5f);
     }
     public void close_chat_panal() {
-        DG.Tweening.TweenSettingsExtensions.OnComplete<DG.Tweening.Tweener>(DG.Tweening.ShortcutExtensions.DOLocalMoveY(ChatPanl.transform, -450f, 0.5f), new DG.Tweening.TweenCallback(() => {
+        DG.Tweening.TweenSettingsExtensions.OnComplete(DG.Tweening.ShortcutExtensions.DOLocalMoveY(ChatPanl.transform, -450f, 0.5f), new DG.Tweening.TweenCallback(() => {
             ChatPanl.SetActive(false);
             return;
         } ));
-        DG.Tweening.TweenSettingsExtensions.OnComplete<DG.Tweening.Tweener>(DG.Tweening.ShortcutExtensions46.DOFade(ChatPanlMask, 0f, 0.5f), new DG.Tweening.TweenCallback(() => {
-            ((UnityEngine.Component)ChatPanlMask).gameObject.SetActive(false);
+        DG.Tweening.TweenSettingsExtensions.OnComplete(DG.Tweening.ShortcutExtensions46.DOFade(ChatPanlMask, 0f, 0.5f), new DG.Tweening.TweenCallback(() => {
+            ChatPanlMask.gameObject.SetActive(false);
             return;
         } ));
     }
     public void chat_togo_btn_click(int id) {
         // Assumes exactly four chat tabs, each with a light and a dark object.
-        for (int a = 0; a < 4; a++) {
-            if (a == id) {
-                chat_togo_light_list[a].SetActive(true);
-                chat_togo_dark_list[a].SetActive(false);
+        for (int tab_index = 0; tab_index < 4; tab_index++) {
+            if (tab_index == id) {
+                chat_togo_light_list[tab_index].SetActive(true);
+                chat_togo_dark_list[tab_index].SetActive(false);
             } else {
-                chat_togo_light_list[a].SetActive(false);
-                chat_togo_dark_list[a].SetActive(true);
+                chat_togo_light_list[tab_index].SetActive(false);
+                chat_togo_dark_list[tab_index].SetActive(true);
             }
         }
         current_chat_type = id;
@@ -592,52 +592,52 @@ public class RiskMenu : UnityEngine.MonoBehaviour {
             // The prefab is loaded once and cached in TextObj.
             TextObj = UnityEngine.Resources.Load("Prefabs/UI/chat_element") as UnityEngine.GameObject;
         }
-        UnityEngine.GameObject a = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(TextObj);
-        a.transform.parent = TextContaner;
+        UnityEngine.GameObject chat_obj = UnityEngine.Object.Instantiate(TextObj);
+        chat_obj.transform.parent = TextContaner;
         // Places the new line just below the lines already added, measured from the top of the
         // mask. Half the font size centres it on its row.
-        a.transform.localPosition = new UnityEngine.Vector3(0f, TextContanerMask.rect.height / 2f - World_Chat_Contaner_Height - TextFontSize / 2f, 0f);
-        world_chat_list.Add(a);
-        UnityEngine.UI.Text b = a.GetComponent<UnityEngine.UI.Text>();
-        string c = string.Empty;
-        string d = string.Empty;
-        int e = System.DateTime.Now.Hour;
-        int f = System.DateTime.Now.Minute;
-        int g = System.DateTime.Now.Second;
-        string h = e < 10 ? "0" + e : e.ToString();
-        string i = f < 10 ? "0" + f : f.ToString();
-        string j = g < 10 ? "0" + g : g.ToString();
-        string l = new string(' ', 1) + "(" + h + ":" + i + ":" + j + ")";
+        chat_obj.transform.localPosition = new UnityEngine.Vector3(0f, TextContanerMask.rect.height / 2f - World_Chat_Contaner_Height - TextFontSize / 2f, 0f);
+        world_chat_list.Add(chat_obj);
+        UnityEngine.UI.Text chat_text = chat_obj.GetComponent<UnityEngine.UI.Text>();
+        string type_name = string.Empty;
+        string sender_name = string.Empty;
+        int hour = System.DateTime.Now.Hour;
+        int minute = System.DateTime.Now.Minute;
+        int second = System.DateTime.Now.Second;
+        string d_hour = hour < 10 ? "0" + hour : hour.ToString();
+        string d_minute = minute < 10 ? "0" + minute : minute.ToString();
+        string d_second = second < 10 ? "0" + second : second.ToString();
+        string clock = " " + "(" + d_hour + ":" + d_minute + ":" + d_second + ")";
         switch (current_chat_type) {
         case 0:
-            c = "(世界) ";
-            d = "我: ";
-            ((UnityEngine.UI.Graphic)b).color = Common.set_color_by_int(255, 255, 255, 255);
+            type_name = "(世界) ";
+            sender_name = "我: ";
+            chat_text.color = Common.set_color_by_int(255, 255, 255, 255);
             break;
         case 1:
-            c = "(工会) ";
-            d = "我: ";
-            ((UnityEngine.UI.Graphic)b).color = Common.set_color_by_int(134, 255, 15, 255);
+            type_name = "(工会) ";
+            sender_name = "我: ";
+            chat_text.color = Common.set_color_by_int(134, 255, 15, 255);
             break;
         case 2:
-            c = "(私聊) ";
-            d = "我: ";
-            ((UnityEngine.UI.Graphic)b).color = Common.set_color_by_int(176, 0, 219, 255);
+            type_name = "(私聊) ";
+            sender_name = "我: ";
+            chat_text.color = Common.set_color_by_int(176, 0, 219, 255);
             break;
         case 3:
-            c = "(战斗) ";
-            d = "我: ";
-            ((UnityEngine.UI.Graphic)b).color = Common.set_color_by_int(255, 68, 10, 255);
+            type_name = "(战斗) ";
+            sender_name = "我: ";
+            chat_text.color = Common.set_color_by_int(255, 68, 10, 255);
             break;
         }
-        b.text = c + d + input_info + l;
+        chat_text.text = type_name + sender_name + input_info + clock;
         // Running total of line heights; it decides where the next line goes.
-        World_Chat_Contaner_Height += b.preferredHeight;
+        World_Chat_Contaner_Height += chat_text.preferredHeight;
         // Once the text outgrows the container, the container is resized to fit. It is then
         // shifted up by half the overflow, so the newest line stays at the bottom of the mask.
-        if (World_Chat_Contaner_Height > TextContaner.sizeDelta.y - b.preferredHeight / 2f) {
+        if (World_Chat_Contaner_Height > TextContaner.sizeDelta.y - chat_text.preferredHeight / 2f) {
             TextContaner.sizeDelta = new UnityEngine.Vector2(TextContaner.sizeDelta.x, World_Chat_Contaner_Height);
-            TextContaner.localPosition = (UnityEngine.Vector2)new UnityEngine.Vector2(0f, (TextContaner.rect.height - TextContanerMask.rect.height) / 2f);
+            TextContaner.localPosition = new UnityEngine.Vector2(0f, (TextContaner.rect.height - TextContanerMask.rect.height) / 2f);
         }
     }
     public void minMap_Onclick(int indext) {
@@ -653,22 +653,22 @@ public class RiskMenu : UnityEngine.MonoBehaviour {
         }
         Game_Data.current_map_area.stage_index = indext + 1;
         // The selection marker sits 4 units left of and 54 above the chosen stage button.
-        SelectAnim.localPosition = new UnityEngine.Vector3(((UnityEngine.Component)minMapBtnList[indext]).transform.localPosition.x - 4f, ((UnityEngine.Component)minMapBtnList[indext]).transform.localPosition.y + 54f);
+        SelectAnim.localPosition = new UnityEngine.Vector3(minMapBtnList[indext].transform.localPosition.x - 4f, minMapBtnList[indext].transform.localPosition.y + 54f);
         SeachExpText.text = string.Concat(new object[]{Game_Data.current_map_area.main_index, "-", Game_Data.current_map_area.stage_index, Language_manager.get_value(Define.string_type.Tip, "search")});
-        string a = string.Format("map_{0:D}_name", (object)Game_Data.current_map_area.main_index);
-        current_map_name_text.text = Language_manager.get_value(Define.string_type.Ui, a) + "-" + Game_Data.current_map_area.stage_index;
+        string map_name_key = string.Format("map_{0:D}_name", Game_Data.current_map_area.main_index);
+        current_map_name_text.text = Language_manager.get_value(Define.string_type.Ui, map_name_key) + "-" + Game_Data.current_map_area.stage_index;
         // Unlike the map and difficulty changes, switch_map is called with false here.
         Define.UI_Root_mngr.battle_mngr.switch_map(false);
-        Define.UI_Root_mngr.battle_mngr.NetCallBack -= new Battle_manager.NetCallBackDelegate(NetCallBack);
-        Define.UI_Root_mngr.battle_mngr.NetCallBack += new Battle_manager.NetCallBackDelegate(NetCallBack);
+        Define.UI_Root_mngr.battle_mngr.NetCallBack -= NetCallBack;
+        Define.UI_Root_mngr.battle_mngr.NetCallBack += NetCallBack;
         update_exp();
     }
     private void NetCallBack() {
         SeachPercent = 0f;
         SeachExpImg.fillAmount = 0f;
         SeachStateEnd = false;
-        ((UnityEngine.Component)NextLevelBtn).gameObject.SetActive(false);
-        ((UnityEngine.Component)BossBtn).gameObject.SetActive(true);
+        NextLevelBtn.gameObject.SetActive(false);
+        BossBtn.gameObject.SetActive(true);
         bossbtn_img.sprite = bossbtn_unenable_sprite;
         boss_click_enable = false;
         BossBtnEffect.SetActive(false);
@@ -679,17 +679,17 @@ public class RiskMenu : UnityEngine.MonoBehaviour {
         }
         // The cooldown key is "main_difficulty_stage", so the order is map, then difficulty, then
         // stage.
-        string a = string.Concat(new object[]{Game_Data.current_map_area.main_index, "_", Game_Data.current_map_area.difficulty, "_", Game_Data.current_map_area.stage_index});
-        int b = Base_Data.get_bossCd_bymapId(a);
+        string cd_key = string.Concat(new object[]{Game_Data.current_map_area.main_index, "_", Game_Data.current_map_area.difficulty, "_", Game_Data.current_map_area.stage_index});
+        int boss_cd = Base_Data.get_bossCd_bymapId(cd_key);
         // Time left equals the stored boss cooldown start plus the table cooldown in seconds,
         // minus the current time.
-        System.TimeSpan c = Game_Data.current_map_area.boss_cd_time.AddSeconds((double)b) - System.DateTime.Now;
-        if (c <= System.TimeSpan.Zero) {
+        System.TimeSpan time_left = Game_Data.current_map_area.boss_cd_time.AddSeconds(boss_cd) - System.DateTime.Now;
+        if (time_left <= System.TimeSpan.Zero) {
             SeachPercent = 100f;
             SeachStateEnd = true;
             SeachExpImg.fillAmount = 1f;
-            ((UnityEngine.Component)NextLevelBtn).gameObject.SetActive(false);
-            ((UnityEngine.Component)BossBtn).gameObject.SetActive(true);
+            NextLevelBtn.gameObject.SetActive(false);
+            BossBtn.gameObject.SetActive(true);
             bossbtn_img.sprite = bossbtn_nomal_sprite;
             boss_click_enable = true;
             BossBtnEffect.SetActive(true);
@@ -698,16 +698,16 @@ public class RiskMenu : UnityEngine.MonoBehaviour {
         } else {
             // Fraction of the cooldown still left, and the bar shows the elapsed part. For
             // example, a 60 s cooldown with 15 s left gives 0.25 and a fill of 0.75.
-            SeachPercent = (float)c.TotalSeconds / b;
+            SeachPercent = (float)time_left.TotalSeconds / boss_cd;
             SeachExpImg.fillAmount = 1f - SeachPercent;
-            ((UnityEngine.Component)BossBtn).gameObject.SetActive(true);
+            BossBtn.gameObject.SetActive(true);
             bossbtn_img.sprite = bossbtn_unenable_sprite;
             boss_click_enable = false;
             BossBtnEffect.SetActive(false);
-            string d = c.ToString();
+            string time_left_text = time_left.ToString();
             // Keeps only the hh:mm:ss part of the TimeSpan text, which needs at least 8
             // characters.
-            SearchTimeText.text = d.Substring(0, 8);
+            SearchTimeText.text = time_left_text.Substring(0, 8);
             SeachExpText.text = string.Concat(new object[]{Game_Data.current_map_area.main_index, "-", Game_Data.current_map_area.stage_index, Language_manager.get_value(Define.string_type.Tip, "search")});
         }
         // The chat panel copies the main search display.
@@ -723,53 +723,53 @@ public class RiskMenu : UnityEngine.MonoBehaviour {
         update_seach();
     }
     private void reset_min_map_btnList() {
-        int a = Game_Data.current_map_area.difficulty - 1;
-        // b is the next playable level for this difficulty.
-        int b = Game_Data.MaxMapLevel[a] * 5 + Game_Data.MaxMinLevel[a] - 5 + 1;
-        for (int c = 0; c < 5; c++) {
-            // Button c stands for level main_index*5 + c - 4 and is enabled only up to level b.
+        int difficulty_index = Game_Data.current_map_area.difficulty - 1;
+        // next_level is the next playable level for this difficulty.
+        int next_level = Game_Data.MaxMapLevel[difficulty_index] * 5 + Game_Data.MaxMinLevel[difficulty_index] - 5 + 1;
+        for (int btn_index = 0; btn_index < 5; btn_index++) {
+            // Button btn_index stands for level main_index*5 + btn_index - 4 and is enabled only up to level next_level.
             // For example, on map 2 the buttons are levels 6 to 10.
-            int d = Game_Data.current_map_area.main_index * 5 + c - 5 + 1;
-            if (d <= b) {
-                ((UnityEngine.UI.Selectable)minMapBtnList[c]).interactable = true;
+            int level = Game_Data.current_map_area.main_index * 5 + btn_index - 5 + 1;
+            if (level <= next_level) {
+                minMapBtnList[btn_index].interactable = true;
             } else {
-                ((UnityEngine.UI.Selectable)minMapBtnList[c]).interactable = false;
+                minMapBtnList[btn_index].interactable = false;
             }
         }
-        int e = Game_Data.current_map_area.stage_index;
+        int current_stage = Game_Data.current_map_area.stage_index;
         // stage_index must be 1 to 5 here, or the list index goes out of range.
-        SelectAnim.localPosition = new UnityEngine.Vector3(((UnityEngine.Component)minMapBtnList[e - 1]).transform.localPosition.x - 4f, ((UnityEngine.Component)minMapBtnList[e - 1]).transform.localPosition.y + 54f);
+        SelectAnim.localPosition = new UnityEngine.Vector3(minMapBtnList[current_stage - 1].transform.localPosition.x - 4f, minMapBtnList[current_stage - 1].transform.localPosition.y + 54f);
     }
     public void boss_battle_result(bool win) {
-        bool a = false;
-        int b = Game_Data.current_map_area.difficulty - 1;
-        // c is the linear number of the stage just fought, and d is the furthest cleared level.
-        int c = Game_Data.current_map_area.main_index * 5 + Game_Data.current_map_area.stage_index - 5;
-        int d = Game_Data.MaxMapLevel[b] * 5 + Game_Data.MaxMinLevel[b] - 5;
-        int e = c + 1;
+        bool map_finished = false;
+        int difficulty_index = Game_Data.current_map_area.difficulty - 1;
+        // fought_level is the linear number of the stage just fought, and cleared_level is the furthest cleared level.
+        int fought_level = Game_Data.current_map_area.main_index * 5 + Game_Data.current_map_area.stage_index - 5;
+        int cleared_level = Game_Data.MaxMapLevel[difficulty_index] * 5 + Game_Data.MaxMinLevel[difficulty_index] - 5;
+        int next_level = fought_level + 1;
         // Progress is recorded only when the fought stage is beyond the previous best.
-        if (c > d) {
-            Game_Data.MaxMapLevel[b] = Game_Data.current_map_area.main_index;
-            Game_Data.MaxMinLevel[b] = Game_Data.current_map_area.stage_index;
-            switch (b) {
+        if (fought_level > cleared_level) {
+            Game_Data.MaxMapLevel[difficulty_index] = Game_Data.current_map_area.main_index;
+            Game_Data.MaxMinLevel[difficulty_index] = Game_Data.current_map_area.stage_index;
+            switch (difficulty_index) {
             case 0:
-                // (e+4)/5 is the map that holds level e, for example e=16 gives map 4. Level e is
-                // unlocked only if that map exists; otherwise the unlock stays at c.
-                if (Base_Data.map_area.ContainsKey((e + 4) / 5)) {
-                    Game_Data.CurrentUnlockLevel[0] = e;
+                // (next_level+4)/5 is the map that holds level next_level, for example next_level=16 gives map 4. Level next_level is
+                // unlocked only if that map exists; otherwise the unlock stays at fought_level.
+                if (Base_Data.map_area.ContainsKey((next_level + 4) / 5)) {
+                    Game_Data.CurrentUnlockLevel[0] = next_level;
                 } else {
-                    Game_Data.CurrentUnlockLevel[0] = c;
+                    Game_Data.CurrentUnlockLevel[0] = fought_level;
                 }
                 // Clearing stage 5 of a new map opens the next difficulty up to this map's last
                 // level. When the next difficulty is first unlocked, its progress starts at map 1,
                 // stage 0 (no stage cleared).
                 if (Game_Data.current_map_area.stage_index == 5) {
-                    // a marks that the map is finished, so the next-map button is shown instead of
+                    // map_finished marks that the map is finished, so the next-map button is shown instead of
                     // moving to another stage.
-                    if (Game_Data.CurrentUnlockLevel[0] > c) {
-                        a = true;
+                    if (Game_Data.CurrentUnlockLevel[0] > fought_level) {
+                        map_finished = true;
                     }
-                    Game_Data.CurrentUnlockLevel[1] = Game_Data.MaxMapLevel[b] * 5;
+                    Game_Data.CurrentUnlockLevel[1] = Game_Data.MaxMapLevel[difficulty_index] * 5;
                     if (Game_Data.tribe.Max_Difficulty < 1) {
                         Game_Data.MaxMapLevel[1] = 1;
                         Game_Data.MaxMinLevel[1] = 0;
@@ -783,10 +783,10 @@ public class RiskMenu : UnityEngine.MonoBehaviour {
                 if (Game_Data.current_map_area.stage_index == 5) {
                     // On higher difficulties, the next map opens only if the lower difficulty has
                     // also got past this level.
-                    if (Game_Data.CurrentUnlockLevel[1] > c && Game_Data.MaxMapLevel[0] * 5 + Game_Data.MaxMinLevel[0] > c) {
-                        a = true;
+                    if (Game_Data.CurrentUnlockLevel[1] > fought_level && Game_Data.MaxMapLevel[0] * 5 + Game_Data.MaxMinLevel[0] > fought_level) {
+                        map_finished = true;
                     }
-                    Game_Data.CurrentUnlockLevel[2] = Game_Data.MaxMapLevel[b] * 5;
+                    Game_Data.CurrentUnlockLevel[2] = Game_Data.MaxMapLevel[difficulty_index] * 5;
                     if (Game_Data.tribe.Max_Difficulty < 2) {
                         Game_Data.MaxMapLevel[2] = 1;
                         Game_Data.MaxMinLevel[2] = 0;
@@ -798,8 +798,8 @@ public class RiskMenu : UnityEngine.MonoBehaviour {
                 break;
             case 2:
                 if (Game_Data.current_map_area.stage_index == 5) {
-                    if (Game_Data.CurrentUnlockLevel[2] > c && Game_Data.MaxMapLevel[1] * 5 + Game_Data.MaxMinLevel[1] > c) {
-                        a = true;
+                    if (Game_Data.CurrentUnlockLevel[2] > fought_level && Game_Data.MaxMapLevel[1] * 5 + Game_Data.MaxMinLevel[1] > fought_level) {
+                        map_finished = true;
                     }
                 } else {
                     Game_Data.current_map_area.stage_index += 1;
@@ -807,16 +807,16 @@ public class RiskMenu : UnityEngine.MonoBehaviour {
                 break;
             }
         } else if (Game_Data.current_map_area.stage_index == 5) {
-            a = true;
+            map_finished = true;
         } else {
             Game_Data.current_map_area.stage_index += 1;
         }
         // Either show the next-map button, or restart the search for the new current stage.
-        if (a) {
-            ((UnityEngine.Component)NextLevelBtn).gameObject.SetActive(true);
-            ((UnityEngine.Component)BossBtn).gameObject.SetActive(false);
+        if (map_finished) {
+            NextLevelBtn.gameObject.SetActive(true);
+            BossBtn.gameObject.SetActive(false);
             BossBtnEffect.SetActive(false);
-            ((UnityEngine.UI.Selectable)NextLevelBtn).interactable = true;
+            NextLevelBtn.interactable = true;
         } else {
             SeachPercent = 0f;
             SeachExpImg.fillAmount = 0f;
@@ -826,24 +826,24 @@ public class RiskMenu : UnityEngine.MonoBehaviour {
             bossbtn_img.sprite = bossbtn_unenable_sprite;
             boss_click_enable = false;
             reset_min_map_btnList();
-            ((UnityEngine.Component)NextLevelBtn).gameObject.SetActive(false);
-            ((UnityEngine.Component)BossBtn).gameObject.SetActive(true);
+            NextLevelBtn.gameObject.SetActive(false);
+            BossBtn.gameObject.SetActive(true);
             BossBtnEffect.SetActive(false);
         }
         setmap_name();
     }
     public void setmap_name() {
-        string a = string.Format("map_{0:D}_name", (object)Game_Data.current_map_area.main_index);
-        current_map_name_text.text = Language_manager.get_value(Define.string_type.Ui, a) + "-" + Game_Data.current_map_area.stage_index;
+        string map_name_key = string.Format("map_{0:D}_name", Game_Data.current_map_area.main_index);
+        current_map_name_text.text = Language_manager.get_value(Define.string_type.Ui, map_name_key) + "-" + Game_Data.current_map_area.stage_index;
     }
     private void update_exp() {
-        int a = Game_Data.current_map_area.main_index;
-        int b = Game_Data.current_map_area.stage_index;
-        int c = Game_Data.current_map_area.difficulty;
+        int main_index = Game_Data.current_map_area.main_index;
+        int stage_index = Game_Data.current_map_area.stage_index;
+        int difficulty = Game_Data.current_map_area.difficulty;
         // Hourly rates come from the table entry for the current map, stage and difficulty, and
         // that entry must exist.
-        GoldCountText.text = Base_Data.map_area[a][b][c].gold_per_hour.ToString() + "/h";
-        ExpCountText.text = Base_Data.map_area[a][b][c].exp_per_hour.ToString() + "/h";
+        GoldCountText.text = Base_Data.map_area[main_index][stage_index][difficulty].gold_per_hour.ToString() + "/h";
+        ExpCountText.text = Base_Data.map_area[main_index][stage_index][difficulty].exp_per_hour.ToString() + "/h";
     }
     private void setEnableTutoralEffect(bool enable) {
         BossBtnTutoralEffect.SetActive(enable);

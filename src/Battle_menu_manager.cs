@@ -261,7 +261,7 @@ public class Battle_menu_manager : MonoBehaviour
         // 80.
         NetObj.transform.localPosition = new Vector3(0, TextContanerMask.rect.height / 2 - World_Chat_Contaner_Height - TextFontSize / 2, 0);
         world_chat_list.Add(NetObj);
-        Text GTV = NetObj.GetComponent<Text>();
+        Text chat_text = NetObj.GetComponent<Text>();
 
         string type_name = string.Empty;//聊天类型
         string sender_name = string.Empty;
@@ -283,33 +283,33 @@ public class Battle_menu_manager : MonoBehaviour
             case 0:
                 type_name = "(世界) ";
                 sender_name = "我: ";
-                GTV.color = Common.set_color_by_int(255, 255, 255, 255);
+                chat_text.color = Common.set_color_by_int(255, 255, 255, 255);
                 break;
             case 1:
                 type_name = "(工会) ";
                 sender_name = "我: ";
-                GTV.color = Common.set_color_by_int(134, 255, 15, 255);
+                chat_text.color = Common.set_color_by_int(134, 255, 15, 255);
                 break;
             case 2:
                 type_name = "(私聊) ";
                 sender_name = "我: ";
-                GTV.color = Common.set_color_by_int(176, 0, 219, 255);
+                chat_text.color = Common.set_color_by_int(176, 0, 219, 255);
                 break;
             case 3:
                 type_name = "(战斗) ";
                 sender_name = "我: ";
-                GTV.color = Common.set_color_by_int(255, 68, 10, 255);
+                chat_text.color = Common.set_color_by_int(255, 68, 10, 255);
                 break;
         }
 
         //以下是聊天换行
-        GTV.text = type_name + sender_name + input_info + clock;
+        chat_text.text = type_name + sender_name + input_info + clock;
         // This total is never reduced, so it always holds the height of every line sent.
-        World_Chat_Contaner_Height += GTV.preferredHeight;//累加文本高度
+        World_Chat_Contaner_Height += chat_text.preferredHeight;//累加文本高度
         // The container only grows, once the used height comes within half a line of its size. It
         // is then set to the used height and moved by half the height difference, which with
         // centred pivots puts its bottom on the mask's bottom and keeps the newest line in view.
-        if (World_Chat_Contaner_Height > TextContaner.sizeDelta.y - GTV.preferredHeight / 2)
+        if (World_Chat_Contaner_Height > TextContaner.sizeDelta.y - chat_text.preferredHeight / 2)
         {
             TextContaner.sizeDelta = new Vector2(TextContaner.sizeDelta.x, World_Chat_Contaner_Height); //超出预定内容，扩展容器
             TextContaner.localPosition = new Vector2(0, (TextContaner.rect.height - TextContanerMask.rect.height) / 2);//归位聊天容器

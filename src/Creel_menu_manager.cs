@@ -329,12 +329,12 @@ public class Creel_menu_manager :MonoBehaviour
 
     public void Fish_Use_OnClick()
     {
-        Select_heroe_menu_manager SHMM = Define.UI_Root_mngr.open_popmenu_and_get_manager<Select_heroe_menu_manager>(Define.UI_popmenu.Select_hero_Popmenu, true);
+        Select_heroe_menu_manager select_hero_menu_manager = Define.UI_Root_mngr.open_popmenu_and_get_manager<Select_heroe_menu_manager>(Define.UI_popmenu.Select_hero_Popmenu, true);
         Fish_Data data = Base_Data.fish[current_fish_item.Id];
         Sprite icon = Preload.getInstance().getIconSpriteByIndext(Define.IconType.ICON_FISH, data.icon_index);
         // The use limit is this fish's whole warehouse stock.
         int use_max_count = Game_Data.warehouse_stock.fishes[data.index];
-        SHMM.init(current_fish_item.Id, icon, use_max_count);
+        select_hero_menu_manager.init(current_fish_item.Id, icon, use_max_count);
     }
     public void Rubbish_Sell_OnClick()
     {

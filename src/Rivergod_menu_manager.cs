@@ -290,8 +290,8 @@ public class Rivergod_menu_manager : MonoBehaviour
 		Define.has_call_back = true;
 		TimeOutManager.getInstance ().stop_timer ();
 		// Applies the reward from the local table, not from the server response.
-		RiverGodFinishedReward_Data rcf = Base_Data.rivergod_reward_data [day_reward_id];
-		string[] rc = rcf.Reward.Split ('|');
+		RiverGodFinishedReward_Data finish_reward_data = Base_Data.rivergod_reward_data [day_reward_id];
+		string[] rc = finish_reward_data.Reward.Split ('|');
 		string show_str = Language_manager.get_value (Define.string_type.Tip, "get");//获得
 		for (int i=0;i<rc.Length;i++) {
 			string[] fish_arry = rc[i].Split ('_');

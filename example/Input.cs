@@ -39,7 +39,7 @@ public static class PlayerInput
         else if (parts[1] == "=")
         {
             Debug.Log("[input] " + line);
-            Type(target, parts.Length > 2 ? parts[2] : "");
+            TypeText(target, parts.Length > 2 ? parts[2] : "");
         }
         else return Send(target, parts[1], parts.Length > 2 ? parts[2] : null, line);
         return true;
@@ -113,7 +113,7 @@ public static class PlayerInput
         Debug.Log("[input] nothing takes a tap on " + tapped.name);
     }
 
-    static void Type(GameObject target, string text)
+    static void TypeText(GameObject target, string text)
     {
         InputField field = target.GetComponent<InputField>();
         Slider slider = target.GetComponent<Slider>();

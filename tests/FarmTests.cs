@@ -33,7 +33,7 @@ public class FarmTests : GameFixture
         return ui.open_popmenu_and_get_manager<T>(popmenu);
     }
 
-    private field_item Field(int index)
+    private field_item FieldRow(int index)
     {
         return Menu<Field_menu_manager>().elastic_container_obj.transform.GetChild(index).GetComponent<field_item>();
     }
@@ -48,13 +48,13 @@ public class FarmTests : GameFixture
         ui.shortcut_mngr.switch_to_submenu("Manor_Menu");
         Menu<Manor_menu_manager>().field_enter_OnClick();
         Assert.Equal(6, Menu<Field_menu_manager>().elastic_container_obj.transform.childCount);
-        Field(1).onClickCallBack();
+        FieldRow(1).onClickCallBack();
         Popup<Seed_bag_popmenu_manager>(Define.UI_popmenu.seed_bag_popmenu).select();
         StepUntilAnswered(() => Game_Data.fields[1].state == Define.Field_state.kSpeedUp);
 
         Assert.Equal(501, Game_Data.fields[1].seed_id);
         Assert.Equal(1, Game_Data.warehouse_stock.items[501]);
-        Assert.Equal("Speed up", Field(1).buttonName.text);
+        Assert.Equal("Speed up", FieldRow(1).buttonName.text);
         Assert.Equal(Define.Field_state.kSeed, Game_Data.fields[0].state);
     }
 
@@ -67,7 +67,7 @@ public class FarmTests : GameFixture
 
         ui.switch_to_submenu(Define.UI_submenu.Field_Menu, false, true);
         StepUntilAnswered(() => Game_Data.fields[0].state == Define.Field_state.kHarvest);
-        Field(0).onClickCallBack();
+        FieldRow(0).onClickCallBack();
         HarvestAnim_manager screen = Menu<Field_menu_manager>().harvest_manager;
         StepUntilAnswered(() => screen.gameObject.activeSelf);
         Assert.Equal(Define.Field_state.kSeed, Game_Data.fields[0].state);

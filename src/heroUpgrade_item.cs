@@ -69,8 +69,8 @@ public class heroUpgrade_item : MonoBehaviour {
 		ActionParam Params = new ActionParam();
 		Params["HeroId"] = hero.dictionary_index;
 		Params["Count"] = 1;
-		NetWriter.SetUrl(GameSetting.GameHttpUrl, Prime31.ResponseContentType.Stream);
-		Net.Instance.Send(1010, upgrade_callback, Params, true);
+		NetWriter.SetUrl(GameSetting.GameHttpUrl, ResponseContentType.Stream);
+		Net.Instance.Send(ActionIDDefine.UpgradeHero, upgrade_callback, Params, true);
 		Define.has_call_back = false;
 		TimeOutManager.getInstance().start_timer();
 	}

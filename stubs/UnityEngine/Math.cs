@@ -97,7 +97,7 @@ namespace UnityEngine
                 float ex, ey, ez;
                 if (Math.Abs(sinX) >= 0.99999f)
                 {
-                    ex = (float)Math.PI / 2f * Math.Sign(sinX);
+                    ex = Mathf.PI / 2f * Math.Sign(sinX);
                     ey = (float)Math.Atan2(2f * (w * y - x * z), 1f - 2f * (y * y + z * z));
                     ez = 0f;
                 }
@@ -173,9 +173,9 @@ namespace UnityEngine
 
         public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
-        static byte B(float v) { return (byte)Math.Round(Mathf.Clamp(v, 0f, 1f) * 255f); }
+        static byte ToByte(float v) { return (byte)Math.Round(Mathf.Clamp(v, 0f, 1f) * 255f); }
 
-        public static implicit operator Color32(Color c) { return new Color32(B(c.r), B(c.g), B(c.b), B(c.a)); }
+        public static implicit operator Color32(Color c) { return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a)); }
         public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
     }
 

@@ -4,8 +4,8 @@ using UnityEngine;
 
 public class tk2dBaseSprite : MonoBehaviour
 {
-    public Color color = new Color(1f, 1f, 1f, 1f);
-    public Vector3 scale = new Vector3(1f, 1f, 1f);
+    public Color color = Color.white;
+    public Vector3 scale = Vector3.one;
 }
 
 public class tk2dSprite : tk2dBaseSprite

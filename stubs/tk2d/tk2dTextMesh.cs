@@ -4,6 +4,6 @@ using UnityEngine;
 public class tk2dTextMesh : MonoBehaviour
 {
     public string text = string.Empty;
-    public Color color = new Color(1f, 1f, 1f, 1f);
-    public Vector3 scale = new Vector3(1f, 1f, 1f);
+    public Color color = Color.white;
+    public Vector3 scale = Vector3.one;
 }

@@ -51,7 +51,7 @@ public class LoginTests : GameFixture
     [Fact]
     public void AForgottenPasswordIsResetByTheCodeSentToTheBoundPhone()
     {
-        server.SetReply(10014, "{\"StateCode\":0,\"StateDescription\":\"\",\"Data\":{\"IsBind\":1}}");
+        server.SetReply(ActionIDDefine.CheckPhoneBind, "{\"StateCode\":0,\"StateDescription\":\"\",\"Data\":{\"IsBind\":1}}");
         Login_manager login = Login("player01", "secret1");
         login.rest_passwrod();
         StepUntil(() => login.restpwd_group.activeSelf);

@@ -677,10 +677,8 @@ public class Login_manager : MonoBehaviour
             else
             {
                 int totle_time = Base_Data.plant[vo.SeedId].grow_time;
-                int d_s = totle_time;
-                int t_m = 0;
 
-                f.need_growing_time = new TimeSpan(d_s, t_m, 0);
+                f.need_growing_time = new TimeSpan(totle_time, 0, 0);
                 if (vo.NeedTime <= TimeSpan.Zero)
                 {
                     Game_Data.fields[index].state = Define.Field_state.kHarvest;

@@ -345,11 +345,10 @@ public class Red_Dot_manager : MonoBehaviour
         for (var mainid = 1; mainid <= Game_Data.last_rewarded_level.Count; ++mainid)
         {
             var last_reward = Game_Data.last_rewarded_level[mainid];
-            var current = last_reward;
             var passed = Game_Data.pass_level[mainid];
             // A reward is claimable while the final threshold is not yet claimed and the passed
             // level is beyond the last rewarded level.
-            if (last_reward < (Base_Data.map_area.Count - 1) * 5 && passed > current)
+            if (last_reward < (Base_Data.map_area.Count - 1) * 5 && passed > last_reward)
             {
                 Red_Dot.has_task_complete = true;
                 return;

@@ -15,7 +15,7 @@ namespace Game.Model
             RoleData role = GameSetting.Instance.roleData;
             Tribe tribe = Game_Data.tribe;
             tribe.name = role.RoleName;
-            tribe.age = (Define.Tribe_age)(int)role.TribeAge;
+            tribe.age = (Define.Tribe_age)role.TribeAge;
             tribe.level = role.Level;
             tribe.exp = role.Exp;
             tribe.gold = role.Gold;

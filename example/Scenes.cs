@@ -65,7 +65,7 @@ public static class Scenes
         preload.boss_gallery_icon_size = Cell(256);
         // One talent mark per talent count (0 to 3), one icon per arena rank (Define.rank_type).
         preload.talent_sp = Blanks(4);
-        preload.pvp_rank_icon_list.AddRange(Blanks(6));
+        preload.pvp_rank_icon_list.AddRange(Blanks(Define.rank_type.Length));
     }
 
     static Vector2 Cell(float size)

@@ -36,7 +36,7 @@ public class BattleTests : GameFixture
     // One frame of Battle_Combat_manager.lateupdate_module while fighting.
     private void Frame()
     {
-        Host.Step(0.05f);
+        Step(1);
         fight.OnUpdate();
         BuffManager.GetInstance().OnUpdate();
         fight.OnDoCheckout();

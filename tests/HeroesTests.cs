@@ -186,8 +186,7 @@ public class HeroesTests : GameFixture
     {
         AddHero(1, 2, 1, true);
         AddHero(2, 2, 3, false);
-        Menu<Hero_delet_menu_manager>(Define.UI_submenu.heroes_delet_menu);
-        Hero_delet_menu_manager menu = ui.get_current_menu_manager<Hero_delet_menu_manager>();
+        Hero_delet_menu_manager menu = Menu<Hero_delet_menu_manager>(Define.UI_submenu.heroes_delet_menu);
         Click(Define.hero_element_container.element_list[0]);
         Click(Define.hero_element_container.element_list[1]);
         menu.apply_format_and_back_to_heroes_menu();

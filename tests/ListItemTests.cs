@@ -34,13 +34,13 @@ public class ListItemTests : GameFixture
         Assert.True(rows[0].open_state);
         Assert.True(rows[0].txt_rect.gameObject.activeSelf);
 
-        for (int i = 0; i < 20; i++) Host.Step(0.05f);
+        Step(20);
         menu.element_click(rows[1].gameObject);
         Assert.False(rows[0].open_state);
         Assert.False(rows[0].txt_rect.gameObject.activeSelf);
         Assert.False(rows[1].open_state);
 
-        for (int i = 0; i < 20; i++) Host.Step(0.05f);
+        Step(20);
         Assert.True(rows[1].open_state);
     }
 

@@ -76,7 +76,7 @@ public class LoginTests : GameFixture
     {
         Login_manager login = Login("player01", "123");
         login.input_fish_click();
-        Host.Step(0.05f);
+        Step(1);
 
         Text_tip tip = GameObject.Find("UI_Root").GetComponentInChildren<Text_tip>();
         Assert.Equal("账号或者密码 至少要6位", tip.info.text);

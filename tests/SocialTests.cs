@@ -22,7 +22,7 @@ public class SocialTests : GameFixture
     private static void Answered()
     {
         StepUntil(() => Define.has_call_back);
-        Host.Step(0.05f);
+        Step(1);
     }
 
     private T Menu<T>()
@@ -57,7 +57,7 @@ public class SocialTests : GameFixture
         server.SetReply(1034, packs + "int 1\nbegin\nint 1\nbyte 1\nend");
         OpMenu().switch_to_shop_menu();
         StepUntil(() => UI_Root_manager.get_current_ui() == Define.UI_submenu.Shop_menu);
-        Host.Step(0.05f);
+        Step(1);
         return Menu<Shop_menu_manager>();
     }
 
@@ -118,7 +118,7 @@ public class SocialTests : GameFixture
     {
         OpenShop().shop_type_btn_click(1);
         StepUntil(() => UI_Root_manager.get_current_ui() == Define.UI_submenu.ShopZuanshi_menu);
-        Host.Step(0.05f);
+        Step(1);
         shop_item[] packs = Menu<ShopZuanshi_menu_manager>().grid_rect.GetComponentsInChildren<shop_item>();
         Assert.Equal(6, packs.Length);
         server.SetReply(1035, "");
@@ -161,7 +161,7 @@ public class SocialTests : GameFixture
     public void TheMonthCardButtonOnlyTellsItIsNotOpenYet()
     {
         OpMenu().switch_to_yueka_menu();
-        Host.Step(0.05f);
+        Step(1);
 
         Assert.Equal("功能暂未开放，敬请期待！", LastTip());
         Assert.Equal(Define.UI_submenu.Op_Menu, UI_Root_manager.get_current_ui());

@@ -257,11 +257,7 @@ public class HeroesTests : GameFixture
     {
         Hero hero = AddHero(1, 2, 1, true);
         Game_Data.tribe.skillpoint = 3;
-        Army(2);
-        Click(Define.hero_element_container.element_list[0]);
-        ui.get_current_menu_manager<Hero_information_manager>().skill_btn_click(0);
-        Skill_Upgread_menu_manager menu = ui.get_current_menu_manager<Skill_Upgread_menu_manager>();
-        skill_upgread_item row = menu.mItemList[0].GetComponent<skill_upgread_item>();
+        skill_upgread_item row = SkillMenu().mItemList[0].GetComponent<skill_upgread_item>();
 
         Send(1062, "", () => Click(row.buttonObj));
 
@@ -450,8 +446,9 @@ public class HeroesTests : GameFixture
         Assert.False(ui.has_popmenu_active());
     }
 
-    [Fact]
-    public void TotemIsEquippedOnTheHerosSlotForGold()
+    // A new hero with two totems 1 in stock: its first totem slot, totem 1 picked and equip tapped,
+    // which opens the gold cost tip.
+    private Hero AskToEquipTotem1OnANewHero()
     {
         Hero hero = AddHero(1, 2, 1, true);
         Game_Data.warehouse_stock.totems[1] = 2;
@@ -460,9 +457,15 @@ public class HeroesTests : GameFixture
         ui.get_current_menu_manager<Hero_information_manager>().totem_btn_click(0);
         Step(60);
         totem_equip_menu_manager menu = ui.get_current_menu_manager<totem_equip_menu_manager>();
-        totem_item totem = Array.Find(menu.GetComponentsInChildren<totem_item>(), t => t.id == 1);
-        Click(totem.gameObject);
+        Click(Array.Find(menu.GetComponentsInChildren<totem_item>(), t => t.id == 1).gameObject);
         menu.equp_click();
+        return hero;
+    }
+
+    [Fact]
+    public void TotemIsEquippedOnTheHerosSlotForGold()
+    {
+        Hero hero = AskToEquipTotem1OnANewHero();
 
         Send(1012, "", Tip().ok_click);
 
@@ -474,15 +477,7 @@ public class HeroesTests : GameFixture
     [Fact]
     public void TheTotemsCostTipClosesOnlyThroughItsButtons()
     {
-        Hero hero = AddHero(1, 2, 1, true);
-        Game_Data.warehouse_stock.totems[1] = 2;
-        Army(2);
-        Click(Define.hero_element_container.element_list[0]);
-        ui.get_current_menu_manager<Hero_information_manager>().totem_btn_click(0);
-        Step(60);
-        totem_equip_menu_manager menu = ui.get_current_menu_manager<totem_equip_menu_manager>();
-        Click(Array.Find(menu.GetComponentsInChildren<totem_item>(), t => t.id == 1).gameObject);
-        menu.equp_click();
+        AskToEquipTotem1OnANewHero();
 
         Tip().close_pop_menu();
         Assert.True(ui.has_popmenu_active());

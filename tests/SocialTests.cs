@@ -298,13 +298,20 @@ public class SocialTests : GameFixture
         Assert.False(card.Button_Delete.activeSelf);
     }
 
-    [Fact]
-    public void ChatLogsInJoinsTheWorldGroupSendsAndReceives()
+    // The chat panel of player "Me", logged in and in world channel 7.
+    private TalkUIControl OpenChat()
     {
         Define.chat_world_channel_key = "7";
         SydaVelTalking.SetPlayerNameAndID("Me");
         TalkUIControl talk = Host.CreateSceneObject("ChatPanl", typeof(SydaVelTalking), typeof(TalkUIControl)).GetComponent<TalkUIControl>();
         StepUntil(() => TalkUIControl.m_isLogInOK && TalkUIControl.m_isIntoWorldOK);
+        return talk;
+    }
+
+    [Fact]
+    public void ChatLogsInJoinsTheWorldGroupSendsAndReceives()
+    {
+        TalkUIControl talk = OpenChat();
 
         talk.m_inputChat.text = "hello";
         talk.OnSend();
@@ -319,10 +326,7 @@ public class SocialTests : GameFixture
     [Fact]
     public void WorldMessagesThatArriveWhileScrolledUpAreAllShownOnJumpingToTheBottom()
     {
-        Define.chat_world_channel_key = "7";
-        SydaVelTalking.SetPlayerNameAndID("Me");
-        TalkUIControl talk = Host.CreateSceneObject("ChatPanl", typeof(SydaVelTalking), typeof(TalkUIControl)).GetComponent<TalkUIControl>();
-        StepUntil(() => TalkUIControl.m_isLogInOK && TalkUIControl.m_isIntoWorldOK);
+        TalkUIControl talk = OpenChat();
         // A chat strip lower than three rows, so three messages already need scrolling.
         talk.m_RTtalkScreen.sizeDelta = new Vector2(600, 40);
 

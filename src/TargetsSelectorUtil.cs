@@ -45,11 +45,11 @@ public class TargetsSelectorUtil {
                 break;
             //最小HP的我方多个
             case TargetSelectType.GetMinHpFriends:
-                fightUnits = GetMinHpTargets(attacker, count);
+                fightUnits = GetMinHpFriends(attacker, count);
                 break;
             //最小HP的敌方多个
             case TargetSelectType.GetMinHpTargets:
-                fightUnits = GetMinHpFriends(attacker, count);
+                fightUnits = GetMinHpTargets(attacker, count);
                 break;
             //最小最大HP的敌方多个
             case TargetSelectType.GetMinMaxHpTargets:

@@ -79,6 +79,18 @@ public class FightTests : GameFixture
     }
 
     [Fact]
+    public void The_lowest_hp_rules_pick_units_of_the_side_they_name()
+    {
+        FightManager fight = Singleton<FightManager>.GetInstance();
+        ui.get_current_menu_manager<Op_menu_manager>().switch_to_battle_menu();
+        StepUntil(() => fight.enemyGroup.fightUnits.Count > 0 && fight.mineGroup.fightUnits.Count > 0);
+        FightUnit hero = fight.mineGroup.fightUnits[0];
+
+        Assert.Same(fight.mineGroup, TargetsSelectorUtil.GetTargets(TargetSelectType.GetMinHpFriends, hero, 0f)[0].fightGroup);
+        Assert.Same(fight.enemyGroup, TargetsSelectorUtil.GetTargets(TargetSelectType.GetMinHpTargets, hero, 0f)[0].fightGroup);
+    }
+
+    [Fact]
     public void The_map_list_opens_the_next_area_once_its_forerunner_is_cleared_and_the_battle_moves_there()
     {
         Game_Data.MaxMinLevel[0] = 5;

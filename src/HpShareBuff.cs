@@ -10,7 +10,7 @@ public class HpShareBuff : Buff
     }
 
     /// <summary>
-    /// Static list shared by all instances, so every holder across both sides is linked.
+    /// Static list shared by all instances; OnHpHurt links only the holders of one side.
     /// </summary>
     public static List<FightUnit> ShareFightUnits = new List<FightUnit>();
     protected override void BuffStart()
@@ -27,17 +27,17 @@ public class HpShareBuff : Buff
 
 
     /// <summary>
-    /// Each other holder's hp is set to the holder's hp minus the hit; it is set, not reduced.
+    /// Each other holder on the holder's side takes the same hit from its own hp (a heal comes as
+    /// a negative hit).
     /// </summary>
     void OnHpHurt(params object[] objs)
     {
         int hurt = (int)objs[0];
         for (int i = ShareFightUnits.Count - 1; i >= 0; i--)
         {
-            if (ShareFightUnits[i] != targetUnit)
+            if (ShareFightUnits[i] != targetUnit && ShareFightUnits[i].fightGroup == targetUnit.fightGroup)
             {
-                int newHp = targetUnit.currentHp - hurt;
-                ShareFightUnits[i].currentHp = newHp;
+                ShareFightUnits[i].currentHp -= hurt;
             }
         }
     }

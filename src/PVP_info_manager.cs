@@ -73,13 +73,15 @@ public class PVP_info_manager : MonoBehaviour
 		param["win"] = win;
         param["ID"] = Game_Data.pvp_target_id;
 		NetWriter.SetUrl(GameSetting.GameHttpUrl, ResponseContentType.Stream);
-		// The reply is ignored; has_call_back stays false here since blank never resets it.
+		// The reply is ignored; blank only frees the request flag and stops the timer.
 		Net.Instance.Send(1058, blank, param);
 		Define.has_call_back = false;
 		TimeOutManager.getInstance().start_timer();
 	}
 	void blank(ActionResult r)
 	{
+		Define.has_call_back = true;
+		TimeOutManager.getInstance().stop_timer();
 
 	}
 }

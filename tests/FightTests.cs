@@ -204,8 +204,8 @@ public class FightTests : GameFixture
         Assert.Null(WarningManager.getInstance().current);
     }
 
-    [Fact]
-    public void An_arena_challenge_fights_the_rivals_army_and_records_the_win()
+    // The arena opened from the village and its one rival, Rival, challenged.
+    private pvp_item ChallengeTheRival()
     {
         server.SetReply(1060, "int 12\nint 0");
         server.SetReply(1059, "double 0\nint 0\nint 1\nbegin\nint 7\nstring Rival\nint 500\nstring 1\nint 0\nint 2\nend");
@@ -221,10 +221,31 @@ public class FightTests : GameFixture
         pvp_item rival = ui.get_current_menu_manager<PVP_menu_manager>().item_list[0];
         Assert.Equal("Rival", rival.NameText.text);
         MyButton.Get(rival.Button_Challenge).OnPointerClick(null);
+        return rival;
+    }
+
+    [Fact]
+    public void An_arena_challenge_fights_the_rivals_army_and_records_the_win()
+    {
+        pvp_item rival = ChallengeTheRival();
         StepUntil(() => Game_Data.tribe.WinPoints == 830);
 
         Assert.Equal(1, Game_Data.pvp_target_Data[7].WinDetailInfo);
         Assert.True(rival.winObj.activeSelf);
         StepUntil(() => !Define.is_pvp_fighting);
+    }
+
+    [Fact]
+    public void Leaving_the_app_during_an_arena_fight_sends_the_loss_with_no_timeout()
+    {
+        ChallengeTheRival();
+        StepUntilAnswered(() => Define.is_pvp_fighting);
+        // A warning an earlier test left open.
+        WarningManager.getInstance().ok_click();
+
+        ui.pvp_info_mngr.gameObject.SendMessage("OnApplicationPause", true);
+        Assert.False(Define.has_call_back);
+        StepUntil(() => Define.has_call_back);
+        Assert.Null(WarningManager.getInstance().current);
     }
 }

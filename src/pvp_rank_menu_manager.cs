@@ -31,8 +31,7 @@ public class pvp_rank_menu_manager : MonoBehaviour
     }
 
     void applay_rank_info() {
-        // Drops the request when another is in flight. The page index may already have changed in
-        // next or up and will not be sent.
+        // Drops the request when another is in flight; next and up then keep the page.
         if (!Define.has_call_back) {
             return;
         }
@@ -105,11 +104,13 @@ public class pvp_rank_menu_manager : MonoBehaviour
 
     }
     public void next() {
+        if (!Define.has_call_back) return;
         page_index++;
         applay_rank_info();
     }
 
     public void up() {
+        if (!Define.has_call_back) return;
         page_index--;
         applay_rank_info();
     }

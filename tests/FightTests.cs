@@ -248,4 +248,20 @@ public class FightTests : GameFixture
         StepUntil(() => Define.has_call_back);
         Assert.Null(WarningManager.getInstance().current);
     }
+
+    [Fact]
+    public void Tapping_next_again_while_a_ranking_page_is_asked_keeps_to_that_page()
+    {
+        ui.shortcut_mngr.switch_to_submenu("pvp_main_menu");
+        StepUntilAnswered(() => ui.get_current_menu_manager<pvp_main_menu_manager>() != null);
+        ui.get_current_menu_manager<pvp_main_menu_manager>().enter_rank();
+        pvp_rank_menu_manager ranking = ui.get_current_menu_manager<pvp_rank_menu_manager>();
+        StepUntil(() => Define.has_call_back);
+
+        ranking.next();
+        ranking.next();
+        StepUntil(() => Define.has_call_back);
+        // Page 2 starts at rank 7.
+        Assert.Equal("7", ranking.item_list[0].rankText.text);
+    }
 }

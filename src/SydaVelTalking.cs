@@ -305,7 +305,8 @@ public class SydaVelTalking : MonoBehaviour
     public void SendToWorld(string str)
     {
         //首先判断是不是私聊
-        if (str.Length > 0 && str.ToCharArray()[0] == '@')
+        // An '@' with no full-width colon is sent to the world, as TalkUIControl shows it there.
+        if (str.Length > 0 && str.ToCharArray()[0] == '@' && str.IndexOf('：') >= 0)
         {
             //私聊
             //查找冒号

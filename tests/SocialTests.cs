@@ -324,6 +324,26 @@ public class SocialTests : GameFixture
     }
 
     [Fact]
+    public void AWorldMessageStartingWithAtThatNamesNoOneIsSentToTheWorld()
+    {
+        TalkUIControl talk = OpenChat();
+        // The chat service's answer to a sent message is only logged (ChatFucktion.onSendMessage).
+        System.IO.TextWriter console = System.Console.Out;
+        System.IO.StringWriter log = new System.IO.StringWriter();
+        System.Console.SetOut(log);
+        try
+        {
+            talk.m_inputChat.text = "@hello";
+            talk.OnSend();
+            StepUntil(() => log.ToString().Contains("已发送消息:@hello"));
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+    }
+
+    [Fact]
     public void WorldMessagesThatArriveWhileScrolledUpAreAllShownOnJumpingToTheBottom()
     {
         TalkUIControl talk = OpenChat();

@@ -91,7 +91,7 @@ public class FenLieBuff : Buff
 			count++;
 			if (count == (int)effectValues [0]) {
 				FenLieCount++;
-				if (FenLieCount >= effectValues [2])
+				if (FenLieCount > effectValues [2])
 					return;
 				showFenLie ();
 				count = 0;

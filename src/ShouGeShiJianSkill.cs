@@ -80,12 +80,13 @@ public class ShouGeShiJianSkill : ActionSkill
         Transform temp = attacker.attackEffectGameObject.transform.parent;
         attacker.attackEffectGameObject.transform.parent = targetUnit.myTransform.parent;
         float dis = Util.Distance(attacker.attackEffectGameObject.transform.localPosition, targetUnit.myTransform.localPosition);
+        // Parented first, so the scale and position below are in the battlefield's space.
+        go1.transform.parent = targetUnit.myTransform.parent;
         // A distance of 672 gives a horizontal scale of 2.
         float scale = dis / 336;
         go1.transform.localScale = new Vector3(scale, 1, 1);
         // Centred halfway between attack bone and target on X.
         go1.transform.localPosition = new Vector3((attacker.attackEffectGameObject.transform.localPosition.x + targetUnit.myTransform.localPosition.x) / 2, attacker.attackEffectGameObject.transform.localPosition.y, attacker.myTransform.localPosition.z);
-        go1.transform.parent = targetUnit.myTransform.parent;
         // Restores the attack bone's parent after the measurement.
         attacker.attackEffectGameObject.transform.parent = temp;
 

@@ -4,6 +4,7 @@ using P31.Net;
 using DG.Tweening;
 using ProtoBuf;
 using P31RestKit;
+using System.Collections.Generic;
 using Model.DataModel;
 
 namespace com.melrorix.G38046
@@ -23,7 +24,9 @@ namespace com.melrorix.G38046
         protected override void DecodePackage(NetReader reader)
         {
                 // Reads ArmyCount records inside recordBegin/recordEnd, each an army hero ID
-                // followed by a hero ID.
+                // followed by a hero ID, into the result's PVEArmyHeroDatas by army hero ID, as
+                // RoleData keeps a lineup.
+                Dictionary<int, ArmyHeroData> armyList = new Dictionary<int, ArmyHeroData>();
                 int ArmyCount = reader.getInt();
                 for (int i = 0; i < ArmyCount; i++)
                 {
@@ -33,7 +36,10 @@ namespace com.melrorix.G38046
                     armyHeroData.ArmyHeroId = reader.getInt();
                     armyHeroData.HeroId = reader.getInt();
                     reader.recordEnd();
+                    armyList[armyHeroData.ArmyHeroId] = armyHeroData;
                 }
+                actionResult = new ActionResult();
+                actionResult["PVEArmyHeroDatas"] = armyList;
         }
         public override ActionResult GetResponseData()
         {

@@ -188,7 +188,6 @@ public class FightTests : GameFixture
     public void With_the_days_raids_used_up_a_tip_says_so_and_no_timeout_follows()
     {
         server.SetReply(1067, "int 3");
-        WarningManager.getInstance().ok_click();
         ui.get_current_menu_manager<Op_menu_manager>().switch_to_battle_menu();
         StepUntil(() => Define.has_call_back);
 
@@ -240,8 +239,6 @@ public class FightTests : GameFixture
     {
         ChallengeTheRival();
         StepUntilAnswered(() => Define.is_pvp_fighting);
-        // A warning an earlier test left open.
-        WarningManager.getInstance().ok_click();
 
         ui.pvp_info_mngr.gameObject.SendMessage("OnApplicationPause", true);
         Assert.False(Define.has_call_back);

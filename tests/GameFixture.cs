@@ -61,6 +61,8 @@ public abstract class GameFixture : IDisposable
         Host.Reset();
         // GameStatsManager keeps the first instance that woke in the process: this test's first scene makes its own.
         typeof(GameStatsManager).GetField("Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        // WarningManager is a plain singleton: a warning an earlier test left open would still show.
+        typeof(WarningManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         PlayerPrefs.DeleteAll();
         server.LoadReplies(ServerStandIn.DefaultRepliesFolder);
         server.Start();

@@ -283,7 +283,6 @@ public class HeroesTests : GameFixture
         Hero hero = AddHero(1, 2, 1, true);
         hero.skill_level[0] = 5;
         Game_Data.tribe.skillpoint = 6;
-        WarningManager.getInstance().ok_click();
         skill_upgread_item row = SkillMenu().mItemList[0].GetComponent<skill_upgread_item>();
 
         Send(1062, "", () => Click(row.buttonObj));

@@ -86,7 +86,6 @@ public class LoginTests : GameFixture
     [Fact]
     public void AnUnansweredRequestTimesOutWithAWarning()
     {
-        WarningManager.getInstance().ok_click();
         Define.has_call_back = false;
         TimeOutManager.getInstance().start_timer();
         Host.Step(1f);

@@ -214,7 +214,6 @@ public class SocialTests : GameFixture
     [Fact]
     public void TappingTheHeadOfAStrangersRequestStillLetsTheRequestBeAgreedAtOnce()
     {
-        WarningManager.getInstance().ok_click();   // no warning left from before
         Friend_menu_manager friends = OpenFriends("int 1\nbegin\nint 9\nstring Cid\ndouble 60\nend");
         friend_item cid = Row(friends.grid_rect, "Cid");
         server.SetReply(1073, "int 0\nint 0\nint 0\nint 0");
